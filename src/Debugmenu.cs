@@ -1,0 +1,1486 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+namespace _3DSTG
+{
+	public class Debugmenu : DrawableGameComponent
+	{
+		/// <summary>
+		/// A null game is rejected with ArgumentNullException.
+		/// </summary>
+		public Debugmenu(Microsoft.Xna.Framework.Game game) : base(game)
+		{
+			bool flag = game == null;
+			if (flag)
+			{
+				throw new ArgumentNullException("game");
+			}
+		}
+
+		protected override void LoadContent()
+		{
+			this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
+		}
+
+		/// <summary>
+		/// Draws the HSV picker. The hue arrow turns by hue*360-150 degrees, so hue 0.5 points at
+		/// 30 degrees. The sight is placed at saturation across and value up over an 86-pixel
+		/// square, e.g. S=0.5, V=0.5 puts it at (360, 310). The inner square is tinted with the
+		/// pure hue at full S and V.
+		/// </summary>
+		public void drawcpicker(Vector4 hsv)
+		{
+			this.spriteBatch.Draw(stg.colorcircle, new Vector2(236f, 186f), new Color(1f, 1f, 1f, alphacursor));
+			this.spriteBatch.Draw(stg.colorcube, new Vector2(300f, 250f), new Color(1f, 1f, 1f, alphacursor));
+			// Only the hue is kept here, with S and V forced to 1, so the square shows the base
+			// hue that the sight's S and V values choose from.
+			Vector4 vector = new Vector4(hsv.X, 1f, 1f, alphacursor);
+			vector = stg.light.hsv2rgb(vector);
+			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(vector));
+			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(vector));
+			this.spriteBatch.Draw(stg.colorarrow, new Vector2(364f, 314f), null, Color.White, MathHelper.ToRadians(hsv.X * 360f - 150f), new Vector2(0f, 3f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+			this.spriteBatch.Draw(stg.colorsight, new Vector2(317f + hsv.Y * 86f, 353f - hsv.Z * 86f), new Color(1f, 1f, 1f, alphacursor));
+		}
+
+		public override void Draw(GameTime gameTime)
+		{
+			// The right stick turns the camera on every frame, even when debugpause is off, so the
+			// view can be moved while the game is running.
+			stg.camera.cameraRotation += stg.gamePadState.ThumbSticks.Right.X * 2f;
+			stg.camera.cameraArc += stg.gamePadState.ThumbSticks.Right.Y * 2f;
+			bool debugpause = stg.debugpause;
+			if (debugpause)
+			{
+				// cursorpause counts down once per frame. Navigation only acts when it reaches 0,
+				// which sets the auto-repeat rate.
+				bool flag = this.cursorpause > 0;
+				if (flag)
+				{
+					this.cursorpause--;
+				}
+				int num = 100;
+				int num2 = 100;
+				int num3 = 20;
+				int num4 = 0;
+				// Highest selectable item index for each page, indexed by currentpage (pages 0 to
+				// 8). The cursor wraps between 0 and this value, so a page with 0 has only its
+				// title row. Any row added to a page's list has to be added here too, or the
+				// cursor can't reach it.
+				int[] array = new int[]
+				{
+					13,
+					13,
+					8,
+					1,
+					7,
+					0,
+					4,
+					4,
+					4
+				};
+				// Cursor-move code resets alphacursor to 0. Adding 0.05 per frame fades the colour
+				// picker back in over about 20 frames.
+				this.alphacursor += 0.05f;
+				// The backdrop grows from 0 to its full 400 by 400 pixels in steps of 0.1 per
+				// frame, so it opens over 10 frames and then stays clamped at 1.
+				stg.debugbgcnt += 0.1f;
+				bool flag2 = stg.debugbgcnt > 1f;
+				if (flag2)
+				{
+					stg.debugbgcnt = 1f;
+				}
+				this.spriteBatch.Begin();
+				this.spriteBatch.Draw(stg.dot, new Rectangle(num - 30, num2 - 20, (int)(400f * stg.debugbgcnt), (int)(400f * stg.debugbgcnt)), new Color(0f, 0f, 0f, 0.4f));
+				// The title is row 0 and each page leaves a blank row after it, so item k is drawn
+				// on row k+1. Items after the first get an extra 20 pixels, e.g. item 2 sits at y
+				// = 100 + 20*2 + 20 = 160.
+				bool flag3 = this.currentitem != 0;
+				if (flag3)
+				{
+					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem + 20)), Color.White);
+				}
+				else
+				{
+					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem)), Color.White);
+				}
+				bool flag4 = this.currentpage == 0;
+				if (flag4)
+				{
+					// On the light pages the colour rows are items 3, 6, 9, 11 and 13. Only these
+					// rows open the picker and the RGB/HSV readout.
+					bool flag5 = this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13;
+					if (flag5)
+					{
+						// These defaults are always replaced by one of the branches below, because
+						// the enclosing test lets only those five items through.
+						string[] array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
+						string[] array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
+						bool flag6 = this.currentitem == 3;
+						if (flag6)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
+							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
+							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
+						}
+						bool flag7 = this.currentitem == 6;
+						if (flag7)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
+							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].color);
+							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
+						}
+						bool flag8 = this.currentitem == 9;
+						if (flag8)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
+							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].color);
+							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
+						}
+						bool flag9 = this.currentitem == 11;
+						if (flag9)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
+							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.color);
+							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
+						}
+						bool flag10 = this.currentitem == 13;
+						if (flag10)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
+							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.color);
+							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
+						}
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + array2[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + array2[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + array2[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + array3[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + array3[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + array3[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+					}
+				}
+				bool flag11 = this.currentpage == 1;
+				if (flag11)
+				{
+					bool flag12 = this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13;
+					if (flag12)
+					{
+						string[] array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
+						string[] array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
+						bool flag13 = this.currentitem == 3;
+						if (flag13)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
+							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
+							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
+						}
+						bool flag14 = this.currentitem == 6;
+						if (flag14)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
+							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].color);
+							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
+						}
+						bool flag15 = this.currentitem == 9;
+						if (flag15)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
+							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].color);
+							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
+						}
+						bool flag16 = this.currentitem == 11;
+						if (flag16)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
+							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.color);
+							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
+						}
+						bool flag17 = this.currentitem == 13;
+						if (flag17)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
+							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.color);
+							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
+						}
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + array4[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + array4[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + array4[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + array5[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + array5[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + array5[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+					}
+				}
+				bool flag18 = this.currentpage == 2;
+				if (flag18)
+				{
+					// On the fog page the colour rows are items 4 (distance fog) and 8 (height
+					// fog).
+					bool flag19 = this.currentitem == 4 || this.currentitem == 8;
+					if (flag19)
+					{
+						string[] array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
+						string[] array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
+						bool flag20 = this.currentitem == 4;
+						if (flag20)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
+							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
+							array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
+						}
+						bool flag21 = this.currentitem == 8;
+						if (flag21)
+						{
+							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
+							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfogcolor);
+							array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
+						}
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + array6[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + array6[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + array6[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + array7[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + array7[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + array7[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+					}
+				}
+				this.spriteBatch.DrawString(stg.fontArial, this.cstg.ToString() + "   " + this.csect.ToString(), new Vector2((float)(num + 300), (float)(num2 + num3)), Color.White);
+				int num5 = this.currentpage;
+				switch (num5)
+				{
+				case 0:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE0  CHARA-LIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag22 = this.currentitem == 2;
+					if (flag22)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag23 = this.currentitem == 5;
+					if (flag23)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag24 = this.currentitem == 8;
+					if (flag24)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv)));
+					num4++;
+					break;
+				case 1:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE1  BG-LIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag25 = this.currentitem == 2;
+					if (flag25)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag26 = this.currentitem == 5;
+					if (flag26)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					bool flag27 = this.currentitem == 8;
+					if (flag27)
+					{
+						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+						{
+							"rot  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot,
+							"   arc  ",
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc
+						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					}
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv)));
+					num4++;
+					break;
+				case 2:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE2  FOG", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Distance Fog", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].dfog_near, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].dfog_far, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].dfoghsv)));
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Height Fog", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].hfog_near, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].hfog_far, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].hfoghsv)));
+					num4++;
+					break;
+				case 3:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE3  TONE CURVE", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  EDIT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					break;
+				case 4:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE4  BLOOM", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  change Bloom Buffer", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomThreshold     " + stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BlurAmount              " + stg.dbd.dbd[this.cstg][this.csect].gBlurAmount, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomIntensity         " + stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BaseIntensity           " + stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomSaturation       " + stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BaseSaturation        " + stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					break;
+				case 5:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE5  MATERIAL", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					break;
+				case 6:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE6  SHADOWLIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ShadowLight", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
+					{
+						"rot  ",
+						stg.dbd.dbd[this.cstg][this.csect].shlight.rot,
+						"   arc  ",
+						stg.dbd.dbd[this.cstg][this.csect].shlight.arc,
+						"   dist   ",
+						stg.dbd.dbd[this.cstg][this.csect].lightDistance
+					}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "   shadowMaxDepth    " + stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "   shadowperspective    " + stg.dbd.dbd[this.cstg][this.csect].shadowperspective.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					break;
+				case 7:
+					// While page 7 is open the attack number is converted to stg.DQ every frame,
+					// so the enum name shown below always matches the current number.
+					stg.ebm.dq = (stg.DQ)stg.dbattackno;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE7  ENEMY", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ENEMY              " + stg.dbenemyno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  MOVE                " + stg.dbmoveno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ATTACK           " + stg.dbattackno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  " + stg.ebm.dq.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					break;
+				case 8:
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE8  SAVE and STAGE SELECT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  STAGE              " + this.cstg.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  SECTOR           " + this.csect.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "  SAVE            push A", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					num4++;
+					break;
+				}
+				// Page, stage and sector switching works only on the title row (item 0) and only
+				// after the repeat delay has run out. Each step reloads the delay of 10 frames, so
+				// holding a button moves about one step every 10 frames instead of once per frame.
+				bool flag28 = this.currentitem == 0 && this.cursorpause == 0;
+				if (flag28)
+				{
+					bool flag29 = stg.pad.RIGHT > 1;
+					if (flag29)
+					{
+						this.currentpage++;
+						this.cursorpause = 10;
+					}
+					bool flag30 = stg.pad.LEFT > 1;
+					if (flag30)
+					{
+						this.currentpage--;
+						this.cursorpause = 10;
+					}
+					// Pages wrap from 8 to 0 and from 0 to 8. This has to stay in line with the
+					// size of the per-page item table above.
+					bool flag31 = this.currentpage > 8;
+					if (flag31)
+					{
+						this.currentpage = 0;
+					}
+					bool flag32 = this.currentpage < 0;
+					if (flag32)
+					{
+						this.currentpage = 8;
+					}
+					bool flag33 = stg.pad.RB > 1;
+					if (flag33)
+					{
+						this.cstg++;
+						this.cursorpause = 10;
+					}
+					bool flag34 = stg.pad.LB > 1;
+					if (flag34)
+					{
+						this.cstg--;
+						this.cursorpause = 10;
+					}
+					// Stage and sector indices wrap within 0..MAXSTAGE-1 and 0..MAXSECTOR-1. Every
+					// stg.dbd.dbd[cstg][csect] access in this method relies on that range.
+					bool flag35 = this.cstg > stg.MAXSTAGE - 1;
+					if (flag35)
+					{
+						this.cstg = 0;
+					}
+					bool flag36 = this.cstg < 0;
+					if (flag36)
+					{
+						this.cstg = stg.MAXSTAGE - 1;
+					}
+					bool flag37 = stg.pad.RT > 1;
+					if (flag37)
+					{
+						this.csect++;
+						this.cursorpause = 10;
+					}
+					bool flag38 = stg.pad.LT > 1;
+					if (flag38)
+					{
+						this.csect--;
+						this.cursorpause = 10;
+					}
+					bool flag39 = this.csect > stg.MAXSECTOR - 1;
+					if (flag39)
+					{
+						this.csect = 0;
+					}
+					bool flag40 = this.csect < 0;
+					if (flag40)
+					{
+						this.csect = stg.MAXSECTOR - 1;
+					}
+				}
+				// Enemy and stage/sector values here change on == 1, a single step per press. The
+				// title-row navigation above uses > 1 together with the repeat delay.
+				bool flag41 = this.currentpage == 7;
+				if (flag41)
+				{
+					bool flag42 = this.currentitem == 1;
+					if (flag42)
+					{
+						bool flag43 = stg.pad.RIGHT == 1;
+						if (flag43)
+						{
+							stg.dbenemyno++;
+						}
+						bool flag44 = stg.pad.LEFT == 1;
+						if (flag44)
+						{
+							stg.dbenemyno--;
+						}
+					}
+					bool flag45 = this.currentitem == 2;
+					if (flag45)
+					{
+						bool flag46 = stg.pad.RIGHT == 1;
+						if (flag46)
+						{
+							stg.dbmoveno++;
+						}
+						bool flag47 = stg.pad.LEFT == 1;
+						if (flag47)
+						{
+							stg.dbmoveno--;
+						}
+					}
+					bool flag48 = this.currentitem == 3;
+					if (flag48)
+					{
+						bool flag49 = stg.pad.RIGHT == 1;
+						if (flag49)
+						{
+							stg.dbattackno++;
+						}
+						bool flag50 = stg.pad.LEFT == 1;
+						if (flag50)
+						{
+							stg.dbattackno--;
+						}
+					}
+				}
+				bool flag51 = this.currentpage == 8;
+				if (flag51)
+				{
+					bool flag52 = this.currentitem == 1;
+					if (flag52)
+					{
+						bool flag53 = stg.pad.RIGHT == 1;
+						if (flag53)
+						{
+							this.cstg++;
+						}
+						bool flag54 = stg.pad.LEFT == 1;
+						if (flag54)
+						{
+							this.cstg--;
+						}
+						bool flag55 = this.cstg > stg.MAXSTAGE - 1;
+						if (flag55)
+						{
+							this.cstg = 0;
+						}
+						bool flag56 = this.cstg < 0;
+						if (flag56)
+						{
+							this.cstg = stg.MAXSTAGE - 1;
+						}
+					}
+					bool flag57 = this.currentitem == 2;
+					if (flag57)
+					{
+						bool flag58 = stg.pad.RIGHT == 1;
+						if (flag58)
+						{
+							this.csect++;
+						}
+						bool flag59 = stg.pad.LEFT == 1;
+						if (flag59)
+						{
+							this.csect--;
+						}
+						bool flag60 = this.csect > stg.MAXSECTOR - 1;
+						if (flag60)
+						{
+							this.csect = 0;
+						}
+						bool flag61 = this.csect < 0;
+						if (flag61)
+						{
+							this.csect = stg.MAXSECTOR - 1;
+						}
+					}
+				}
+				bool flag62 = this.cursorpause == 0;
+				if (flag62)
+				{
+					bool flag63 = stg.pad.DOWN > 1 || stg.pad.DOWN > 15;
+					if (flag63)
+					{
+						this.currentitem++;
+						this.alphacursor = 0f;
+						this.cursorpause = 10;
+					}
+					bool flag64 = stg.pad.UP > 1 || stg.pad.UP > 15;
+					if (flag64)
+					{
+						this.currentitem--;
+						this.alphacursor = 0f;
+						this.cursorpause = 10;
+					}
+					// Wrap the cursor at both ends. Going down past the last item returns to 0 and
+					// going up from 0 jumps to the last item. Because the bound is read from
+					// array[currentpage], currentpage has to be inside 0..8 by this point, which
+					// the page wrap above makes sure of.
+					bool flag65 = this.currentitem > array[this.currentpage];
+					if (flag65)
+					{
+						this.currentitem = 0;
+					}
+					bool flag66 = this.currentitem < 0;
+					if (flag66)
+					{
+						this.currentitem = array[this.currentpage];
+					}
+				}
+				// Full left-stick tilt changes a light's rot by 5 per frame, or a colour's
+				// saturation by 1/30 per frame, so about 30 frames take it from 0 to 1. Nothing
+				// clamps the result here.
+				bool flag67 = stg.pad.Lstick.X != 0f;
+				if (flag67)
+				{
+					bool flag68 = this.currentpage == 0;
+					if (flag68)
+					{
+						bool flag69 = this.currentitem == 2;
+						if (flag69)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag70 = this.currentitem == 5;
+						if (flag70)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag71 = this.currentitem == 8;
+						if (flag71)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag72 = this.currentitem == 3;
+						if (flag72)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag73 = this.currentitem == 6;
+						if (flag73)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag74 = this.currentitem == 9;
+						if (flag74)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag75 = this.currentitem == 11;
+						if (flag75)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag76 = this.currentitem == 13;
+						if (flag76)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+					}
+					bool flag77 = this.currentpage == 1;
+					if (flag77)
+					{
+						bool flag78 = this.currentitem == 2;
+						if (flag78)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag79 = this.currentitem == 5;
+						if (flag79)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag80 = this.currentitem == 8;
+						if (flag80)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot += stg.pad.Lstick.X * 5f;
+						}
+						bool flag81 = this.currentitem == 3;
+						if (flag81)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag82 = this.currentitem == 6;
+						if (flag82)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag83 = this.currentitem == 9;
+						if (flag83)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag84 = this.currentitem == 11;
+						if (flag84)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag85 = this.currentitem == 13;
+						if (flag85)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Y + stg.pad.Lstick.X / 30f;
+						}
+					}
+					bool flag86 = this.currentpage == 2;
+					if (flag86)
+					{
+						bool flag87 = this.currentitem == 4;
+						if (flag87)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Y = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Y + stg.pad.Lstick.X / 30f;
+						}
+						bool flag88 = this.currentitem == 8;
+						if (flag88)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Y = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Y + stg.pad.Lstick.X / 30f;
+						}
+					}
+					bool flag89 = this.currentpage == 6 && this.currentitem == 2;
+					if (flag89)
+					{
+						stg.dbd.dbd[this.cstg][this.csect].shlight.rot += stg.pad.Lstick.X * 5f;
+					}
+				}
+				// The vertical stick changes arc by 5 per frame and colour value by 1/30 per
+				// frame.
+				bool flag90 = stg.pad.Lstick.Y != 0f;
+				if (flag90)
+				{
+					bool flag91 = this.currentpage == 0;
+					if (flag91)
+					{
+						bool flag92 = this.currentitem == 2;
+						if (flag92)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc -= stg.pad.Lstick.Y * 5f;
+						}
+						bool flag93 = this.currentitem == 5;
+						if (flag93)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc += stg.pad.Lstick.Y * 5f;
+						}
+						bool flag94 = this.currentitem == 8;
+						if (flag94)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc += stg.pad.Lstick.Y * 5f;
+						}
+						bool flag95 = this.currentitem == 3;
+						if (flag95)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag96 = this.currentitem == 6;
+						if (flag96)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag97 = this.currentitem == 9;
+						if (flag97)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag98 = this.currentitem == 11;
+						if (flag98)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag99 = this.currentitem == 13;
+						if (flag99)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+					}
+					bool flag100 = this.currentpage == 1;
+					if (flag100)
+					{
+						bool flag101 = this.currentitem == 2;
+						if (flag101)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc -= stg.pad.Lstick.Y * 5f;
+						}
+						bool flag102 = this.currentitem == 5;
+						if (flag102)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc += stg.pad.Lstick.Y * 5f;
+						}
+						bool flag103 = this.currentitem == 8;
+						if (flag103)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc += stg.pad.Lstick.Y * 5f;
+						}
+						bool flag104 = this.currentitem == 3;
+						if (flag104)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag105 = this.currentitem == 6;
+						if (flag105)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag106 = this.currentitem == 9;
+						if (flag106)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag107 = this.currentitem == 11;
+						if (flag107)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag108 = this.currentitem == 13;
+						if (flag108)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+					}
+					bool flag109 = this.currentpage == 2;
+					if (flag109)
+					{
+						bool flag110 = this.currentitem == 4;
+						if (flag110)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Z = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+						bool flag111 = this.currentitem == 8;
+						if (flag111)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Z = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Z + stg.pad.Lstick.Y / 30f;
+						}
+					}
+					bool flag112 = this.currentpage == 6 && this.currentitem == 2;
+					if (flag112)
+					{
+						stg.dbd.dbd[this.cstg][this.csect].shlight.arc += stg.pad.Lstick.Y * 5f;
+					}
+				}
+				// The left trigger lowers hue by LTf/50 per frame, so a full press moves the hue
+				// by 1 in 50 frames. Fog near and far drop by 20 per frame, and bloom settings by
+				// 1/50 per frame.
+				bool flag113 = stg.pad.LTf > 0f;
+				if (flag113)
+				{
+					bool flag114 = this.currentpage == 0;
+					if (flag114)
+					{
+						bool flag115 = this.currentitem == 3;
+						if (flag115)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag116 = this.currentitem == 6;
+						if (flag116)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag117 = this.currentitem == 9;
+						if (flag117)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag118 = this.currentitem == 11;
+						if (flag118)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag119 = this.currentitem == 13;
+						if (flag119)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X - stg.pad.LTf / 50f;
+						}
+					}
+					bool flag120 = this.currentpage == 1;
+					if (flag120)
+					{
+						bool flag121 = this.currentitem == 3;
+						if (flag121)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag122 = this.currentitem == 6;
+						if (flag122)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag123 = this.currentitem == 9;
+						if (flag123)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag124 = this.currentitem == 11;
+						if (flag124)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag125 = this.currentitem == 13;
+						if (flag125)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X - stg.pad.LTf / 50f;
+						}
+					}
+					bool flag126 = this.currentpage == 2;
+					if (flag126)
+					{
+						bool flag127 = this.currentitem == 2;
+						if (flag127)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfog_near -= stg.pad.LTf * 20f;
+						}
+						bool flag128 = this.currentitem == 3;
+						if (flag128)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfog_far -= stg.pad.LTf * 20f;
+						}
+						bool flag129 = this.currentitem == 6;
+						if (flag129)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfog_near -= stg.pad.LTf * 20f;
+						}
+						bool flag130 = this.currentitem == 7;
+						if (flag130)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfog_far -= stg.pad.LTf * 20f;
+						}
+						bool flag131 = this.currentitem == 4;
+						if (flag131)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X - stg.pad.LTf / 50f;
+						}
+						bool flag132 = this.currentitem == 8;
+						if (flag132)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X - stg.pad.LTf / 50f;
+						}
+					}
+					bool flag133 = this.currentpage == 4;
+					if (flag133)
+					{
+						// The bloom buffer changes once per trigger press (LT == 1), unlike the
+						// analog settings next to it, which change every frame while the trigger
+						// is held.
+						bool flag134 = this.currentitem == 1 && stg.pad.LT == 1;
+						if (flag134)
+						{
+							stg.func.changebloombuffer(-1);
+						}
+						bool flag135 = this.currentitem == 2;
+						if (flag135)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold -= stg.pad.LTf / 50f;
+						}
+						bool flag136 = this.currentitem == 3;
+						if (flag136)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBlurAmount -= stg.pad.LTf / 50f;
+						}
+						bool flag137 = this.currentitem == 4;
+						if (flag137)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity -= stg.pad.LTf / 50f;
+						}
+						bool flag138 = this.currentitem == 5;
+						if (flag138)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity -= stg.pad.LTf / 50f;
+						}
+						bool flag139 = this.currentitem == 6;
+						if (flag139)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation -= stg.pad.LTf / 50f;
+						}
+						bool flag140 = this.currentitem == 7;
+						if (flag140)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation -= stg.pad.LTf / 50f;
+						}
+					}
+					bool flag141 = this.currentpage == 6;
+					if (flag141)
+					{
+						bool flag142 = this.currentitem == 2;
+						if (flag142)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].lightDistance -= stg.pad.LTf * 5f;
+						}
+						bool flag143 = this.currentitem == 3;
+						if (flag143)
+						{
+							// Shadow depth and perspective move in fixed steps of 5 per frame,
+							// whatever the trigger pressure.
+							stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth -= 5f;
+						}
+						bool flag144 = this.currentitem == 4;
+						if (flag144)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].shadowperspective -= 5f;
+						}
+						// Keeps shadowperspective at 1 or more. The upper clamp under the right
+						// trigger keeps it at 179 or less.
+						bool flag145 = stg.dbd.dbd[this.cstg][this.csect].shadowperspective <= 0f;
+						if (flag145)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].shadowperspective = 1f;
+						}
+					}
+				}
+				bool flag146 = stg.pad.RTf > 0f;
+				if (flag146)
+				{
+					bool flag147 = this.currentpage == 0;
+					if (flag147)
+					{
+						bool flag148 = this.currentitem == 3;
+						if (flag148)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag149 = this.currentitem == 6;
+						if (flag149)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag150 = this.currentitem == 9;
+						if (flag150)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag151 = this.currentitem == 11;
+						if (flag151)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag152 = this.currentitem == 13;
+						if (flag152)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X + stg.pad.RTf / 50f;
+						}
+					}
+					bool flag153 = this.currentpage == 1;
+					if (flag153)
+					{
+						bool flag154 = this.currentitem == 3;
+						if (flag154)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag155 = this.currentitem == 6;
+						if (flag155)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag156 = this.currentitem == 9;
+						if (flag156)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag157 = this.currentitem == 11;
+						if (flag157)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag158 = this.currentitem == 13;
+						if (flag158)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X + stg.pad.RTf / 50f;
+						}
+					}
+					bool flag159 = this.currentpage == 2;
+					if (flag159)
+					{
+						bool flag160 = this.currentitem == 2;
+						if (flag160)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfog_near += stg.pad.RTf * 20f;
+						}
+						bool flag161 = this.currentitem == 3;
+						if (flag161)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfog_far += stg.pad.RTf * 20f;
+						}
+						bool flag162 = this.currentitem == 6;
+						if (flag162)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfog_near += stg.pad.RTf * 20f;
+						}
+						bool flag163 = this.currentitem == 7;
+						if (flag163)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfog_far += stg.pad.RTf * 20f;
+						}
+						bool flag164 = this.currentitem == 4;
+						if (flag164)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X + stg.pad.RTf / 50f;
+						}
+						bool flag165 = this.currentitem == 8;
+						if (flag165)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X + stg.pad.RTf / 50f;
+						}
+					}
+					bool flag166 = this.currentpage == 4;
+					if (flag166)
+					{
+						bool flag167 = this.currentitem == 1 && stg.pad.RT == 1;
+						if (flag167)
+						{
+							stg.func.changebloombuffer(1);
+						}
+						bool flag168 = this.currentitem == 2;
+						if (flag168)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold += stg.pad.RTf / 50f;
+						}
+						bool flag169 = this.currentitem == 3;
+						if (flag169)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBlurAmount += stg.pad.RTf / 50f;
+						}
+						bool flag170 = this.currentitem == 4;
+						if (flag170)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity += stg.pad.RTf / 50f;
+						}
+						bool flag171 = this.currentitem == 5;
+						if (flag171)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity += stg.pad.RTf / 50f;
+						}
+						bool flag172 = this.currentitem == 6;
+						if (flag172)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation += stg.pad.RTf / 50f;
+						}
+						bool flag173 = this.currentitem == 7;
+						if (flag173)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation += stg.pad.RTf / 50f;
+						}
+					}
+					bool flag174 = this.currentpage == 6;
+					if (flag174)
+					{
+						bool flag175 = this.currentitem == 2;
+						if (flag175)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].lightDistance += stg.pad.RTf * 5f;
+						}
+						bool flag176 = this.currentitem == 3;
+						if (flag176)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth += 5f;
+						}
+						bool flag177 = this.currentitem == 4;
+						if (flag177)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].shadowperspective += 5f;
+						}
+						// Values of 180 and above are pulled back to 179, so the range stays 1 to
+						// 179.
+						bool flag178 = stg.dbd.dbd[this.cstg][this.csect].shadowperspective >= 180f;
+						if (flag178)
+						{
+							stg.dbd.dbd[this.cstg][this.csect].shadowperspective = 179f;
+						}
+					}
+				}
+				// A is read as a single press. On page 8, item 3 saves; on page 7, A clears both
+				// enemy managers before the test enemy is created, so the spawn starts from an
+				// empty state.
+				bool flag179 = stg.pad.A == 1;
+				if (flag179)
+				{
+					bool flag180 = this.currentpage == 8 && this.currentitem == 3;
+					if (flag180)
+					{
+						stg.storage.SaveDebugMenuDataPre();
+					}
+					bool flag181 = this.currentpage == 7;
+					if (flag181)
+					{
+						stg.ebm.initialize();
+						stg.enm.initialize();
+						stg.enm.enemycreate(stg.dbenemyno, stg.dbmoveno, stg.dbattackno);
+					}
+				}
+				// Tone curve editor. RB on item 1 cycles the curve through 0..3 (overall, R, G, B)
+				// and LB cycles the control point through 0..4. Every curve has exactly 5 control
+				// points, and the arrays are indexed by currenttonepoint.
+				bool flag182 = this.currentpage == 3;
+				if (flag182)
+				{
+					bool flag183 = this.currentitem == 1;
+					if (flag183)
+					{
+						bool flag184 = stg.pad.RB == 1;
+						if (flag184)
+						{
+							this.currenttone++;
+							bool flag185 = this.currenttone > 3;
+							if (flag185)
+							{
+								this.currenttone = 0;
+							}
+						}
+						bool flag186 = stg.pad.LB == 1;
+						if (flag186)
+						{
+							this.currenttonepoint++;
+							bool flag187 = this.currenttonepoint > 4;
+							if (flag187)
+							{
+								this.currenttonepoint = 0;
+							}
+						}
+					}
+					// Graph area of 259 by 259 pixels behind the 256-sample plot. Value 0 maps to
+					// y = 350 + num2 and value 1 maps to 255 pixels higher.
+					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 20, num2 + 95, 259, 259), new Color(0f, 0f, 0f, 0.2f));
+					int num6 = this.currenttone;
+					switch (num6)
+					{
+					case 0:
+						// The left stick moves the selected control point by 1/100 per frame at
+						// full tilt. This runs on any item of page 3, not only item 1.
+						stg.dbd.dbd[this.cstg][this.csect].tonefx[this.currenttonepoint] += stg.pad.Lstick.X / 100f;
+						stg.dbd.dbd[this.cstg][this.csect].tonefy[this.currenttonepoint] += stg.pad.Lstick.Y / 100f;
+						break;
+					case 1:
+						stg.dbd.dbd[this.cstg][this.csect].tonerx[this.currenttonepoint] += stg.pad.Lstick.X / 100f;
+						stg.dbd.dbd[this.cstg][this.csect].tonery[this.currenttonepoint] += stg.pad.Lstick.Y / 100f;
+						break;
+					case 2:
+						stg.dbd.dbd[this.cstg][this.csect].tonegx[this.currenttonepoint] += stg.pad.Lstick.X / 100f;
+						stg.dbd.dbd[this.cstg][this.csect].tonegy[this.currenttonepoint] += stg.pad.Lstick.Y / 100f;
+						break;
+					case 3:
+						stg.dbd.dbd[this.cstg][this.csect].tonebx[this.currenttonepoint] += stg.pad.Lstick.X / 100f;
+						stg.dbd.dbd[this.cstg][this.csect].toneby[this.currenttonepoint] += stg.pad.Lstick.Y / 100f;
+						break;
+					}
+					// Samples each curve at 256 inputs x = i/255. The overall curve is stored as
+					// its offset from the identity plus 0.5, e.g. an identity curve at i = 255
+					// gives 1 + 0.5 - 1 = 0.5. The plot below adds that offset back.
+					for (int i = 0; i < 256; i++)
+					{
+						this.nowy = 0f;
+						this.nowy = stg.func.Lagrange(stg.dbd.dbd[this.cstg][this.csect].tonefx, stg.dbd.dbd[this.cstg][this.csect].tonefy, (float)i / 255f);
+						this.tonef[i] = this.nowy + 0.5f - (float)i / 255f;
+						this.nowy = stg.func.Lagrange(stg.dbd.dbd[this.cstg][this.csect].tonerx, stg.dbd.dbd[this.cstg][this.csect].tonery, (float)i / 255f);
+						this.toner[i] = this.nowy;
+						this.nowy = stg.func.Lagrange(stg.dbd.dbd[this.cstg][this.csect].tonegx, stg.dbd.dbd[this.cstg][this.csect].tonegy, (float)i / 255f);
+						this.toneg[i] = this.nowy;
+						this.nowy = stg.func.Lagrange(stg.dbd.dbd[this.cstg][this.csect].tonebx, stg.dbd.dbd[this.cstg][this.csect].toneby, (float)i / 255f);
+						this.toneb[i] = this.nowy;
+					}
+					for (int i = 0; i < 256; i++)
+					{
+						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - (this.tonef[i] - 0.5f + (float)i / 255f) * 255f + (float)num2), new Color(1f, 1f, 1f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toner[i] * 255f + (float)num2), new Color(1f, 0f, 0f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toneg[i] * 255f + (float)num2), new Color(0f, 1f, 0f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toneb[i] * 255f + (float)num2), new Color(0f, 0f, 1f, 0.6f));
+					}
+					for (int i = 0; i < 5; i++)
+					{
+						for (int j = 0; j < 4; j++)
+						{
+							int num7 = j;
+							switch (num7)
+							{
+							case 0:
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[i] * 255f + (float)num2), new Color(0.5f, 0.5f, 0.5f, 0.6f));
+								break;
+							case 1:
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[i] * 255f + (float)num2), new Color(0.5f, 0f, 0f, 0.6f));
+								break;
+							case 2:
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[i] * 255f + (float)num2), new Color(0f, 0.5f, 0f, 0.6f));
+								break;
+							case 3:
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[i] * 255f + (float)num2), new Color(0f, 0f, 0.5f, 0.6f));
+								break;
+							}
+						}
+					}
+					switch (this.currenttone)
+					{
+					case 0:
+						// The selected point blinks with sin(gamecnt*20 degrees), a cycle of 18
+						// frames.
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						break;
+					case 1:
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						break;
+					case 2:
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						break;
+					case 3:
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						break;
+					}
+				}
+				// Tells the game which light set to highlight: 1 for character lights, 2 for
+				// background lights, 3 for the shadow light, and 0 on every other page.
+				bool flag188 = this.currentpage == 0;
+				if (flag188)
+				{
+					stg.debugmenulight = 1;
+				}
+				else
+				{
+					bool flag189 = this.currentpage == 1;
+					if (flag189)
+					{
+						stg.debugmenulight = 2;
+					}
+					else
+					{
+						bool flag190 = this.currentpage == 6;
+						if (flag190)
+						{
+							stg.debugmenulight = 3;
+						}
+						else
+						{
+							stg.debugmenulight = 0;
+						}
+					}
+				}
+				this.spriteBatch.End();
+				// Runs after End and on every paused frame, so edits to the selected stage and
+				// sector take effect in the game right away.
+				stg.transferdbdtogame(this.cstg, this.csect);
+			}
+		}
+
+		/// <summary>
+		/// Cuts a string to at most its first 5 characters so the R/G/B and H/S/V readouts keep a
+		/// fixed width, e.g. "0.123456" becomes "0.123". Strings of 5 characters or fewer come back
+		/// unchanged.
+		/// </summary>
+		private string lencheck(string str)
+		{
+			bool flag = str.Length > 5;
+			if (flag)
+			{
+				str = str.Remove(5, str.Length - 5);
+			}
+			return str;
+		}
+
+		/// <summary>
+		/// Formats the first three components of a vector as truncated strings for the readout
+		/// columns. W is ignored, so alpha is never shown.
+		/// </summary>
+		private string[] strret(Vector4 ft)
+		{
+			return new string[]
+			{
+				this.lencheck(ft.X.ToString()),
+				this.lencheck(ft.Y.ToString()),
+				this.lencheck(ft.Z.ToString())
+			};
+		}
+
+		private SpriteBatch spriteBatch;
+
+		private int currentpage;
+
+		private int currentitem;
+
+		private int cursorpause;
+
+		private float alphacursor;
+
+		public int currenttone;
+
+		public int currenttonepoint;
+
+		public int cstg;
+
+		public int csect;
+
+		private float[] tonef = new float[256];
+
+		private float[] toner = new float[256];
+
+		private float[] toneg = new float[256];
+
+		private float[] toneb = new float[256];
+
+		private float nowx;
+
+		private float nowy;
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input;
+
+
+namespace _3DSTG
+{
+    public class Scoredata : IComparable
+    {
+        public int score;
+        public string gamertag;
+        public string info;
+
+
+        public Scoredata(int s, string g, string i)
+        {
+            score = s;
+            gamertag = g;
+            info = i;
+        }
+
+        public int CompareTo(object x)
+        {
+            // A non-Scoredata argument throws InvalidCastException.
+            Scoredata temp = (Scoredata)x;
+            // The comparison is reversed, so sorting puts the highest score first.
+            return temp.score.CompareTo(score);
+        }
+    }
+}
