@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
-using DemoCommon;
 using Microsoft.Xna.Framework.Input;
 
 
@@ -178,7 +177,7 @@ namespace _3DSTG
         {
             // Stage 2 effects run in story mode until stagecnt reaches 2750, and in endless mode
             // until zonecnt reaches 1600.
-            if ((stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.stagecnt < 2750 && stg.gametype == stg.GAMETYPE.STAGE) || (stg.gametype == stg.GAMETYPE.ENDLESS && stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.zonecnt <1600))
+            if ((stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.stagecnt < 2750 && stg.gametype == stg.GAMETYPE.ARCADE) || (stg.gametype == stg.GAMETYPE.ENDLESS && stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.zonecnt <1600))
             {
                 /* mist */
                 if (stg.gamecnt % 3 == 0)
@@ -207,7 +206,7 @@ namespace _3DSTG
                 }
                 for (int i = 0; i < 3; i++)
                 {
-                    if (stg.gametype == stg.GAMETYPE.STAGE)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         // Picks a point on a 300-radius ring around meteorpos. Angles 90 to 269
                         // degrees give a sin of 0 or more, so X stays at or above 0 before the -30
@@ -258,7 +257,7 @@ namespace _3DSTG
             // BlendFactor.
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE1 || stg.currentstagerot == stg.ROTSTAGE.STAGE7)
             {
-                if (stg.gametype == stg.GAMETYPE.STAGE)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     graphics.RenderState.AlphaTestEnable = false;
                     graphics.RenderState.AlphaBlendEnable = true;
@@ -323,7 +322,7 @@ namespace _3DSTG
 					stg.shadowComponent.DrawModelBGsky((Model)bg_stage7_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -10 + 20000, 0, 0), stg.view, stg.projectionbg);
 				}
             }
-            if (stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.gametype == stg.GAMETYPE.STAGE)
+            if (stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.gametype == stg.GAMETYPE.ARCADE)
             {
                 graphics.RenderState.AlphaBlendEnable = true;
                 graphics.RenderState.BlendFunction = BlendFunction.Add;
@@ -412,7 +411,7 @@ namespace _3DSTG
                 }
             }
 
-            if (stg.currentstagerot == stg.ROTSTAGE.STAGE1 || (stg.currentstagerot == stg.ROTSTAGE.STAGE7 && stg.gametype == stg.GAMETYPE.STAGE))
+            if (stg.currentstagerot == stg.ROTSTAGE.STAGE1 || (stg.currentstagerot == stg.ROTSTAGE.STAGE7 && stg.gametype == stg.GAMETYPE.ARCADE))
             {
 				{
 					stg.shadowComponent.DrawModelBG(bg_stage1, "Render", stg.world, stg.view, stg.projectionbg);
@@ -423,7 +422,7 @@ namespace _3DSTG
             {
                 if (!stg.PAUSE)
                 {
-                    if (stg.gametype == stg.GAMETYPE.STAGE)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         // In story mode the meteor starts near (5900, 6100, -1440) and falls 2
                         // down and 2 back per stage count, with about ±2.5 of jitter. Endless mode
@@ -444,7 +443,7 @@ namespace _3DSTG
                 // Stage 2 ground loops every 500 zone counts: X goes from 100 to -19860, then
                 // jumps back. Only this model takes the shake offset.
                 stg.shadowComponent.DrawModelBG(bg_stage2, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt % 500 * -40 + 100, -200 + bgquakevector.Y, 0), stg.view, stg.projectionbg);
-                if (stg.gametype == stg.GAMETYPE.STAGE)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     stg.shadowComponent.DrawModelBG(meteor, "Render", stg.world * Matrix.CreateTranslation(meteorpos), stg.view, stg.projectionbg);
                 }
@@ -534,7 +533,7 @@ namespace _3DSTG
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE7)
             {
-				if (stg.gametype == stg.GAMETYPE.STAGE)
+				if (stg.gametype == stg.GAMETYPE.ARCADE)
 				{
 					graphics.SamplerStates[0].MipMapLevelOfDetailBias = -1.5f;
 					// Story-mode stage 7 uses the stage 1 sky, the same way draw() uses the stage

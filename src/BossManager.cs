@@ -96,7 +96,7 @@ namespace _3DSTG
         #region 出現チェック
         public void birthcheck()
         {
-            if (stg.gametype == stg.GAMETYPE.ROT && stg.currentstagerot == stg.ROTSTAGE.STAGE7)
+            if (stg.gametype == stg.GAMETYPE.ARCADE && stg.currentstagerot == stg.ROTSTAGE.STAGE7)
             {
                 // The spawn fires only on the frame where zonecnt equals exactly 100, so the stage
                 // boss appears once.
@@ -393,7 +393,7 @@ namespace _3DSTG
                 if (stg.gsys.rankcount < 0) stg.gsys.rankcount = 0;
                 stg.gsys.itemgetcnt -= 20;
                 if (stg.gsys.itemgetcnt < 0) stg.gsys.itemgetcnt = 0;
-                if (stg.gametype == stg.GAMETYPE.ROT) stg.itm.createmissmessage(0);
+                if (stg.gametype == stg.GAMETYPE.ARCADE) stg.itm.createmissmessage(0);
 
                 //ゲージ減少
                 if (stg.gsys.gauge_bomb < 10000) stg.gsys.gauge_bomb -= 100;
@@ -431,7 +431,7 @@ namespace _3DSTG
 
             // Reinforcements appear only in the stage mode, and only while no boss death sequence
             // is running.
-            if (stg.gametype == stg.GAMETYPE.ROT && stg.gsys.bossdeadcnt == 0)
+            if (stg.gametype == stg.GAMETYPE.ARCADE && stg.gsys.bossdeadcnt == 0)
             {
                 // While row 3 is running, two waves spawn every 50 frames. At 800 frames that
                 // gives 16 spawn points.
@@ -561,7 +561,7 @@ namespace _3DSTG
 
             // On any frame with stagecnt in 12820..12919, the stage-mode death sequence starts
             // even if the boss still has life.
-            if (stg.gametype == stg.GAMETYPE.ROT && boss.deadcnt == 0 && stg.stagecnt >= 12820 && stg.stagecnt < 12920)
+            if (stg.gametype == stg.GAMETYPE.ARCADE && boss.deadcnt == 0 && stg.stagecnt >= 12820 && stg.stagecnt < 12920)
             {
                 // deadcnt counts down the death sequence in frames. gsys.bossdeadcnt mirrors the
                 // start value for other systems.
@@ -569,7 +569,7 @@ namespace _3DSTG
                 stg.gsys.bossdeadcnt = 290;
             }
 
-            if (stg.gametype == stg.GAMETYPE.ROT && boss.life <= 0 && boss.deadcnt == 0)
+            if (stg.gametype == stg.GAMETYPE.ARCADE && boss.life <= 0 && boss.deadcnt == 0)
             {
                 boss.deadcnt = 290;
                 stg.gsys.bossdeadcnt = 290;
@@ -624,7 +624,7 @@ namespace _3DSTG
             if (boss.deadcnt > 0)
             {
                 boss.deadcnt--;
-                if (stg.gametype == stg.GAMETYPE.ROT)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // Shake and blur grow as deadcnt falls. For example, at deadcnt 0 the stage
                     // mode gives (int)(300 * 0.02) = 6. The (int) cast holds both at 0 for the
@@ -645,7 +645,7 @@ namespace _3DSTG
                 stg.camera.blurx = boss.spos.X / 1280f;
                 stg.camera.blury = boss.spos.Y / 720f;
 
-                if (stg.gametype == stg.GAMETYPE.ROT)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // Bloom settings drift by a fixed step on every frame of the stage death, so
                     // their total change scales with the 290 frames.
@@ -660,7 +660,7 @@ namespace _3DSTG
                 // stronger, which gives an alternating pulse that grows as deadcnt falls.
                 if (boss.deadcnt % 20 == 0)
                 {
-                    if (stg.gametype == stg.GAMETYPE.ROT)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         stg.vib_right = 0.4f + ((300 - boss.deadcnt) * 0.002f);
                         stg.vib_left = 0.4f + ((300 - boss.deadcnt) * 0.002f);
@@ -673,7 +673,7 @@ namespace _3DSTG
                 }
                 if (boss.deadcnt % 20 == 10)
                 {
-                    if (stg.gametype == stg.GAMETYPE.ROT)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         stg.vib_right = 0.4f + ((300 - boss.deadcnt) * 0.002f);
                         stg.vib_left = 0.6f + ((300 - boss.deadcnt) * 0.002f);
@@ -714,7 +714,7 @@ namespace _3DSTG
                     }
                 }
 
-                if (stg.gametype == stg.GAMETYPE.ROT)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // The boss explosion plays 20 frames after each mode's death sequence starts
                     // (290 to 270, or 190 to 170).

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using MSG = stg.message0;
 
 namespace _3DSTG
 {
@@ -462,7 +461,7 @@ namespace _3DSTG
                                 // centre.
                                 stg.camera.blurx = bpos.X / 1280.0f;
                                 stg.camera.blury = bpos.Y / 720.0f;
-                                if (stg.gametype == stg.GAMETYPE.STORY)
+                                if (stg.gametype == stg.GAMETYPE.ARCADE)
                                 {
                                     // Story score is (20000 - life) * 0.2, truncated, then times
                                     // itemgetcnt. life is 0 or less here, so the overkill adds a
@@ -529,7 +528,7 @@ namespace _3DSTG
                         if (stg.gsys.rankcount < 0) { stg.gsys.rankcount = 0; }
                         stg.gsys.itemgetcnt -= 20;
                         if (stg.gsys.itemgetcnt < 0) { stg.gsys.itemgetcnt = 0; }
-                        if (stg.gametype == stg.GAMETYPE.STORY) { stg.itm.createmissmessage(0); }
+                        if (stg.gametype == stg.GAMETYPE.ARCADE) { stg.itm.createmissmessage(0); }
                         // The bomb gauge loses 100 only while below 10000, so a gauge at 10000 or
                         // more is left alone. The result is clamped at 0.
                         if (stg.gsys.gauge_bomb < 10000) {
@@ -643,7 +642,7 @@ namespace _3DSTG
                         }
                     }
                 }
-                else if (stg.stagewarpcnt > 0 && stg.gametype == stg.GAMETYPE.STORY)
+                else if (stg.stagewarpcnt > 0 && stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // The warp sweep clears bullets right of 1380 - (100 - stagewarpcnt) * 26
                     // pixels. For example, stagewarpcnt 100 clears nothing on screen, and 50
@@ -804,7 +803,7 @@ namespace _3DSTG
             // Rank is stg.gsys.rank in story mode and the wave digit in endless mode, and 0 in any
             // other mode. It is capped at 10.
             int rank = 0;
-            if (stg.gametype == stg.GAMETYPE.STORY)
+            if (stg.gametype == stg.GAMETYPE.ARCADE)
             {
                 rank = stg.gsys.rank;
             }
@@ -829,7 +828,7 @@ namespace _3DSTG
                             aim = enemy.jikiaim;
                             aim = Vector3.Normalize(aim);
 
-                            if (stg.gametype == stg.GAMETYPE.STORY)
+                            if (stg.gametype == stg.GAMETYPE.ARCADE)
                             {
                                 stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / 10.0f;
                             }
@@ -925,7 +924,7 @@ namespace _3DSTG
                                         aim = enemy.jikiaim;
                                         aim = Vector3.Normalize(aim);
 
-                                        if (stg.gametype == stg.GAMETYPE.STORY)
+                                        if (stg.gametype == stg.GAMETYPE.ARCADE)
                                         {
                                             stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / 5.0f;
                                         }
@@ -968,8 +967,7 @@ namespace _3DSTG
                 case 6:
                     if (enemy.cnt > 100 && enemy.cnt < 300)
                     {
-                        // % binds before /, so this tests (cnt % 30) / hyperbirth.
-                        if (enemy.cnt % 30 / stg.gsys.hyperbirth == 0)
+                        if (enemy.cnt % (30 / stg.gsys.hyperbirth) == 0)
                         {
                             for (int i = 0; i < 20; i++)
                             {
@@ -1248,7 +1246,7 @@ namespace _3DSTG
                                 {
                                     // Fixed direction along -X, not aimed at the player.
                                     aim = new Vector3(-1, 0, 0);
-                                    if (stg.gametype == stg.GAMETYPE.STORY)
+                                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                                     {
                                         stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / 6.0f;
                                     }
@@ -1347,7 +1345,7 @@ namespace _3DSTG
                                         aim = enemy.jikiaim;
                                         aim = Vector3.Normalize(aim);
 
-                                        if (stg.gametype == stg.GAMETYPE.STORY)
+                                        if (stg.gametype == stg.GAMETYPE.ARCADE)
                                         {
                                             stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / 6.0f;
                                         }
@@ -1402,7 +1400,7 @@ namespace _3DSTG
                                     aim = enemy.jikiaim;
                                     aim = Vector3.Normalize(aim);
 
-                                    if (stg.gametype == stg.GAMETYPE.STORY)
+                                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                                     {
                                         stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / 6;
                                     }
@@ -1447,7 +1445,7 @@ namespace _3DSTG
         {
             int rank = 0;
 
-            if (stg.gametype == stg.GAMETYPE.STORY)
+            if (stg.gametype == stg.GAMETYPE.ARCADE)
             {
                 rank = boss.type;
             }
@@ -1474,7 +1472,7 @@ namespace _3DSTG
                                 q0 = Quaternion.CreateFromAxisAngle(aim2, MathHelper.ToRadians(i * 5 - 25));
                                 aim = Vector3.Transform(aim, q0);
                                 aim = Vector3.Normalize(aim);
-                                if (stg.gametype == stg.GAMETYPE.STORY)
+                                if (stg.gametype == stg.GAMETYPE.ARCADE)
                                 {
                                     stg.ebm.ebullet[stg.ebaddpt].rotmove = aim / (4.0f - boss.type * 0.5f);
                                 }

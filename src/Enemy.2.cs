@@ -146,7 +146,7 @@ namespace _3DSTG
                 stg.saveData.jissekiflag[6] = true;
             }
             //ノーマルモードで5以上になった
-            if (stg.gametype == stg.GAMETYPE.NORMAL)
+            if (stg.gametype == stg.GAMETYPE.ARCADE)
             {
                 if (!stg.saveData.jissekiflag[7] && stg.saveData.jisseki[7] >= 5)
                 {

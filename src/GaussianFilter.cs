@@ -9,8 +9,6 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace _3DSTG
 {
-    delegate void DrawDelegate();
-
     /// <summary>
     /// Two-pass separable blur: pass 0 blurs along X into blurXTarget, pass 1 along Y into
     /// blurXYTarget.

@@ -957,7 +957,7 @@ namespace _3DSTG
                     {
                         // Stage mode stops shooting during the boss death sequence. Endless mode
                         // does not check it.
-                        if (stg.gametype == stg.GAMETYPE.MOVESTAGE && stg.gsys.bossdeadcnt == 0)
+                        if (stg.gametype == stg.GAMETYPE.ARCADE && stg.gsys.bossdeadcnt == 0)
                         {
                             stg.jiki.shot();
                             stg.shotnow = 4;
@@ -974,7 +974,7 @@ namespace _3DSTG
                     //レーザーボタン
                     if (stg.LASER_BUTTON == 1 && stg.gsys.gauge_laser >= 5000 && stg.gsys.lasercnt == 0)
                     {
-                        if (stg.gametype == stg.GAMETYPE.MOVESTAGE && stg.gsys.bossdeadcnt == 0)
+                        if (stg.gametype == stg.GAMETYPE.ARCADE && stg.gsys.bossdeadcnt == 0)
                         {
                             stg.gsys.gauge_laser -= 5000;
                             stg.gsys.lasercnt = 25;
@@ -1042,7 +1042,7 @@ namespace _3DSTG
 
                         // Only stage mode counts uses. In other modes each bomb flips overdriver,
                         // and every second bomb shows bonus message 9 and turns it back off.
-                        if (stg.gametype == stg.GAMETYPE.MOVESTAGE)
+                        if (stg.gametype == stg.GAMETYPE.ARCADE)
                         {
                             stg.maxhyperuseon1play++;
                         }
@@ -1640,7 +1640,7 @@ namespace _3DSTG
 
 
 
-                if (stg.gametype == stg.GAMETYPE.MOVESTAGE)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     stg.transferdbdtogame((int)stg.currentstagerot, 0);//セクションは0扱い
                 }

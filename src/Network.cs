@@ -258,6 +258,7 @@ namespace _3DSTG
             try
             {
             networkSession.GamerJoined += GamerJoinedEventHandler;
+            networkSession.GamerLeft += GamerLeftEventHandler;
             networkSession.SessionEnded += SessionEndedEventHandler;
             }
             catch (Exception) { };

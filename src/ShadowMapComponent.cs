@@ -354,7 +354,7 @@ namespace _3DSTG
                                 // && binds tighter than ||, so STAGE1 always qualifies and STAGE7
                                 // only in NORMAL games.
                                 if (stg.currentstagerot == stg.ROTSTAGE.STAGE1 ||
-                                    stg.currentstagerot == stg.ROTSTAGE.STAGE7 && stg.gametype == stg.GAMETYPE.NORMAL)
+                                    stg.currentstagerot == stg.ROTSTAGE.STAGE7 && stg.gametype == stg.GAMETYPE.ARCADE)
                                 {
                                     if (mesh.Name == "sun")
                                         effect.Parameters["scroll"].SetValue(stg.stagecnt * 0.0005f);
@@ -451,8 +451,8 @@ namespace _3DSTG
                     effect.Parameters["Projection"].SetValue(projectionx);
 
                     // Scroll advances with zonecnt, at 0.0005 per zone count.
-                    if (stg.currentstagerot != stg.ROTSTAGE.STAGE6 || 
-                        stg.currentstagerot != stg.ROTSTAGE.STAGE1 || 
+                    if (stg.currentstagerot != stg.ROTSTAGE.STAGE6 && 
+                        stg.currentstagerot != stg.ROTSTAGE.STAGE1 && 
                         stg.currentstagerot != stg.ROTSTAGE.STAGE9)
                     {
                         

@@ -127,7 +127,7 @@ namespace _3DSTG															//名前空間を宣言
 										// The multiplier goes up before the score is added, so the
 										// kill that raises it is already paid at the new value.
 										stg.gsys.lasermultiply ++;
-										if (stg.saveData.showlasermultiplier && stg.gametype == stg.GAMETYPE.NORMAL) {
+										if (stg.saveData.showlasermultiplier && stg.gametype == stg.GAMETYPE.ARCADE) {
 											//倍率演出スタート
 											int sc2 = 0;
 											while (stg.efm.multidraw[sc2].life != 0) {
@@ -151,7 +151,7 @@ namespace _3DSTG															//名前空間を宣言
 											stg.efm.multidraw[sc2].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
 											stg.efm.multidraw[sc2].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
 										}
-										if (stg.gametype == stg.GAMETYPE.NORMAL) {
+										if (stg.gametype == stg.GAMETYPE.ARCADE) {
 											// Example: a multiplier of 3, an item count of 2 and
 											// an enemy value of 100 give 600.
 											stg.gsys.score += stg.gsys.lasermultiply * stg.gsys.itemgetcnt * stg.gdata.edatarot[stg.enm.enemy[ec].type,1];
@@ -181,7 +181,7 @@ namespace _3DSTG															//名前空間を宣言
 											stg.efm.multidraw[sc2].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * 0.7f;
 											stg.efm.multidraw[sc2].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * 0.7f;
 										}
-										if (stg.gametype == stg.GAMETYPE.NORMAL) {
+										if (stg.gametype == stg.GAMETYPE.ARCADE) {
 											stg.gsys.score += stg.gsys.itemgetcnt * stg.gdata.edatarot[stg.enm.enemy[ec].type,1];
 										} else {
 											stg.gsys.score += 200 * stg.gdata.edatarot[stg.enm.enemy[ec].type,1];
@@ -261,7 +261,7 @@ namespace _3DSTG															//名前空間を宣言
 									// on a 1280x720 screen.
 									stg.camera.blurx = bpos.X / 1280;
 									stg.camera.blury = bpos.Y / 720;
-									if (stg.gametype == stg.GAMETYPE.NORMAL) {
+									if (stg.gametype == stg.GAMETYPE.ARCADE) {
 										stg.gsys.score += stg.gdata.bdatarot[stg.bsm.boss[bc].type,1] * stg.gsys.itemgetcnt;
 									} else {
 										// Endless mode reads the boss value from the row five past

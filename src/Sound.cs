@@ -229,7 +229,7 @@ namespace _3DSTG
             }
             if (stg.gamemode == stg.GAMEMODE.INGAME)
             {
-                if (stg.gametype == stg.GAMETYPE.STORY)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                    bgm = soundBank.GetCue("stage1");
                 }

@@ -328,7 +328,7 @@ namespace _3DSTG
                 if (stg.gsys.hypercnt > 0)
                 {
                     float scalexx = 1.7f;
-                    if (stg.gametype == stg.GAMETYPE.MAIN)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         // Past the threshold, the scale is 0.63 per count of excess. For example,
                         // 2 over gives 1.26 and 3 over gives 1.89. At or below the threshold it
@@ -357,7 +357,7 @@ namespace _3DSTG
                     }
                 }
             }
-                if (stg.saveData.showrank && stg.gametype == stg.GAMETYPE.MAIN)
+                if (stg.saveData.showrank && stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // This clamps the game state itself to 4999. The dial shows only the part
                     // within the current thousand: 999 / 33 = 30 segments of 12°, which is a full
@@ -514,7 +514,7 @@ namespace _3DSTG
                                 }
                             }
                         }
-                        else if (stg.gametype == stg.GAMETYPE.MAIN || stg.ebm.ebullet[i].pic == 2)
+                        else if (stg.gametype == stg.GAMETYPE.ARCADE || stg.ebm.ebullet[i].pic == 2)
                         {
                             if (stg.ebm.ebullet[i].cnt < stg.ebm.ebullet[i].deadcnt - 20)
                             {

@@ -323,7 +323,7 @@ namespace _3DSTG
 
             // Boot screen. Input is ignored for the first 10 frames so that a press carried over
             // from startup does not skip it.
-            if (stg.gamemode == stg.GAMEMODE.BOOT)
+            if (stg.gamemode == stg.GAMEMODE.DEVLOGO)
             {
                 stg.gamemodecnt++;
 
@@ -427,7 +427,7 @@ namespace _3DSTG
 
                     if (stg.pad.A == 1)
                     {
-                        if (cursor == MENU.ARCADESTART)
+                        if (cursor == MENU.GAMESTART)
                         {
                             // The game starts 99 frames later, when the countdown reaches 1.
                             // Meanwhile the camera blur and shake run as the lead-in.
@@ -1968,7 +1968,7 @@ namespace _3DSTG
             // storage is ready.
             if (stg.gamemode != stg.GAMEMODE.PRETITLE)
             {
-                if (stg.gamemode != stg.GAMEMODE.BOOT)
+                if (stg.gamemode != stg.GAMEMODE.DEVLOGO)
                 {
                     stg.jisseki.update();
                 }

@@ -21,7 +21,7 @@ namespace _3DSTG
                 // * myspace.
                 this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
-            if (x > 0 && this.stg.gamemodecnt % 50 > 20)
+            if (x > 0 && stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
@@ -31,11 +31,11 @@ namespace _3DSTG
         /// </summary>
         public void drawarrow2(int x)
         {
-            if (x < 600 && this.stg.gamemodecnt % 50 > 20)
+            if (x < 600 && stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
-            if (x > 0 && this.stg.gamemodecnt % 50 > 20)
+            if (x > 0 && stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
@@ -46,11 +46,11 @@ namespace _3DSTG
         /// </summary>
         public void drawarrow3(bool x)
         {
-            if (!x && this.stg.gamemodecnt % 50 > 20)
+            if (!x && stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
-            if (x && this.stg.gamemodecnt % 50 > 20)
+            if (x && stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 205), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
@@ -59,7 +59,7 @@ namespace _3DSTG
         {
             if (!x)
             {
-                if (this.stg.gamemodecnt % 50 > 20)
+                if (stg.gamemodecnt % 50 > 20)
                 {
                     this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
                     // This early return only skips the empty else branch, so the method behaves
@@ -67,7 +67,7 @@ namespace _3DSTG
                     return;
                 }
             }
-            else if (this.stg.gamemodecnt % 50 > 20)
+            else if (stg.gamemodecnt % 50 > 20)
             {
                 this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }

@@ -1,5 +1,4 @@
 using System;
-using PELRALOR;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
@@ -8,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using Microsoft.Xna.Framework.Input.Touch;
 
 namespace _3DSTG
 {
@@ -185,7 +183,7 @@ namespace _3DSTG
                     drawfont(0, chr_LANGUAGE, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
                     // The language row uses drawarrow3 with a bool, unlike the numeric rows, which
                     // use drawarrow with an int.
-                    if (optioncursor == OPTIONMENU.JAPANESE)
+                    if (optioncursor == OPTIONMENU.LANGUAGE)
                     {
                         drawarrow3(stg.japanese);
                     }
@@ -952,7 +950,7 @@ namespace _3DSTG
                     drawfont(0, chr_SOUNDROOM, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1,false);
                     drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)soundcursor * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
                     drawfont(0, chr_SOUNDTITLE, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    if (soundcursor == SOUNDMENU.SELECT)
+                    if (soundcursor == SOUNDMENU.SOUND)
                     {
                         if (stg.gamemodecnt % 50 > 20)
                         {

@@ -19,7 +19,7 @@ namespace _3DSTG
             sin = (float)Math.Sin( MathHelper.ToRadians((int)(stg.gamecnt * 10)));
             GraphicsDevice.SetRenderTarget(0, stg.mainrendertarget);
             spriteBatch.Begin();
-            if (stg.gamemode == stg.GAMEMODE.PRETITLE)
+            if (stg.gamemode == stg.GAMEMODE.DEVLOGO)
             {
                 GraphicsDevice.Clear(Color.Black);
                 spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 0));
@@ -233,7 +233,7 @@ namespace _3DSTG
 
             if (stg.gamemode == stg.GAMEMODE.GAMEOVER)
             {
-                if (stg.gametype == stg.GAMETYPE.STAGELIMITED)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // The white backdrop reaches full opacity after 50 counts. Each statistic row
                     // then appears 30 counts after the previous one.
@@ -348,7 +348,7 @@ namespace _3DSTG
                 // The screen fades to black while gameoverfinishcnt counts down from above 30. At
                 // 60 the alpha is about 0.01, at 31 about 0.97, and the countdown stops once it
                 // reaches 30.
-                if (stg.gametype == stg.GAMETYPE.STAGELIMITED && gameoverfinishcnt > 30)
+                if (stg.gametype == stg.GAMETYPE.ARCADE && gameoverfinishcnt > 30)
                 {
                     gameoverfinishcnt--;
                     spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 1 - (gameoverfinishcnt - 30) * 0.033f));
@@ -431,7 +431,7 @@ namespace _3DSTG
                 }
                 else if (soundroom)
                 {
-                    if (soundcursor == INDEXBANKMENU.PLAY)
+                    if (soundcursor == SOUNDMENU.SOUND)
                     {
                         draw_A_BUTTON(new Vector2(830, 660));
                         drawfont(0, chr_PLAY, new Vector2(850, 680), 22, mfontsize, Color.White, 1, false);

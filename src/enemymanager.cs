@@ -170,7 +170,7 @@ namespace _3DSTG
                 if (stg.gsys.rankcount < 0) stg.gsys.rankcount = 0;
                 stg.gsys.itemgetcnt -= 100;
                 if (stg.gsys.itemgetcnt < 0) stg.gsys.itemgetcnt = 0;
-                if (stg.gametype == stg.GAMETYPE.NORMAL) stg.itm.createmissmessage(1);
+                if (stg.gametype == stg.GAMETYPE.ARCADE) stg.itm.createmissmessage(1);
                 // The bomb gauge is only reduced while it is below 10000, so a gauge at or above
                 // 10000 keeps its value through a hit.
                 if (stg.gsys.gauge_bomb < 10000) stg.gsys.gauge_bomb -= 100;
@@ -242,7 +242,7 @@ namespace _3DSTG
             //*****************************
             if(enemy.deadcnt>0)
             {
-                if (stg.gametype == stg.GAMETYPE.NORMAL)
+                if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {
                     // Types 0..2 are the small enemies (see returnzako). Larger types use a window
                     // that starts 4 frames earlier and drop objects every second frame instead of
@@ -254,7 +254,7 @@ namespace _3DSTG
                             if (stg.gsys.hypercnt > 0 && enemy.deadcnt % 2 == 1) stg.CreateGameObjects_item(enemy.pos);
                             if (enemy.deadcnt % 2 == 0) stg.CreateGameObjects_item(enemy.pos);
                         }
-                        if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0)  stg.CreateGameObjects(enemy.pos);
+                        if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0)  stg.CreateGameObjects(enemy.pos, 0);
                     }
                     else
                     {
@@ -263,7 +263,7 @@ namespace _3DSTG
                             if (stg.gsys.hypercnt > 0 && enemy.deadcnt % 2 == 1) stg.CreateGameObjects_item(enemy.pos);
                             if (enemy.deadcnt % 2 == 0) stg.CreateGameObjects_item(enemy.pos);
                         }
-                        if (enemy.deadcnt > 20 && enemy.deadcnt % 2 == 0) stg.CreateGameObjects(enemy.pos);
+                        if (enemy.deadcnt > 20 && enemy.deadcnt % 2 == 0) stg.CreateGameObjects(enemy.pos, 0);
                     }
                 }
                 else  //*** ENDLESS
@@ -284,11 +284,11 @@ namespace _3DSTG
                             // small types and every 5th frame for larger ones.
                             if (stg.gsys.wave > 50)
                             {
-                                if (enemy.deadcnt > 20 && enemy.deadcnt % 6 == 0) stg.CreateGameObjects(enemy.pos);    //**6
+                                if (enemy.deadcnt > 20 && enemy.deadcnt % 6 == 0) stg.CreateGameObjects(enemy.pos, 0);    //**6
                             }
                             else
                             {
-                                if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0) stg.CreateGameObjects(enemy.pos);
+                                if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0) stg.CreateGameObjects(enemy.pos, 0);
                             }
                         }
                         else
@@ -300,11 +300,11 @@ namespace _3DSTG
                             }
                             if (stg.gsys.wave > 50)
                             {
-                                if (enemy.deadcnt > 20 && enemy.deadcnt % 5 == 0) stg.CreateGameObjects(enemy.pos);   //**5
+                                if (enemy.deadcnt > 20 && enemy.deadcnt % 5 == 0) stg.CreateGameObjects(enemy.pos, 0);   //**5
                             }
                             else
                             {
-                                if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0) stg.CreateGameObjects(enemy.pos);
+                                if (enemy.deadcnt > 20 && enemy.deadcnt % 3 == 0) stg.CreateGameObjects(enemy.pos, 0);
                             }
                         }
                     }
@@ -516,7 +516,7 @@ namespace _3DSTG
             Vector3 pos=Vector3.Zero;
 
             int level=0;
-            if (stg.gametype == stg.GAMETYPE.NORMAL) level = stg.gsys.rank;
+            if (stg.gametype == stg.GAMETYPE.ARCADE) level = stg.gsys.rank;
             if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavedicimal;
             // Difficulty is clamped to 1..10. In the line layouts the step is 2 + (5-level)*0.25:
             // level 1 gives 3.0, level 5 gives 2.0, and level 10 gives 0.75, so harder play packs
@@ -620,7 +620,7 @@ namespace _3DSTG
                 }
             }
 
-            if (stg.gametype == stg.GAMETYPE.NORMAL)
+            if (stg.gametype == stg.GAMETYPE.ARCADE)
             {
                 if (stg.currentstagerot == stg.ROTSTAGE.STAGE1)
                 {
@@ -1215,7 +1215,7 @@ namespace _3DSTG
         public void movefunc(Enemy enemy)
         {
             int level = 0;
-            if (stg.gametype == stg.GAMETYPE.NORMAL) level = stg.gsys.rank;
+            if (stg.gametype == stg.GAMETYPE.ARCADE) level = stg.gsys.rank;
             if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavedicimal;
             if (level > 10) level = 10;
 

@@ -795,8 +795,8 @@ namespace _3DSTG
         }
 
         /// <summary>
-        /// Steps the bloom debug view by i and clamps it between FinalResult and ToneCurve. This
-        /// relies on those being the end values of the enum.
+        /// Steps the bloom debug view by i and wraps it around between ToneCurve and FinalResult.
+        /// This relies on those being the end values of the enum.
         /// </summary>
         public void changebloombuffer(int i)
         {
@@ -806,7 +806,7 @@ namespace _3DSTG
             {
                 stg.bloom.ShowBuffer = BloomComponent.IntermediateBuffer.FinalResult;
             }
-            if (stg.bloom.ShowBuffer > BloomComponent.IntermediateBuffer.ToneCurve)
+            if (stg.bloom.ShowBuffer > BloomComponent.IntermediateBuffer.FinalResult)
             {
                 stg.bloom.ShowBuffer = BloomComponent.IntermediateBuffer.ToneCurve;
             }

@@ -12,7 +12,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using XSIXNARuntime;
 using DebugSample;
-using DemoTypes;
 
 namespace _3DSTG
 {
@@ -853,9 +852,12 @@ namespace _3DSTG
             Components.Add(debugmenu);
             Components.Add(spritedraw);
             Components.Add(userinterface);
+
+            SignedInGamer.SignedIn += new EventHandler<SignedInEventArgs>(GamerSignedIn);
+            SignedInGamer.SignedOut += new EventHandler<SignedOutEventArgs>(GamerSignedOut);
         }
 
-        private void GamerSignedIn(object sender, SignedOutEventArgs e)
+        private void GamerSignedIn(object sender, SignedInEventArgs e)
         {
             // Gets the profile  
             if (profile == null)
@@ -864,11 +866,11 @@ namespace _3DSTG
 
             }
 
-            // Appends the region to any earlier text. The sign-out handler clears it.
-            regiontext += profile.Region;
+            // Replaces the region text, as Network does. The sign-out handler clears it.
+            regiontext = profile.Region.ToString();
         }
 
-        private void GamerSignedOut(object sender, SignedInEventArgs e)
+        private void GamerSignedOut(object sender, SignedOutEventArgs e)
         {
             profile = null;
             regiontext = "";
@@ -1761,9 +1763,9 @@ namespace _3DSTG
                     if (gametype == GAMETYPE.ARCADE)
                     {
                         // Forces a collection on one chosen frame near a stage's end, so the pause
-                        // falls at a quiet moment. The frame is one step before the stage4
-                        // duration.
-                        if (stagecnt + 1 == stageduration[(int)currentstagerot] && currentstagerot == ROTSTAGE.STAGE4)
+                        // falls at a quiet moment. The frame is one step before stage4 ends,
+                        // where the next stage's duration begins.
+                        if (stagecnt + 1 == stageduration[(int)currentstagerot + 1] && currentstagerot == ROTSTAGE.STAGE4)
                             GC.Collect();
                     }
                     else if (stg.stagewarpcnt == 50 && stg.gsys.wave % 5 == 1)
@@ -1789,7 +1791,7 @@ namespace _3DSTG
                     {
                         // Collects two frames before the end of stage3 or stage6, a different
                         // frame from itemthread's.
-                        if (stagecnt + 2 == stageduration[(int)currentstagerot] && (currentstagerot == ROTSTAGE.STAGE3 || currentstagerot == ROTSTAGE.STAGE6))
+                        if (stagecnt + 2 == stageduration[(int)currentstagerot + 1] && (currentstagerot == ROTSTAGE.STAGE3 || currentstagerot == ROTSTAGE.STAGE6))
                             GC.Collect();
                     }
                     else if (stg.stagewarpcnt == 50 && stg.gsys.wave % 5 == 0)
