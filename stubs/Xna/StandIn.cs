@@ -22,7 +22,7 @@ namespace Microsoft.Xna.Framework
         public static readonly HashSet<string> KeysHeld = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         static readonly Queue<KeyValuePair<string[], string[]>> frames = new Queue<KeyValuePair<string[], string[]>>();
-        static readonly List<string> textures = new List<string>();
+        static readonly SortedSet<string> textures = new SortedSet<string>(StringComparer.Ordinal);
         static readonly List<string> strings = new List<string>();
         static string lastLine;
         static readonly object gate = new object();
@@ -99,7 +99,6 @@ namespace Microsoft.Xna.Framework
         {
             lock (gate)
             {
-                textures.Sort(StringComparer.Ordinal);
                 List<string> all = new List<string>(textures);
                 all.AddRange(strings);
                 string line = string.Join(", ", all);
