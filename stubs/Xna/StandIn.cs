@@ -33,7 +33,17 @@ namespace Microsoft.Xna.Framework
             while (frames.Count == 0)
             {
                 string line = Input.ReadLine();
-                if (line == null) return false;
+                if (line == null)
+                {
+                    // The end of standard input ends the program, as when a console closes; a test's
+                    // own input only ends the run.
+                    if (Input == Console.In)
+                    {
+                        Output.Flush();
+                        Environment.Exit(0);
+                    }
+                    return false;
+                }
                 Parse(line);
             }
             KeyValuePair<string[], string[]> f = frames.Dequeue();
