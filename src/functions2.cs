@@ -134,11 +134,11 @@ namespace _3DSTG
                 // 重複データの削除
                 for (int j = 0; j < stg.scorelist_short_global.Count; j++)
                 {
-                    for (int m = 0; m < stg.scorelist_short_global.Count; m++)
+                    for (int m = j + 1; m < stg.scorelist_short_global.Count; m++)
                     {
                         if (j != m && stg.scorelist_short_global[j].gamertag == stg.scorelist_short_global[m].gamertag)
                         {
-                            stg.scorelist_short_global.RemoveAt(m);
+                            stg.scorelist_short_global.RemoveAt(m--);
                         }
                     }
                 }
@@ -176,11 +176,11 @@ namespace _3DSTG
             // 重複データの削除
             for (int j = 0; j < stg.scorelist_short_global.Count; j++)
             {
-                for (int m = 0; m < stg.scorelist_short_global.Count; m++)
+                for (int m = j + 1; m < stg.scorelist_short_global.Count; m++)
                 {
                     if (j != m && stg.scorelist_short_global[j].gamertag == stg.scorelist_short_global[m].gamertag)
                     {
-                        stg.scorelist_short_global.RemoveAt(m);
+                        stg.scorelist_short_global.RemoveAt(m--);
                     }
                 }
             }
@@ -259,11 +259,11 @@ namespace _3DSTG
                 // 重複データの削除
                 for (int j = 0; j < stg.scorelist_infinite_global.Count; j++)
                 {
-                    for (int m = 0; m < stg.scorelist_infinite_global.Count; m++)
+                    for (int m = j + 1; m < stg.scorelist_infinite_global.Count; m++)
                     {
                         if (j != m && stg.scorelist_infinite_global[j].gamertag == stg.scorelist_infinite_global[m].gamertag)
                         {
-                            stg.scorelist_infinite_global.RemoveAt(m);
+                            stg.scorelist_infinite_global.RemoveAt(m--);
                         }
                     }
                 }
@@ -303,11 +303,11 @@ namespace _3DSTG
             // 重複データの削除
             for (int j = 0; j < stg.scorelist_infinite_global.Count; j++)
             {
-                for (int m = 0; m < stg.scorelist_infinite_global.Count; m++)
+                for (int m = j + 1; m < stg.scorelist_infinite_global.Count; m++)
                 {
                     if (j != m && stg.scorelist_infinite_global[j].gamertag == stg.scorelist_infinite_global[m].gamertag)
                     {
-                        stg.scorelist_infinite_global.RemoveAt(m);
+                        stg.scorelist_infinite_global.RemoveAt(m--);
                     }
                 }
             }

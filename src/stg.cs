@@ -1848,8 +1848,8 @@ namespace _3DSTG
             multithreadrun = false;
         }
         /// <summary>
-        /// Runs once, not in a loop. A save happens only if threadcntsave is already 1 when the
-        /// thread starts.
+        /// Runs once, not in a loop. The main thread sets threadcntsave to 1 before it starts
+        /// the thread.
         /// </summary>
         void savethread()
         {
@@ -2223,6 +2223,7 @@ namespace _3DSTG
                         storagemessagecnt = 60;
                         ThreadStart e1 = new ThreadStart(savethread);
                         Thread t5 = new Thread(e1);
+                        threadcntsave = 1;
                         t5.Start();
                         multithreadrunsave = true;
 

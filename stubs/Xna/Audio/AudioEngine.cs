@@ -50,11 +50,6 @@ namespace Microsoft.Xna.Framework.Audio
             return new Cue(name);
         }
 
-        public void PlayCue(string name)
-        {
-            new Cue(name).Play();
-        }
-
         public void PlayCue(string name, AudioListener listener, AudioEmitter emitter)
         {
             new Cue(name).Play();

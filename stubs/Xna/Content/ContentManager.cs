@@ -24,7 +24,7 @@ namespace Microsoft.Xna.Framework.Content
             RootDirectory = rootDirectory;
         }
 
-        public IServiceProvider ServiceProvider { get; private set; }
+        internal IServiceProvider ServiceProvider { get; private set; }
         public string RootDirectory { get; set; }
 
         public virtual T Load<T>(string assetName)

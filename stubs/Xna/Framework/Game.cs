@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -59,6 +60,9 @@ namespace Microsoft.Xna.Framework
                     EndDraw();
                 }
                 StandIn.EndFrame();
+                // A console waits for the display here; the short sleep gives the game's worker
+                // threads their turn in the frame, as that wait does.
+                Thread.Sleep(1);
             }
         }
 
