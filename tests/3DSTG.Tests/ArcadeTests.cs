@@ -52,6 +52,8 @@ namespace _3DSTG.Tests
         public void HeldShotKillsEnemiesRaisesScoreAndDropsItems()
         {
             stg game = StartArcade();
+            // A kill scores its value times the multiplier items taken, which a run starts without.
+            stg.gsys.itemgetcnt = 10;
             int maxShots = 0, maxItems = 0;
             string trace = ShootUntil(game, () =>
             {
