@@ -30,18 +30,31 @@ namespace _3DSTG.Tests
             Play.Run(game, "wait 1");
             Assert.NotEqual(shaken, stg.camera.view);
 
-            Play.Run(game, "wait 60");
-            Assert.Equal(0, stg.camera.quakecnt);
-            Matrix still = stg.camera.view;
-            Play.Run(game, "wait 1");
-            Assert.Equal(still, stg.camera.view);
+            // The shake counts down; once two frames in a row start with none, the view holds
+            // still (later kills may shake it again, so this looks for the first such pair).
+            int quiet = 0;
+            Matrix last = stg.camera.view;
+            for (int i = 0; i < 300 && quiet < 3; i++)
+            {
+                Play.Run(game, "wait 1");
+                quiet = stg.camera.quakecnt == 0 ? quiet + 1 : 0;
+                if (quiet == 3) Assert.Equal(last, stg.camera.view);
+                last = stg.camera.view;
+            }
+            Assert.Equal(3, quiet);
 
-            AssertOnProjection(stg.jiki.spos, stg.jiki.rotpos);
+            // Screen positions of the ship, and of the enemies and bullets once some are on screen.
             int enemies = 0, bullets = 0;
-            foreach (Enemy e in stg.enm.enemy)
-                if (e.alive != 0 && e.life > 0 && e.framein && e.cnt > 2) { AssertOnProjection(e.spos, e.pos); enemies++; }
-            foreach (Ebullet b in stg.ebm.ebullet)
-                if (b.life > 0) { AssertOnProjection(b.spos, b.pos); bullets++; }
+            for (int i = 0; i < 300 && (enemies == 0 || bullets == 0); i++)
+            {
+                Play.Run(game, "wait 1");
+                AssertOnProjection(stg.jiki.spos, stg.jiki.rotpos);
+                enemies = bullets = 0;
+                foreach (Enemy e in stg.enm.enemy)
+                    if (e.alive != 0 && e.life > 0 && e.framein && e.cnt > 2) { AssertOnProjection(e.spos, e.pos); enemies++; }
+                foreach (Ebullet b in stg.ebm.ebullet)
+                    if (b.life > 0) { AssertOnProjection(b.spos, b.pos); bullets++; }
+            }
             Assert.True(enemies > 0);
             Assert.True(bullets > 0);
         }
