@@ -37,9 +37,12 @@ namespace _3DSTG.Tests
         }
 
         /// <summary>RANKING, Y: blocked in trial; when purchased the game joins the test's session (the second
-        /// console), sends its global tables and merges the ones it receives.</summary>
-        [Fact]
-        public void RankingExchangeSwapsGlobalTablesWithAnotherConsole()
+        /// console), sends its global tables and merges the ones it receives: all 100 blocks, or the first 10
+        /// when the host leaves early (the rest arrive blank, many rows with one empty name).</summary>
+        [Theory]
+        [InlineData(100)]
+        [InlineData(10)]
+        public void RankingExchangeSwapsGlobalTablesWithAnotherConsole(int blocks)
         {
             stg game = Play.ToTitle();
             Play.Run(game, "pad DPadDown 1\nwait 2\npad DPadDown 1\nwait 2\npad A 1\nwait 35");
@@ -72,10 +75,10 @@ namespace _3DSTG.Tests
                 Assert.Equal(stg.saveData.globalhiscore[0], reader.ReadInt32());
                 Assert.Equal(stg.saveData.globalscorename[0], reader.ReadString());
 
-                // The other console sends its 100 blocks of 10 entries (score, name, info for both tables):
+                // The other console sends its blocks of 10 entries (score, name, info for both tables):
                 // "Other" on top, the rest between the game's own entries.
                 PacketWriter writer = new PacketWriter();
-                for (int block = 0; block < 100; block++)
+                for (int block = 0; block < blocks; block++)
                 {
                     for (int i = 0; i < 10; i++)
                     {
