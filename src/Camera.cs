@@ -30,7 +30,7 @@ namespace _3DSTG
         public Matrix ypr;
         public Matrix mvpppt;
 
-        // Written by stg.DrawCamera from an animated camera model.
+        // Written by stg.DrawCamera from the camera rig's meshes (up, position, look-at).
         public Matrix cameraPositionMatrix;
         public Matrix cameraLookAtMatrix;
         public Matrix cameraUpMatrix;
@@ -87,11 +87,13 @@ namespace _3DSTG
 
         /// <summary>
         /// Called once in LoadContent, after the rig has been read into stg.Position and
-        /// stg.Interest.
+        /// stg.Interest. stg.DrawCamera reads the rig's meshes into the three camera matrices;
+        /// the up mesh gives the view's up direction.
         /// </summary>
         public void load(ContentManager content)
         {
-            cameraPosition = stg.Position;
+            stg.DrawCamera(stg.LightsAndCam.CrosswalkModel);
+            cameraPosition = cameraPositionMatrix.Translation;
             reset();
         }
 
@@ -134,10 +136,12 @@ namespace _3DSTG
                 quake = new Vector3(stg.getrndfminus(), stg.getrndfminus(), 0) * (quakepower * stg.saveData.camerafx);
             }
 
+            Vector3 up = Vector3.Normalize(cameraUpMatrix.Translation - cameraPositionMatrix.Translation);
+
             world = Matrix.Identity;
             gamematrix = Matrix.Identity;
-            view2 = Matrix.CreateLookAt(eye + quake, lookatpos + quake, Vector3.Up);
-            view = Matrix.CreateLookAt(Vector3.Transform(eye + quake, ypr), Vector3.Transform(lookatpos + quake, ypr), Vector3.TransformNormal(Vector3.Up, ypr));
+            view2 = Matrix.CreateLookAt(eye + quake, lookatpos + quake, up);
+            view = Matrix.CreateLookAt(Vector3.Transform(eye + quake, ypr), Vector3.Transform(lookatpos + quake, ypr), Vector3.TransformNormal(up, ypr));
             projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(perspectiveratio), aspectRatio, 0.1f, 3000f);
 
             xsiCameraLookAtPositionrot = Vector3.Transform(lookatpos, ypr);
