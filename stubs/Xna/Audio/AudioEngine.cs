@@ -63,7 +63,7 @@ namespace Microsoft.Xna.Framework.Audio
             Name = name;
         }
 
-        public string Name { get; }
+        internal string Name { get; }
 
         public void SetVolume(float volume)
         {

@@ -9,7 +9,7 @@ namespace Microsoft.Xna.Framework.Audio
             Name = name;
         }
 
-        public string Name { get; }
+        internal string Name { get; }
         public bool IsPlaying { get; private set; }
         public bool IsPaused { get; private set; }
         public bool IsStopped { get; private set; }
@@ -45,7 +45,6 @@ namespace Microsoft.Xna.Framework.Audio
 
     public enum AudioStopOptions
     {
-        AsAuthored,
         Immediate,
     }
 

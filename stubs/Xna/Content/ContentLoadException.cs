@@ -3,19 +3,10 @@ using System;
 
 namespace Microsoft.Xna.Framework.Content
 {
-    public class ContentLoadException : Exception
+    internal class ContentLoadException : Exception
     {
-        public ContentLoadException()
-        {
-        }
-
         public ContentLoadException(string message)
             : base(message)
-        {
-        }
-
-        public ContentLoadException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework.Content
         {
         }
 
-        public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
+        internal ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
             ServiceProvider = serviceProvider;
             RootDirectory = rootDirectory;

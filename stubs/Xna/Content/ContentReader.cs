@@ -13,6 +13,6 @@ namespace Microsoft.Xna.Framework.Content
         }
 
         public ContentManager ContentManager { get; private set; }
-        public string AssetName { get; private set; }
+        internal string AssetName { get; private set; }
     }
 }

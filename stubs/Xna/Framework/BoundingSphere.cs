@@ -1,12 +1,12 @@
-// Stand-in for XNA 3.1: BoundingSphere, stores Center and Radius (public fields).
+// Stand-in for XNA 3.1: BoundingSphere, stores Center (public) and Radius (fields).
 namespace Microsoft.Xna.Framework
 {
     public struct BoundingSphere
     {
         public Vector3 Center;
-        public float Radius;
+        internal float Radius;
 
-        public BoundingSphere(Vector3 center, float radius)
+        internal BoundingSphere(Vector3 center, float radius)
         {
             Center = center;
             Radius = radius;

@@ -37,7 +37,7 @@ namespace Microsoft.Xna.Framework
         }
         public bool IsFixedTimeStep { get; set; }
         public bool IsMouseVisible { get; set; }
-        public TimeSpan TargetElapsedTime { get; set; }
+        internal TimeSpan TargetElapsedTime { get; set; }
 
         public void Run()
         {

@@ -10,7 +10,7 @@ namespace Microsoft.Xna.Framework
 
     public class GameComponent : IGameComponent
     {
-        public GameComponent(Game game)
+        internal GameComponent(Game game)
         {
             Game = game;
             Enabled = true;
@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework
 
         public Game Game { get; private set; }
         public bool Enabled { get; set; }
-        public int UpdateOrder { get; set; }
+        internal int UpdateOrder { get; set; }
 
         public virtual void Initialize()
         {

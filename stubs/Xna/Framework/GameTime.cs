@@ -12,6 +12,6 @@ namespace Microsoft.Xna.Framework
         }
 
         public TimeSpan ElapsedGameTime { get; private set; }
-        public TimeSpan TotalGameTime { get; private set; }
+        internal TimeSpan TotalGameTime { get; private set; }
     }
 }

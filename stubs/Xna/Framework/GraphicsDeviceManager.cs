@@ -17,12 +17,7 @@ namespace Microsoft.Xna.Framework
 
     public class PreparingDeviceSettingsEventArgs : EventArgs
     {
-        public PreparingDeviceSettingsEventArgs(GraphicsDeviceInformation graphicsDeviceInformation)
-        {
-            GraphicsDeviceInformation = graphicsDeviceInformation;
-        }
-
-        public GraphicsDeviceInformation GraphicsDeviceInformation { get; private set; }
+        public GraphicsDeviceInformation GraphicsDeviceInformation { get; }
     }
 
     public class GraphicsDeviceManager : IGraphicsDeviceManager

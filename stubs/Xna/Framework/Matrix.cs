@@ -6,12 +6,12 @@ namespace Microsoft.Xna.Framework
 {
     public struct Matrix
     {
-        public float M11, M12, M13, M14;
-        public float M21, M22, M23, M24;
-        public float M31, M32, M33, M34;
-        public float M41, M42, M43, M44;
+        internal float M11, M12, M13, M14;
+        internal float M21, M22; public float M23; internal float M24;
+        internal float M31, M32, M33, M34;
+        internal float M41, M42, M43, M44;
 
-        public Matrix(
+        internal Matrix(
             float m11, float m12, float m13, float m14,
             float m21, float m22, float m23, float m24,
             float m31, float m32, float m33, float m34,

@@ -4,8 +4,6 @@ namespace Microsoft.Xna.Framework
     public enum PlayerIndex
     {
         One = 0,
-        Two = 1,
-        Three = 2,
         Four = 3,
     }
 }

@@ -5,10 +5,10 @@ namespace Microsoft.Xna.Framework
 {
     public struct Quaternion
     {
-        public float X;
-        public float Y;
-        public float Z;
-        public float W;
+        internal float X;
+        internal float Y;
+        internal float Z;
+        internal float W;
 
         // axis is taken as unit length; rotation is right-handed (counterclockwise looking down the axis)
         public static Quaternion CreateFromAxisAngle(Vector3 axis, float angle)

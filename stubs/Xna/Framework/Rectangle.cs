@@ -1,12 +1,12 @@
-// Stand-in for XNA 3.1: Rectangle, stores X, Y, Width, Height (public fields).
+// Stand-in for XNA 3.1: Rectangle, stores X, Y, Width, Height (fields).
 namespace Microsoft.Xna.Framework
 {
     public struct Rectangle
     {
-        public int X;
-        public int Y;
-        public int Width;
-        public int Height;
+        internal int X;
+        internal int Y;
+        internal int Width;
+        internal int Height;
 
         public Rectangle(int x, int y, int width, int height)
         {

@@ -41,7 +41,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             PlayerIndex = playerIndex;
         }
 
-        public PlayerIndex PlayerIndex { get; }
+        internal PlayerIndex PlayerIndex { get; }
         public bool IsSignedInToLive { get { return false; } }
 
         public GamerProfile GetProfile()
@@ -112,7 +112,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class SignedInEventArgs : EventArgs
     {
-        public SignedInEventArgs(SignedInGamer gamer)
+        internal SignedInEventArgs(SignedInGamer gamer)
         {
             Gamer = gamer;
         }
@@ -122,11 +122,5 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class SignedOutEventArgs : EventArgs
     {
-        public SignedOutEventArgs(SignedInGamer gamer)
-        {
-            Gamer = gamer;
-        }
-
-        public SignedInGamer Gamer { get; }
     }
 }

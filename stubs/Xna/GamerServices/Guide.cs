@@ -74,22 +74,11 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public enum MessageBoxIcon
     {
-        None,
-        Error,
         Warning,
-        Alert,
     }
 
     public enum NotificationPosition
     {
-        TopLeft,
-        TopCenter,
-        TopRight,
-        CenterLeft,
-        Center,
-        CenterRight,
-        BottomLeft,
-        BottomCenter,
         BottomRight,
     }
 }

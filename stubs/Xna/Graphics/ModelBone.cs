@@ -15,9 +15,9 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         public int Index { get; private set; }
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
         /// <summary>Transform relative to the parent bone.</summary>
-        public Matrix Transform { get; set; }
+        internal Matrix Transform { get; set; }
         internal ModelBone Parent { get; private set; }
     }
 

@@ -13,7 +13,7 @@ namespace Microsoft.Xna.Framework.Graphics
             this.height = height;
         }
 
-        public string Name { get; set; }
+        internal string Name { get; set; }
         public int Width { get { return width; } }
         public int Height { get { return height; } }
 

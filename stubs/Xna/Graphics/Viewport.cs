@@ -6,14 +6,14 @@ namespace Microsoft.Xna.Framework.Graphics
         private float maxDepth;
         private bool maxDepthSet;
 
-        public int X { get; set; }
-        public int Y { get; set; }
+        internal int X { get; set; }
+        internal int Y { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
-        public float MinDepth { get; set; }
+        internal float MinDepth { get; set; }
 
         // 1 until set (a struct's fields start at 0)
-        public float MaxDepth
+        internal float MaxDepth
         {
             get { return maxDepthSet ? maxDepth : 1f; }
             set

@@ -41,7 +41,6 @@ namespace Microsoft.Xna.Framework.Input
 
     public enum Keys
     {
-        None = 0,
         Enter = 13,
         Escape = 27,
         Left = 37,

@@ -7,19 +7,12 @@ namespace Microsoft.Xna.Framework.Net
 {
     public enum NetworkSessionType
     {
-        Local,
-        SystemLink,
         PlayerMatch,
-        Ranked,
     }
 
     public enum SendDataOptions
     {
-        None = 0,
-        Reliable = 1,
-        InOrder = 2,
         ReliableInOrder = 3,
-        Chat = 4,
     }
 
     public class NetworkSessionProperties

@@ -69,7 +69,6 @@ namespace Microsoft.Xna.Framework.Net
 
         public GamerCollection<NetworkGamer> AllGamers { get; }
         public GamerCollection<LocalNetworkGamer> LocalGamers { get; }
-        public bool IsHost { get { return local.IsHost; } }
 
         public event EventHandler<GamerJoinedEventArgs> GamerJoined;
         public event EventHandler<GamerLeftEventArgs> GamerLeft;

@@ -9,9 +9,6 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
-        /// <summary>Bytes written since the last send.</summary>
-        public int Length { get { Flush(); return (int)BaseStream.Length; } }
-
         /// <summary>The bytes written so far; the writer starts empty again.</summary>
         internal byte[] TakeBytes()
         {
@@ -28,9 +25,6 @@ namespace Microsoft.Xna.Framework.Net
         public PacketReader() : base(new MemoryStream())
         {
         }
-
-        /// <summary>Length of the packet last received.</summary>
-        public int Length { get { return (int)BaseStream.Length; } }
 
         internal void Load(byte[] packet)
         {
