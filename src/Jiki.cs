@@ -36,14 +36,12 @@ namespace _3DSTG
 			role = 0;
 		}
 		/// <summary>
-		/// Every in-game frame: the invincible time runs down to 0, and rotpos and spos follow
-		/// the stage rotation and camera like every other object.
+		/// Every in-game frame: the invincible time runs down to 0. rotpos and spos were worked
+		/// out this frame by collisioncheck.
 		/// </summary>
 		public void update()
 		{
 			if (invincible > 0) invincible--;
-			rotpos = Vector3.Transform(pos, stg.camera.ypr);
-			spos = stg.camera.viewport.Project(rotpos, stg.projection, stg.view, stg.camera.gamematrix);
 		}
 		/// <summary>
 		/// Moves with the left stick, or the d-pad at full speed, and keeps the ship on screen. The
@@ -157,7 +155,8 @@ namespace _3DSTG
 		}
 		/// <summary>
 		/// Runs right after this frame's camera and projection are built, before the enemy,
-		/// bullet and boss hit tests read rotpos and spos. The hits themselves are tested there.
+		/// bullet and boss hit tests read rotpos and spos: they follow the stage rotation and
+		/// camera like every other object. The hits themselves are tested there.
 		/// </summary>
 		public void collisioncheck()
 		{
