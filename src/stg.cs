@@ -2185,15 +2185,9 @@ namespace _3DSTG
                     Thread t1 = new Thread(a1);
                     t1.Start();
 
-                    if (endgameflag)
-                        t1.Abort();
-
                     ThreadStart b1 = new ThreadStart(bulletthread);
                     Thread t2 = new Thread(b1);
                     t2.Start();
-
-                    if (endgameflag)
-                        t2.Abort();
 
                     multithreadrun = true;
                 }
@@ -2227,9 +2221,6 @@ namespace _3DSTG
                         t5.Start();
                         multithreadrunsave = true;
 
-                        if (endgameflag)
-                            t5.Abort();
-
                         saveflag = false;
                     }
                 }
@@ -2257,9 +2248,6 @@ namespace _3DSTG
                     Thread t4 = new Thread(d1);
                     t4.Start();
                     multithreadrun = true;
-
-                    if (endgameflag)
-                        t4.Abort();
                 }
                 if (multithread == true)
                     threadcnt = 1;

@@ -6,11 +6,13 @@ namespace _3DSTG.Tests
 {
     public class ArcadeTests : IDisposable
     {
-        /// <summary>Title menu, A on SHORT RANGE MODE, then the 100-frame lead-in.</summary>
+        /// <summary>Title menu, A on SHORT RANGE MODE, then the 100-frame lead-in (the title stays for its first half).</summary>
         internal static stg StartArcade()
         {
             stg game = Play.ToTitle();
-            Play.Run(game, "pad A 1\nwait 100");
+            Play.Run(game, "pad A 1\nwait 50");
+            Assert.Equal(stg.GAMEMODE.TITLE, stg.gamemode);
+            Play.Run(game, "wait 50");
             Assert.Equal(stg.GAMEMODE.INGAME, stg.gamemode);
             Assert.Equal(stg.GAMETYPE.ARCADE, stg.gametype);
             return game;
@@ -29,6 +31,21 @@ namespace _3DSTG.Tests
         public void Dispose()
         {
             stg.multithread = false;
+        }
+
+        [Fact]
+        public void OneEscapeLetsAGameStartAndShootAndASecondEndsTheRun()
+        {
+            stg game = Play.ToTitle();
+            Play.Run(game, "key Escape 1\nwait 20\npad A 1\nwait 100");
+            Assert.Equal(stg.GAMEMODE.INGAME, stg.gamemode);
+            Assert.Contains("cue se_shot", Play.Run(game, "pad X 20"));
+
+            Play.Run(game, "key Escape 1");
+            int frame = StandIn.Frame;
+            Play.Run(game, "wait 10");
+            Assert.Equal(frame, StandIn.Frame);
+            Assert.False(stg.multithread);
         }
 
         [Fact]
