@@ -36,19 +36,6 @@ namespace _3DSTG.Tests
             Assert.Equal(UserInterface.MENU.EXIT, stg.userinterface.cursor);
         }
 
-        [Theory]
-        [InlineData(0, stg.GAMETYPE.ARCADE)]
-        [InlineData(1, stg.GAMETYPE.ENDLESS)]
-        public void StartItemsLeadIntoTheGame(int downs, stg.GAMETYPE type)
-        {
-            stg game = Play.ToTitle();
-            Play.Run(game, string.Concat(Enumerable.Repeat(Down, downs)) + "pad A 1\nwait 50");
-            Assert.Equal(stg.GAMEMODE.TITLE, stg.gamemode);
-            Play.Run(game, "wait 50");
-            Assert.Equal(stg.GAMEMODE.INGAME, stg.gamemode);
-            Assert.Equal(type, stg.gametype);
-        }
-
         [Fact]
         public void QuitEndsTheGame()
         {

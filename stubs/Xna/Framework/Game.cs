@@ -1,6 +1,7 @@
 // Stand-in for XNA 3.1: the game class and its loop. There is no display: Run() creates the headless
 // device, initialises the game, then runs one Update and one Draw a frame for as long as StandIn has
-// input (see DESIGN.md, "Game loop"). Run() may be called again later: it continues the loop.
+// input: the clock runs only while input commands run frames. Run() may be called again later: it
+// continues the loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;

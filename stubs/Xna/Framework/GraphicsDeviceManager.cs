@@ -11,8 +11,8 @@ namespace Microsoft.Xna.Framework
 
     public class GraphicsDeviceInformation
     {
-        public GraphicsAdapter Adapter { get; set; }
-        public PresentationParameters PresentationParameters { get; set; }
+        public GraphicsAdapter Adapter { get; }
+        public PresentationParameters PresentationParameters { get; }
     }
 
     public class PreparingDeviceSettingsEventArgs : EventArgs

@@ -38,12 +38,6 @@ namespace Microsoft.Xna.Framework
         public Vector3 Translation
         {
             get { return new Vector3(M41, M42, M43); }
-            set
-            {
-                M41 = value.X;
-                M42 = value.Y;
-                M43 = value.Z;
-            }
         }
 
         public static Matrix CreateTranslation(Vector3 position)

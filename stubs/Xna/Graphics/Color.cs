@@ -1,4 +1,4 @@
-// Stand-in for XNA 3.1: Color (Graphics namespace in 3.1), four bytes R, G, B, A with setters.
+// Stand-in for XNA 3.1: Color (Graphics namespace in 3.1), four bytes R, G, B, A (R, G, B with setters).
 // Overloads: byte x3, byte x4, float x3, float x4, Vector4; the float forms clamp to 0..1.
 namespace Microsoft.Xna.Framework.Graphics
 {
@@ -67,7 +67,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public byte A
         {
             get { return a; }
-            set { a = value; }
         }
 
         public static Color White
