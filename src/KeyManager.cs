@@ -926,7 +926,7 @@ namespace _3DSTG
 
             }
             //コントローラーが外れたら
-            if(!gamePadState.IsConnected && stg.jiki.life > 0)
+            if(!gamePadState.IsConnected && !stg.PC && stg.jiki.life > 0)
             {
                 stg.PAUSE = true;
                 if (stg.snd.bgm.IsPlaying)
@@ -991,10 +991,10 @@ namespace _3DSTG
                             stg.jikim.AnimationIndex = 1;
                         }
 
-                        // Mist particles only appear on waves below 51 and on rotation stages 2
-                        // and 4. Six particles are spawned at random angles around a radius of
-                        // about 150.
-                        if (stg.gsys.wave < 51)
+                        // Mist particles only appear when the laser fired, on waves below 51 and
+                        // on rotation stages 2 and 4. Six particles are spawned at random angles
+                        // around a radius of about 150.
+                        if (stg.gsys.wave < 51 && stg.gsys.lasercnt > 0)
                         {
                             if (stg.currentstagerot == stg.ROTSTAGE.STAGE2 || stg.currentstagerot == stg.ROTSTAGE.STAGE4)
                             {
@@ -1107,11 +1107,10 @@ namespace _3DSTG
                     }
                     else//回っていない状態
                     {
-                        // isrevolving is cleared only while the sound is still playing, so it
-                        // stays true if the cue ended on its own.
+                        // isrevolving is cleared whether or not the sound is still playing.
+                        stg.gsys.isrevolving = false;
                         if(stg.snd.se_revolve.IsPlaying)
                         {
-                            stg.gsys.isrevolving = false;
                             stg.snd.se_revolve.Stop( AudioStopOptions.Immediate);
                         }
                     }

@@ -150,7 +150,7 @@ namespace _3DSTG
             }
         }
 
-        public static void SaveGameData(StorageDevice device)
+        public static bool SaveGameData(StorageDevice device)
         {
             if ((device != null) && device.IsConnected)
             {
@@ -205,7 +205,7 @@ namespace _3DSTG
 
                     // Dispose the container, to commit changes.
                     container.Dispose();
-
+                    return true;
                 }
                 catch (IOException)
                 {
@@ -223,6 +223,7 @@ namespace _3DSTG
                 {
                 }
             }
+            return false;
         }
 
         public static void callbacksave(IAsyncResult result)
@@ -239,9 +240,8 @@ namespace _3DSTG
                 {
                     if (stg.storageDevice.IsConnected)
                     {
-                        SaveGameData(stg.storageDevice);
-                        // Status becomes "saved" even when SaveGameData swallowed an exception.
-                        stg.dataStatus = "saved";
+                        // Status becomes "saveerror" when SaveGameData could not write the file.
+                        stg.dataStatus = SaveGameData(stg.storageDevice) ? "saved" : "saveerror";
                     }
                     else
                     {
@@ -299,8 +299,8 @@ namespace _3DSTG
                     // Get the path of the save game.
                     string path = Path.Combine(container.Path, filename);
 
-                    // No save file is not an error: the version check below still runs and seeds
-                    // defaults.
+                    // No save file is not an error: the data already in memory (Initialize's
+                    // defaults at the first start) stays.
                     if (!File.Exists(path))
                     {
                         container.Dispose();

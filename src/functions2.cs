@@ -146,6 +146,8 @@ namespace _3DSTG
                 // ランキングの格納
                 for (int i = 0; i < 1000; i++)
                 {
+                    // De-duplication may leave fewer than 1000 entries; the rest of the table is blank.
+                    if (i >= stg.scorelist_short_global.Count) stg.scorelist_short_global.Add(new Scoredata(0, "", ""));
                     stg.saveData.globalhiscore[i] = stg.scorelist_short_global[i].score;
                     stg.saveData.globalscorename[i] = stg.scorelist_short_global[i].gamertag;
                     stg.saveData.globalscoreinfo[i] = stg.scorelist_short_global[i].info;
@@ -167,9 +169,10 @@ namespace _3DSTG
             {
                 stg.scorelist_short_global.Add(new Scoredata(stg.saveData.globalhiscore[i], stg.saveData.globalscorename[i], stg.saveData.globalscoreinfo[i]));
             }
+            // Rows that never arrived are blank.
             for (int i = 0; i < 1000; i++)
             {
-                stg.scorelist_short_global.Add(new Scoredata(stg.hiscorereceive[i], stg.scorenamereceive[i], stg.scoreinforeceive[i]));
+                stg.scorelist_short_global.Add(new Scoredata(stg.hiscorereceive[i], stg.scorenamereceive[i] ?? "", stg.scoreinforeceive[i] ?? ""));
             }
             stg.scorelist_short_global.Sort();
 
@@ -188,6 +191,8 @@ namespace _3DSTG
             // ランキングの格納
             for (int i = 0; i < 1000; i++)
             {
+                // De-duplication may leave fewer than 1000 entries; the rest of the table is blank.
+                if (i >= stg.scorelist_short_global.Count) stg.scorelist_short_global.Add(new Scoredata(0, "", ""));
                 stg.saveData.globalhiscore[i] = stg.scorelist_short_global[i].score;
                 stg.saveData.globalscorename[i] = stg.scorelist_short_global[i].gamertag;
                 stg.saveData.globalscoreinfo[i] = stg.scorelist_short_global[i].info;
@@ -271,6 +276,8 @@ namespace _3DSTG
                 // ランキングの格納
                 for (int i = 0; i < 1000; i++)
                 {
+                    // De-duplication may leave fewer than 1000 entries; the rest of the table is blank.
+                    if (i >= stg.scorelist_infinite_global.Count) stg.scorelist_infinite_global.Add(new Scoredata(0, "", ""));
                     stg.saveData.globalhiscore_end[i] = stg.scorelist_infinite_global[i].score;
                     stg.saveData.globalscorename_end[i] = stg.scorelist_infinite_global[i].gamertag;
                     stg.saveData.globalscoreinfo_end[i] = stg.scorelist_infinite_global[i].info;
@@ -294,9 +301,10 @@ namespace _3DSTG
             {
                 stg.scorelist_infinite_global.Add(new Scoredata(stg.saveData.globalhiscore_end[i], stg.saveData.globalscorename_end[i], stg.saveData.globalscoreinfo_end[i]));
             }
+            // Rows that never arrived are blank.
             for (int i = 0; i < 1000; i++)
             {
-                stg.scorelist_infinite_global.Add(new Scoredata(stg.hiscorereceive_end[i], stg.scorenamereceive_end[i], stg.scoreinforeceive_end[i]));
+                stg.scorelist_infinite_global.Add(new Scoredata(stg.hiscorereceive_end[i], stg.scorenamereceive_end[i] ?? "", stg.scoreinforeceive_end[i] ?? ""));
             }
             stg.scorelist_infinite_global.Sort();
 
@@ -315,6 +323,8 @@ namespace _3DSTG
             // ランキングの格納
             for (int i = 0; i < 1000; i++)
             {
+                // De-duplication may leave fewer than 1000 entries; the rest of the table is blank.
+                if (i >= stg.scorelist_infinite_global.Count) stg.scorelist_infinite_global.Add(new Scoredata(0, "", ""));
                 stg.saveData.globalhiscore_end[i] = stg.scorelist_infinite_global[i].score;
                 stg.saveData.globalscorename_end[i] = stg.scorelist_infinite_global[i].gamertag;
                 stg.saveData.globalscoreinfo_end[i] = stg.scorelist_infinite_global[i].info;
@@ -427,7 +437,9 @@ namespace _3DSTG
 
                         // 重複データの削除
                         int k = globalrankinposition + 1;
-                        while (k < 998)
+                        // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
+                        int last = 1000;
+                        while (k < 998 && k < last)
                         {
                             if (stg.saveData.globalscorename[globalrankinposition] == stg.saveData.globalscorename[k])
                             {
@@ -437,6 +449,7 @@ namespace _3DSTG
                                     stg.saveData.globalscorename[j] = stg.saveData.globalscorename[j + 1];
                                     stg.saveData.globalscoreinfo[j] = stg.saveData.globalscoreinfo[j + 1];
                                 }
+                                last--;
                             }
                             else
                             {
@@ -575,7 +588,9 @@ namespace _3DSTG
 
                         // 重複データの削除
                         int k = globalrankinposition + 1;
-                        while (k < 998)
+                        // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
+                        int last = 1000;
+                        while (k < 998 && k < last)
                         {
                             if (stg.saveData.globalscorename_end[globalrankinposition] == stg.saveData.globalscorename_end[k])
                             {
@@ -585,6 +600,7 @@ namespace _3DSTG
                                     stg.saveData.globalscorename_end[j] = stg.saveData.globalscorename_end[j + 1];
                                     stg.saveData.globalscoreinfo_end[j] = stg.saveData.globalscoreinfo_end[j + 1];
                                 }
+                                last--;
                             }
                             else
                             {
@@ -645,7 +661,9 @@ namespace _3DSTG
 
                         // 重複データの削除
                         int j2 = globalrankinposition + 1;
-                        while (j2 < 998)
+                        // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
+                        int last = 1000;
+                        while (j2 < 998 && j2 < last)
                         {
                             if (stg.saveData.globalscorename[globalrankinposition] == stg.saveData.globalscorename[j2])
                             {
@@ -655,6 +673,7 @@ namespace _3DSTG
                                     stg.saveData.globalscorename[k] = stg.saveData.globalscorename[k + 1];
                                     stg.saveData.globalscoreinfo[k] = stg.saveData.globalscoreinfo[k + 1];
                                 }
+                                last--;
                             }
                             else
                             {
@@ -712,7 +731,9 @@ namespace _3DSTG
 
                         // 重複データの削除
                         int j2 = globalrankinposition + 1;
-                        while (j2 < 998)
+                        // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
+                        int last = 1000;
+                        while (j2 < 998 && j2 < last)
                         {
                             if (stg.saveData.globalscorename_end[globalrankinposition] == stg.saveData.globalscorename_end[j2])
                             {
@@ -722,6 +743,7 @@ namespace _3DSTG
                                     stg.saveData.globalscorename_end[k] = stg.saveData.globalscorename_end[k + 1];
                                     stg.saveData.globalscoreinfo_end[k] = stg.saveData.globalscoreinfo_end[k + 1];
                                 }
+                                last--;
                             }
                             else
                             {
@@ -767,7 +789,7 @@ namespace _3DSTG
 
         public Color getcolor(float x)
         {
-            return new Color(255, 255, 255, (float)Math.Sin(MathHelper.ToRadians(x) * 255));
+            return new Color(255, 255, 255, (float)Math.Sin(MathHelper.ToRadians(x)));
         }
 
         public Color getcolor(int x)

@@ -45,6 +45,7 @@ namespace _3DSTG
         public static bool forcesignin = true;
 
         public static int threadcnt = 0;
+        public static int threadcntitem = 0;
         public static int threadcntsave = 0;
         public static bool multithread = true;
         public static bool multithreadrun = false;
@@ -1745,8 +1746,8 @@ namespace _3DSTG
         }
 
         /// <summary>
-        /// Worker loop: it spins until the main thread sets threadcnt to 1, does one frame of work,
-        /// then clears the flag. It ends only when multithread turns false.
+        /// Worker loop: it spins until the main thread sets threadcntitem to 1, does one frame of
+        /// work, then clears the flag. It ends only when multithread turns false.
         /// </summary>
         void itemthread()
         {
@@ -1755,7 +1756,7 @@ namespace _3DSTG
             GameTime gameTime = ggametime;
             while (multithread)
             {
-                if (threadcnt == 1)
+                if (threadcntitem == 1)
                 {
                     if (gameObjectCount_item > 0)
                         UpdateGameObjects_item(dt);
@@ -1771,7 +1772,7 @@ namespace _3DSTG
                     else if (stg.stagewarpcnt == 50 && stg.gsys.wave % 5 == 1)
                         GC.Collect();
 
-                    threadcnt = 0;
+                    threadcntitem = 0;
                 }
             }
             multithreadrun = false;
@@ -2191,9 +2192,14 @@ namespace _3DSTG
 
                     multithreadrun = true;
                 }
-                // Releases the spinning workers for this frame's work.
+                // Releases the spinning workers for this frame's work, each with its own flag, and
+                // waits for both before the frame goes on to create and draw objects.
                 if (multithread == true)
+                {
+                    threadcntitem = 1;
                     threadcnt = 1;
+                    SpinWait.SpinUntil(() => threadcnt == 0 && threadcntitem == 0);
+                }
 
 
                 #endregion
@@ -2327,9 +2333,9 @@ namespace _3DSTG
                 }
             }
             #endregion
-            // The first Escape or UI exit only sets endgameflag. The next one stops the workers,
-            // closes the network and exits.
-            if (keyboardState.IsKeyDown(Keys.Escape) || userinterface.exitflag)
+            // The first Escape press or UI exit only sets endgameflag. The next one stops the
+            // workers, closes the network and exits. A held Escape counts once.
+            if ((keyboardState.IsKeyDown(Keys.Escape) && prevkeyboardState.IsKeyUp(Keys.Escape)) || userinterface.exitflag)
             {
                 if (endgameflag)
                 {
@@ -2472,7 +2478,7 @@ namespace _3DSTG
                         // The bomb ring grows as bombcnt falls. At bombcnt 60 the scale is 0, and
                         // at 10 it is 10.
                         if (gsys.bombcnt > 0)
-                            spriteBatch.Draw(revolvecirclepic, new Vector2(jiki.spos.X, jiki.spos.Y), new Rectangle(0, 0, 512, 512), new Color(255f, 255f, 255f, (float)(gsys.bombcnt * 4)), 0, new Vector2(256, 256), (60f - gsys.bombcnt) * 0.2f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(revolvecirclepic, new Vector2(jiki.spos.X, jiki.spos.Y), new Rectangle(0, 0, 512, 512), new Color(255, 255, 255, (byte)(gsys.bombcnt * 4)), 0, new Vector2(256, 256), (60f - gsys.bombcnt) * 0.2f, SpriteEffects.None, 0);
 
                         for (int i = 0; i < MAXDISTORTION; i++)
                         {

@@ -62,5 +62,22 @@ namespace _3DSTG.Tests
             Assert.Equal(5, stg.rankinpositioninfinitelocal);
             Assert.Equal(1, stg.userinterface.rankingmode);
         }
+
+        [Fact]
+        public void APersonalBestGoesIntoAGlobalTableWithRepeatedNames()
+        {
+            stg game = StartEndless();
+            // Half the stored global table under one name: it keeps fewer than 1000 distinct entries.
+            for (int i = 500; i < 1000; i++) stg.saveData.globalscorename_end[i] = "Same";
+            stg.gsys.score = 2000000;
+            stg.jiki.life = 1;
+            ArcadeTests.BulletOnShip();
+            Play.Run(game, "wait 226");
+            Assert.Equal(stg.GAMEMODE.RANKING, stg.gamemode);
+            Assert.Equal(2000000, stg.saveData.globalhiscore_end[0]);
+            Assert.Equal(stg.gamer.Gamertag, stg.saveData.globalscorename_end[0]);
+            Assert.Equal("Same", stg.saveData.globalscorename_end[501]);
+            Assert.Equal("", stg.saveData.globalscorename_end[999]);
+        }
     }
 }

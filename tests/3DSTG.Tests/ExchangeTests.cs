@@ -38,11 +38,13 @@ namespace _3DSTG.Tests
 
         /// <summary>RANKING, Y: blocked in trial; when purchased the game joins the test's session (the second
         /// console), sends its global tables and merges the ones it receives: all 100 blocks, or the first 10
-        /// when the host leaves early (the rest arrive blank, many rows with one empty name).</summary>
+        /// when the host leaves early (the rest arrive blank, many rows with one empty name). Stored rows that
+        /// share a name leave fewer than 1000 entries after the merge: the rest of the table is blank.</summary>
         [Theory]
-        [InlineData(100)]
-        [InlineData(10)]
-        public void RankingExchangeSwapsGlobalTablesWithAnotherConsole(int blocks)
+        [InlineData(100, false)]
+        [InlineData(10, false)]
+        [InlineData(10, true)]
+        public void RankingExchangeSwapsGlobalTablesWithAnotherConsole(int blocks, bool repeatedNames)
         {
             stg game = Play.ToTitle();
             Play.Run(game, "pad DPadDown 1\nwait 2\npad DPadDown 1\nwait 2\npad A 1\nwait 35");
@@ -59,6 +61,9 @@ namespace _3DSTG.Tests
                 Assert.False(stg.networkflag);
                 Assert.Single(other.AllGamers);
 
+                if (repeatedNames)
+                    for (int i = 500; i < 1000; i++)
+                        stg.saveData.globalscorename[i] = stg.saveData.globalscorename_end[i] = "Same";
                 Guide.SimulateTrialMode = false;
                 Paced(game, "pad Y 1", 40);
                 Assert.True(stg.networkflag);
@@ -103,6 +108,11 @@ namespace _3DSTG.Tests
                 Assert.Equal(6000000, stg.saveData.globalhiscore_end[0]);
                 Assert.Equal("rev360_1", stg.saveData.globalscorename[1]);
                 Assert.Equal("other_1", stg.saveData.globalscorename[3]);   // 998500, after rev360_2 (999000)
+                if (repeatedNames)
+                {
+                    Assert.Equal("", stg.saveData.globalscorename[999]);
+                    Assert.Equal("", stg.saveData.globalscorename_end[999]);
+                }
             }
             finally
             {

@@ -44,10 +44,17 @@ namespace _3DSTG.Tests
                 Assert.True(File.Exists(file));
                 string saved = Xml(stg.saveData);
 
-                Play.ToTitle();             // defaults, then PRETITLE Start -> sign-in -> storage -> load
+                game = Play.ToTitle();      // defaults, then PRETITLE Start -> sign-in -> storage -> load
                 Assert.Equal(stg.GAMEMODE.TITLE, stg.gamemode);
                 Assert.Equal(1234567, stg.saveData.hiscore[0]);
                 Assert.Equal(saved, Xml(stg.saveData));
+
+                // A save that cannot write its file ends as an error, not as saved.
+                Guide.SimulateTrialMode = false;
+                Directory.CreateDirectory(Path.Combine(folder, "3DSTG", "REVOLVER360", "savedata.rv"));
+                Play.Run(game, "pad DPadUp 1\nwait 2\npad DPadUp 1\nwait 2\npad A 1\nwait 12\npad B 1\nwait 3");
+                Assert.True(SpinWait.SpinUntil(() => stg.dataStatus == "saved" || stg.dataStatus == "saveerror", 10000));
+                Assert.Equal("saveerror", stg.dataStatus);
             }
             finally
             {
