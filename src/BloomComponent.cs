@@ -146,8 +146,12 @@ namespace _3DSTG
         protected override void UnloadContent()
         {
             resolveTarget.Dispose();
+            resolveTarget2.Dispose();
+            basetarget.Dispose();
             renderTarget1.Dispose();
             renderTarget2.Dispose();
+            for (int a = 0; a < 60; a++) renderTarget3[a].Dispose();
+            spriteBatch.Dispose();
         }
         public override void Draw(GameTime gameTime)
         {
@@ -276,7 +280,9 @@ namespace _3DSTG
 
                     //画面下の        (表示されるあとがき)等を描画
 
-                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                    // Immediate applies the sprite states at Begin, so the multiply blend set below
+                    // holds for the draw.
+                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
 
                     GraphicsDevice.RenderState.AlphaBlendOperation = BlendFunction.Add;
                     GraphicsDevice.RenderState.SourceBlend = Blend.DestinationColor;

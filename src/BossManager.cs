@@ -840,9 +840,12 @@ namespace _3DSTG
                     }
                     graphicsDevice.RenderState.BlendFactor = new Color((float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2));
                 }
-                graphicsDevice.RenderState.AlphaBlendOperation = BlendFunction.Add;
-                graphicsDevice.RenderState.SourceBlend = Blend.One;
-                graphicsDevice.RenderState.DestinationBlend = Blend.Zero;
+                else
+                {
+                    graphicsDevice.RenderState.AlphaBlendOperation = BlendFunction.Add;
+                    graphicsDevice.RenderState.SourceBlend = Blend.One;
+                    graphicsDevice.RenderState.DestinationBlend = Blend.Zero;
+                }
 
                 stg.shadowComponent.World = Matrix.Identity;
                 stg.shadowComponent.Inverselit = false;

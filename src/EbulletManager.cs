@@ -680,7 +680,7 @@ namespace _3DSTG
                 }
                 else
                 {
-                    spriteBatch.Draw(stg.ebullet2pic, new Vector2(ebullet.spos.X - 12, ebullet.spos.Y - 12), Color.White);
+                    spriteBatch.Draw(stg.ebulletpic, new Vector2(ebullet.spos.X - 12, ebullet.spos.Y - 12), Color.White);
                 }
             }
         }
@@ -707,6 +707,7 @@ namespace _3DSTG
             stg.ebm.ebullet[stg.ebaddpt].pic = pic;
             stg.ebm.ebullet[stg.ebaddpt].cnt = 0;
             stg.ebm.ebullet[stg.ebaddpt].accel = 1.0f;
+            stg.ebm.ebullet[stg.ebaddpt].rotmove = Vector3.Zero;
             stg.ebm.ebullet[stg.ebaddpt].pos.X = pos.X;
             stg.ebm.ebullet[stg.ebaddpt].pos.Y = pos.Y;
             stg.ebm.ebullet[stg.ebaddpt].pos.Z = pos.Z;
@@ -1226,7 +1227,7 @@ namespace _3DSTG
                             if (enemy.cnt % (5 / stg.gsys.hyperbirth) == 0)
                             {
                                 // Each tick spawns one type 1 and one type 2 bullet without a set
-                                // velocity.
+                                // velocity, so both start from rest.
                                 setbullet(1, 320, 1, 0, enemy.pos);
                                 setbullet(1, 320, 2, 0, enemy.pos);
                             }

@@ -174,7 +174,7 @@ public class EffectManager {
 					stg.sparksvertices[i*2].Color.B = (byte)(70 - sparks[i].cnt * 0.4f);
 					stg.sparksvertices[i*2+1].Color.R = (byte)(255 - sparks[i].cnt * 3);
 					stg.sparksvertices[i*2+1].Color.G = (byte)(205 - sparks[i].cnt * 3);
-					stg.sparksvertices[i*2+1].Color.B = (byte)(155 - sparks[i].cnt * 3);
+					stg.sparksvertices[i*2+1].Color.B = (byte)Math.Max(0, 155 - sparks[i].cnt * 3);
 				}
 			}
 		}

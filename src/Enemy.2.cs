@@ -21,7 +21,7 @@ namespace _3DSTG
     {
         /// <summary>
         /// Ten pop-up slots are shared by every achievement. update takes the first free one, so up
-        /// to ten pop-ups can be on screen at once.
+        /// to ten pop-ups can be on screen at once. With all ten in use, the last one is reused.
         /// </summary>
         public Pokon[] pokon = new Pokon[10];
         /// <summary>
@@ -75,7 +75,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[0] && !Guide.IsTrialMode)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 // Starting the countdown also marks the slot as taken, so a second award in the
                 // same update picks the next slot.
                 pokon[i].life = pokontime;
@@ -89,7 +89,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[1] && stg.saveData.jisseki[1] > 216000)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 1;
                 pokon[i].posy = 0;
@@ -99,7 +99,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[2] && stg.saveData.jisseki[2] > 10000)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 2;
                 pokon[i].posy = 0;
@@ -109,7 +109,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[3] && stg.saveData.jisseki[3] > 500)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 3;
                 pokon[i].posy = 0;
@@ -119,7 +119,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[4] && stg.saveData.jisseki[4] > 3000)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 4;
                 pokon[i].posy = 0;
@@ -129,7 +129,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[5] && stg.saveData.jisseki[5] > 50000)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 5;
                 pokon[i].posy = 0;
@@ -139,7 +139,7 @@ namespace _3DSTG
             if (!stg.saveData.jissekiflag[6] && stg.saveData.jisseki[6] > 100000)
             {
                 i = 0;
-                while (pokon[i].life != 0) i++;
+                while (i < 9 && pokon[i].life != 0) i++;
                 pokon[i].life = pokontime;
                 pokon[i].number = 6;
                 pokon[i].posy = 0;
@@ -151,7 +151,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[7] && stg.saveData.jisseki[7] >= 5)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 7;
                     pokon[i].posy = 0;
@@ -161,7 +161,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[8] && stg.saveData.jisseki[8] >= 5)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 8;
                     pokon[i].posy = 0;
@@ -171,7 +171,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[9] && stg.saveData.jisseki[9] >= 5)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 9;
                     pokon[i].posy = 0;
@@ -181,7 +181,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[10] && stg.saveData.jisseki[10] > 10000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 10;
                     pokon[i].posy = 0;
@@ -191,7 +191,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[11] && stg.saveData.jisseki[11] > 30000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 11;
                     pokon[i].posy = 0;
@@ -201,7 +201,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[12] && stg.saveData.jisseki[12] > 50000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 12;
                     pokon[i].posy = 0;
@@ -216,7 +216,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[13] && stg.saveData.jisseki[13] > 30)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 13;
                     pokon[i].posy = 0;
@@ -226,7 +226,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[14] && stg.saveData.jisseki[14] > 50)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 14;
                     pokon[i].posy = 0;
@@ -236,7 +236,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[15] && stg.saveData.jisseki[15] > 100)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 15;
                     pokon[i].posy = 0;
@@ -246,7 +246,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[16] && stg.saveData.jisseki[16] > 10000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 16;
                     pokon[i].posy = 0;
@@ -256,7 +256,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[17] && stg.saveData.jisseki[17] > 30000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 17;
                     pokon[i].posy = 0;
@@ -266,7 +266,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[18] && stg.saveData.jisseki[18] > 50000000)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 18;
                     pokon[i].posy = 0;
@@ -276,7 +276,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[19] && stg.saveData.jisseki[19] >= 10)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 19;
                     pokon[i].posy = 0;
@@ -286,7 +286,7 @@ namespace _3DSTG
                 if (!stg.saveData.jissekiflag[20] && stg.saveData.jisseki[20] >= 5)
                 {
                     i = 0;
-                    while (pokon[i].life != 0) i++;
+                    while (i < 9 && pokon[i].life != 0) i++;
                     pokon[i].life = pokontime;
                     pokon[i].number = 20;
                     pokon[i].posy = 0;

@@ -206,15 +206,16 @@ namespace _3DSTG
 
         /// <summary>
         /// Takes a free slot, starting from index 0. Only X and Y of pos are used. The item lives
-        /// 1500 updates.
+        /// 1500 updates. With all fifteen slots in use, no item is dropped.
         /// </summary>
         public void create(Vector3 pos, int num)
         {
             int i = 0;
-            while (item[i].life > 0)
+            while (i < item.Length && item[i].life > 0)
             {
                 i++;
             }
+            if (i == item.Length) return;
             item[i].life = 1500;
             // Scatters the spawn point, up to 50 units either side of pos.
             item[i].pos.X = pos.X + stg.getrndf() * 100f - 50f;

@@ -238,8 +238,9 @@ namespace _3DSTG
 			// With arc -15, rot -7.5 and distance 125, the light lands near (-16, 32, 120).
 			shlight.pos = rv3 * lightDistance;
 
-			// Square frustum of shadowperspective degrees, with near plane 150 and far plane 650.
-			lightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(shadowperspective), (float)(1), (float)(150.0f), (float)(650));
+			// Square frustum of shadowperspective degrees, with near plane 1 and far plane 650, so the
+			// scene around the origin, lightDistance away, lies inside it.
+			lightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(shadowperspective), (float)(1), (float)(1.0f), (float)(650));
 			// Aims at the world origin with +Y up. A light straight above or below would make this
 			// up vector parallel to the view direction.
 			lightView = Matrix.CreateLookAt(shlight.pos, Vector3.Zero, new Vector3((float)(0f), (float)(1f), (float)(0f)));

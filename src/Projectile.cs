@@ -52,6 +52,8 @@ namespace _3DSTG
             this.explosionSmokeParticles = explosionSmokeParticles;
 
             this.position = new Vector3(0, 0, 0);
+            // Keeps the launch velocity; only gravity slows the rocket.
+            this.accel = 1f;
             this.type = 1;
 
 

@@ -629,7 +629,7 @@ namespace _3DSTG
                     effect.CurrentTechnique = effect.Techniques[technique];
 
                     effect.Parameters["mvpppt"].SetValue(stg.camera.mvpppt);
-                    if (!stg.camera.Isinwater) effect.Parameters["isinwater"].SetValue(1.0f);
+                    effect.Parameters["isinwater"].SetValue(stg.camera.Isinwater ? 0.0f : 1.0f);
                     // The DistortionMap is bound only once zonecnt exceeds 2. Before that, the
                     // effect keeps whatever texture it held.
                     if (stg.zonecnt > 2)
@@ -1001,13 +1001,13 @@ namespace _3DSTG
                                if (stg.enm.enemy[jjj].hitquake == 0 || stg.PAUSE)
                                     worldxe =Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos) * stg.camera.gamematrix;
                                 else
-                                    worldxe = stg.SASData.Model * Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateTranslation(new Vector3(stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f)) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos) * stg.camera.gamematrix;
+                                    worldxe = Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateTranslation(new Vector3(stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f)) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos) * stg.camera.gamematrix;
                             }
                             else
                                 if (stg.enm.enemy[jjj].hitquake == 0 || stg.PAUSE)
                                     worldxe = Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateReflection(stg.plane) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos.X, -stg.enm.enemy[jjj].pos.Y, stg.enm.enemy[jjj].pos.Z) * stg.camera.gamematrix;
                                 else
-                                    worldxe = stg.SASData.Model * Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateTranslation(new Vector3(stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f)) * Matrix.CreateReflection(stg.plane) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos.X, -stg.enm.enemy[jjj].pos.Y, stg.enm.enemy[jjj].pos.Z) * stg.camera.gamematrix;
+                                    worldxe = Matrix.CreateFromYawPitchRoll(stg.enm.enemy[jjj].cnt * -rotspeed1, 0, stg.enm.enemy[jjj].cnt * rotspeed2) * Matrix.CreateTranslation(new Vector3(stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f, stg.enm.enemy[jjj].hitquake * (stg.getrndf() - 0.5f) * 0.1f)) * Matrix.CreateReflection(stg.plane) * Matrix.CreateTranslation(stg.enm.enemy[jjj].pos.X, -stg.enm.enemy[jjj].pos.Y, stg.enm.enemy[jjj].pos.Z) * stg.camera.gamematrix;
                                 
 
                             zakomodel.Animations[stg.enm.enemy[jjj].AnimationIndex].CurrentTime = stg.enm.enemy[jjj].CurrentTime;

@@ -283,11 +283,11 @@ namespace _3DSTG
                         if (number3 < 1000 && stg.gsys.score < 10000) { ch2 = stg.chr_number2[number3]; } else { ch2 = stg.chr_number[number3]; }
 
                         // The lowest group is always drawn, so a score of 0 still shows a digit.
-                        // Groups are placed 160 px apart, and a higher group is skipped while its
-                        // value is 0.
+                        // Groups are placed 160 px apart, and a higher group is skipped while it and
+                        // the groups above it are 0.
                         drawfont(0, ch2, new Vector2(1000, 540), 40, new Vector2(1.5f, 1.5f), uibgreen, -1, false);
 
-                        if (number2 > 0)
+                        if (number2 > 0 || number1 > 0)
                         {
                             drawfont(0, ch1, new Vector2(840, 540), 40, new Vector2(1.5f, 1.5f), uibgreen, -1, false);
                         }

@@ -37,7 +37,8 @@ namespace _3DSTG.Tests
         public void OneEscapeLetsAGameStartAndShootAndASecondEndsTheRun()
         {
             stg game = Play.ToTitle();
-            Play.Run(game, "key Escape 1\nwait 20\npad A 1\nwait 100");
+            // A held Escape counts as one press.
+            Play.Run(game, "key Escape 3\nwait 20\npad A 1\nwait 100");
             Assert.Equal(stg.GAMEMODE.INGAME, stg.gamemode);
             Assert.Contains("cue se_shot", Play.Run(game, "pad X 20"));
 
@@ -92,6 +93,11 @@ namespace _3DSTG.Tests
             Play.Run(game, "wait 30");
             Assert.Equal(stagecnt + 30, stg.stagecnt);
             Assert.True(stg.saveData.jisseki[2] > 0);
+
+            // With all fifteen item slots in use, a drop is skipped.
+            foreach (Item item in stg.itm.item) item.life = 1500;
+            stg.itm.create(stg.jiki.pos, 0);
+            Assert.All(stg.itm.item, item => Assert.Equal(1500, item.life));
         }
 
         [Fact]
@@ -105,6 +111,11 @@ namespace _3DSTG.Tests
             Assert.True(stg.saveData.jissekiflag[2]);
             Assert.Contains("Textures/UI/jisseki_unlocked", trace);
             Assert.Contains("cue se_pause", trace);
+
+            // Ten more at once, more than the nine free pop-up slots: every one is still earned.
+            for (int n = 3; n <= 12; n++) stg.saveData.jisseki[n] = 100000000;
+            Play.Run(game, "wait 2");
+            for (int n = 3; n <= 12; n++) Assert.True(stg.saveData.jissekiflag[n]);
         }
 
         [Fact]

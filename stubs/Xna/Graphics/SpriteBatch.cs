@@ -24,6 +24,10 @@ namespace Microsoft.Xna.Framework.Graphics
         {
         }
 
+        public void Dispose()
+        {
+        }
+
         public void Draw(Texture2D texture, Rectangle destinationRectangle, Color color)
         {
             StandIn.DrawnTexture(texture.Name);

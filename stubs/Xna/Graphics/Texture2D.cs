@@ -20,6 +20,10 @@ namespace Microsoft.Xna.Framework.Graphics
         public void SetData<T>(T[] data) where T : struct
         {
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>A texture that receives a copy of the back buffer (ResolveBackBuffer copies nothing here).</summary>
@@ -27,10 +31,6 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         public ResolveTexture2D(GraphicsDevice graphicsDevice, int width, int height, int numberLevels, SurfaceFormat format)
             : base(graphicsDevice, width, height)
-        {
-        }
-
-        public void Dispose()
         {
         }
     }
