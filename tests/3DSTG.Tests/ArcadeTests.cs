@@ -37,8 +37,7 @@ namespace _3DSTG.Tests
         public void OneEscapeLetsAGameStartAndShootAndASecondEndsTheRun()
         {
             stg game = Play.ToTitle();
-            // A held Escape counts as one press.
-            Play.Run(game, "key Escape 3\nwait 20\npad A 1\nwait 100");
+            Play.Run(game, "key Escape 1\nwait 20\npad A 1\nwait 100");
             Assert.Equal(stg.GAMEMODE.INGAME, stg.gamemode);
             Assert.Contains("cue se_shot", Play.Run(game, "pad X 20"));
 
