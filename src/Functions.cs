@@ -14,9 +14,9 @@ namespace _3DSTG
     /// local entries and 1000 global entries for each mode. The plain names are for stage mode and
     /// the "_end" names are for endless mode. Index 0 is always read as the top entry.
     /// </summary>
-    public class Functions2
+    public class Functions
     {
-        public Functions2()
+        public Functions()
         {
 
         }

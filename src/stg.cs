@@ -573,7 +573,7 @@ namespace _3DSTG
         public static GameSystem gsys = new GameSystem();
         public static Network network = new Network();
         public static Storage storage = new Storage();
-        public static Functions2 func = new Functions2();
+        public static Functions func = new Functions();
         public static Jisseki jisseki = new Jisseki();
         public static Camera camera = new Camera();
         public static Light light= new Light();
