@@ -601,7 +601,7 @@ namespace _3DSTG
             }
             spriteBatch.End();
             // Called only after the last End, so no batch from this method is still open.
-            stg.userinterface.Draw2();
+            stg.userinterface.DrawOverlay();
         }
     }
 }

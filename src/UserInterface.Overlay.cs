@@ -19,7 +19,7 @@ namespace _3DSTG
         /// lives, clamp the score, life, rank count and multiplier, and zero the trial message
         /// counter. Calling this more than once per frame would advance those timers twice.
         /// </summary>
-        public void Draw2()
+        public void DrawOverlay()
         {
             // This pulse value is stored on the field sin for use elsewhere. At 10 degrees per
             // gamecnt tick it completes one cycle every 36 ticks.
