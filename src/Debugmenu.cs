@@ -10,8 +10,7 @@ namespace _3DSTG
 		/// </summary>
 		public Debugmenu(Microsoft.Xna.Framework.Game game) : base(game)
 		{
-			bool flag = game == null;
-			if (flag)
+			if (game == null)
 			{
 				throw new ArgumentNullException("game");
 			}
@@ -48,13 +47,11 @@ namespace _3DSTG
 			// view can be moved while the game is running.
 			stg.camera.cameraRotation += stg.gamePadState.ThumbSticks.Right.X * 2f;
 			stg.camera.cameraArc += stg.gamePadState.ThumbSticks.Right.Y * 2f;
-			bool debugpause = stg.debugpause;
-			if (debugpause)
+			if (stg.debugpause)
 			{
 				// cursorpause counts down once per frame. Navigation only acts when it reaches 0,
 				// which sets the auto-repeat rate.
-				bool flag = this.cursorpause > 0;
-				if (flag)
+				if (this.cursorpause > 0)
 				{
 					this.cursorpause--;
 				}
@@ -84,8 +81,7 @@ namespace _3DSTG
 				// The backdrop grows from 0 to its full 400 by 400 pixels in steps of 0.1 per
 				// frame, so it opens over 10 frames and then stays clamped at 1.
 				stg.debugbgcnt += 0.1f;
-				bool flag2 = stg.debugbgcnt > 1f;
-				if (flag2)
+				if (stg.debugbgcnt > 1f)
 				{
 					stg.debugbgcnt = 1f;
 				}
@@ -94,8 +90,7 @@ namespace _3DSTG
 				// The title is row 0 and each page leaves a blank row after it, so item k is drawn
 				// on row k+1. Items after the first get an extra 20 pixels, e.g. item 2 sits at y
 				// = 100 + 20*2 + 20 = 160.
-				bool flag3 = this.currentitem != 0;
-				if (flag3)
+				if (this.currentitem != 0)
 				{
 					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem + 20)), Color.White);
 				}
@@ -103,48 +98,41 @@ namespace _3DSTG
 				{
 					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem)), Color.White);
 				}
-				bool flag4 = this.currentpage == 0;
-				if (flag4)
+				if (this.currentpage == 0)
 				{
 					// On the light pages the colour rows are items 3, 6, 9, 11 and 13. Only these
 					// rows open the picker and the RGB/HSV readout.
-					bool flag5 = this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13;
-					if (flag5)
+					if (this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13)
 					{
 						// These defaults are always replaced by one of the branches below, because
 						// the enclosing test lets only those five items through.
 						string[] array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
 						string[] array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
-						bool flag6 = this.currentitem == 3;
-						if (flag6)
+						if (this.currentitem == 3)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
 							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
 							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
 						}
-						bool flag7 = this.currentitem == 6;
-						if (flag7)
+						if (this.currentitem == 6)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
 							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].color);
 							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
 						}
-						bool flag8 = this.currentitem == 9;
-						if (flag8)
+						if (this.currentitem == 9)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
 							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].color);
 							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
 						}
-						bool flag9 = this.currentitem == 11;
-						if (flag9)
+						if (this.currentitem == 11)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
 							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.color);
 							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
 						}
-						bool flag10 = this.currentitem == 13;
-						if (flag10)
+						if (this.currentitem == 13)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
 							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.color);
@@ -158,44 +146,37 @@ namespace _3DSTG
 						this.spriteBatch.DrawString(stg.fontArial, "V  " + array3[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
 					}
 				}
-				bool flag11 = this.currentpage == 1;
-				if (flag11)
+				if (this.currentpage == 1)
 				{
-					bool flag12 = this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13;
-					if (flag12)
+					if (this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13)
 					{
 						string[] array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
 						string[] array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
-						bool flag13 = this.currentitem == 3;
-						if (flag13)
+						if (this.currentitem == 3)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
 							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
 							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
 						}
-						bool flag14 = this.currentitem == 6;
-						if (flag14)
+						if (this.currentitem == 6)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
 							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].color);
 							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
 						}
-						bool flag15 = this.currentitem == 9;
-						if (flag15)
+						if (this.currentitem == 9)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
 							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].color);
 							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
 						}
-						bool flag16 = this.currentitem == 11;
-						if (flag16)
+						if (this.currentitem == 11)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
 							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.color);
 							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
 						}
-						bool flag17 = this.currentitem == 13;
-						if (flag17)
+						if (this.currentitem == 13)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
 							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.color);
@@ -209,25 +190,21 @@ namespace _3DSTG
 						this.spriteBatch.DrawString(stg.fontArial, "V  " + array5[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
 					}
 				}
-				bool flag18 = this.currentpage == 2;
-				if (flag18)
+				if (this.currentpage == 2)
 				{
 					// On the fog page the colour rows are items 4 (distance fog) and 8 (height
 					// fog).
-					bool flag19 = this.currentitem == 4 || this.currentitem == 8;
-					if (flag19)
+					if (this.currentitem == 4 || this.currentitem == 8)
 					{
 						string[] array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
 						string[] array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
-						bool flag20 = this.currentitem == 4;
-						if (flag20)
+						if (this.currentitem == 4)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
 							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
 							array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
 						}
-						bool flag21 = this.currentitem == 8;
-						if (flag21)
+						if (this.currentitem == 8)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
 							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfogcolor);
@@ -252,8 +229,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag22 = this.currentitem == 2;
-					if (flag22)
+					if (this.currentitem == 2)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -270,8 +246,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag23 = this.currentitem == 5;
-					if (flag23)
+					if (this.currentitem == 5)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -288,8 +263,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag24 = this.currentitem == 8;
-					if (flag24)
+					if (this.currentitem == 8)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -321,8 +295,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag25 = this.currentitem == 2;
-					if (flag25)
+					if (this.currentitem == 2)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -339,8 +312,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag26 = this.currentitem == 5;
-					if (flag26)
+					if (this.currentitem == 5)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -357,8 +329,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
 					num4++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					bool flag27 = this.currentitem == 8;
-					if (flag27)
+					if (this.currentitem == 8)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 						{
@@ -491,192 +462,155 @@ namespace _3DSTG
 				// Page, stage and sector switching works only on the title row (item 0) and only
 				// after the repeat delay has run out. Each step reloads the delay of 10 frames, so
 				// holding a button moves about one step every 10 frames instead of once per frame.
-				bool flag28 = this.currentitem == 0 && this.cursorpause == 0;
-				if (flag28)
+				if (this.currentitem == 0 && this.cursorpause == 0)
 				{
-					bool flag29 = stg.pad.RIGHT > 1;
-					if (flag29)
+					if (stg.pad.RIGHT > 1)
 					{
 						this.currentpage++;
 						this.cursorpause = 10;
 					}
-					bool flag30 = stg.pad.LEFT > 1;
-					if (flag30)
+					if (stg.pad.LEFT > 1)
 					{
 						this.currentpage--;
 						this.cursorpause = 10;
 					}
 					// Pages wrap from 8 to 0 and from 0 to 8. This has to stay in line with the
 					// size of the per-page item table above.
-					bool flag31 = this.currentpage > 8;
-					if (flag31)
+					if (this.currentpage > 8)
 					{
 						this.currentpage = 0;
 					}
-					bool flag32 = this.currentpage < 0;
-					if (flag32)
+					if (this.currentpage < 0)
 					{
 						this.currentpage = 8;
 					}
-					bool flag33 = stg.pad.RB > 1;
-					if (flag33)
+					if (stg.pad.RB > 1)
 					{
 						this.cstg++;
 						this.cursorpause = 10;
 					}
-					bool flag34 = stg.pad.LB > 1;
-					if (flag34)
+					if (stg.pad.LB > 1)
 					{
 						this.cstg--;
 						this.cursorpause = 10;
 					}
 					// Stage and sector indices wrap within 0..MAXSTAGE-1 and 0..MAXSECTOR-1. Every
 					// stg.dbd.dbd[cstg][csect] access in this method relies on that range.
-					bool flag35 = this.cstg > stg.MAXSTAGE - 1;
-					if (flag35)
+					if (this.cstg > stg.MAXSTAGE - 1)
 					{
 						this.cstg = 0;
 					}
-					bool flag36 = this.cstg < 0;
-					if (flag36)
+					if (this.cstg < 0)
 					{
 						this.cstg = stg.MAXSTAGE - 1;
 					}
-					bool flag37 = stg.pad.RT > 1;
-					if (flag37)
+					if (stg.pad.RT > 1)
 					{
 						this.csect++;
 						this.cursorpause = 10;
 					}
-					bool flag38 = stg.pad.LT > 1;
-					if (flag38)
+					if (stg.pad.LT > 1)
 					{
 						this.csect--;
 						this.cursorpause = 10;
 					}
-					bool flag39 = this.csect > stg.MAXSECTOR - 1;
-					if (flag39)
+					if (this.csect > stg.MAXSECTOR - 1)
 					{
 						this.csect = 0;
 					}
-					bool flag40 = this.csect < 0;
-					if (flag40)
+					if (this.csect < 0)
 					{
 						this.csect = stg.MAXSECTOR - 1;
 					}
 				}
 				// Enemy and stage/sector values here change on == 1, a single step per press. The
 				// title-row navigation above uses > 1 together with the repeat delay.
-				bool flag41 = this.currentpage == 7;
-				if (flag41)
+				if (this.currentpage == 7)
 				{
-					bool flag42 = this.currentitem == 1;
-					if (flag42)
+					if (this.currentitem == 1)
 					{
-						bool flag43 = stg.pad.RIGHT == 1;
-						if (flag43)
+						if (stg.pad.RIGHT == 1)
 						{
 							stg.dbenemyno++;
 						}
-						bool flag44 = stg.pad.LEFT == 1;
-						if (flag44)
+						if (stg.pad.LEFT == 1)
 						{
 							stg.dbenemyno--;
 						}
 					}
-					bool flag45 = this.currentitem == 2;
-					if (flag45)
+					if (this.currentitem == 2)
 					{
-						bool flag46 = stg.pad.RIGHT == 1;
-						if (flag46)
+						if (stg.pad.RIGHT == 1)
 						{
 							stg.dbmoveno++;
 						}
-						bool flag47 = stg.pad.LEFT == 1;
-						if (flag47)
+						if (stg.pad.LEFT == 1)
 						{
 							stg.dbmoveno--;
 						}
 					}
-					bool flag48 = this.currentitem == 3;
-					if (flag48)
+					if (this.currentitem == 3)
 					{
-						bool flag49 = stg.pad.RIGHT == 1;
-						if (flag49)
+						if (stg.pad.RIGHT == 1)
 						{
 							stg.dbattackno++;
 						}
-						bool flag50 = stg.pad.LEFT == 1;
-						if (flag50)
+						if (stg.pad.LEFT == 1)
 						{
 							stg.dbattackno--;
 						}
 					}
 				}
-				bool flag51 = this.currentpage == 8;
-				if (flag51)
+				if (this.currentpage == 8)
 				{
-					bool flag52 = this.currentitem == 1;
-					if (flag52)
+					if (this.currentitem == 1)
 					{
-						bool flag53 = stg.pad.RIGHT == 1;
-						if (flag53)
+						if (stg.pad.RIGHT == 1)
 						{
 							this.cstg++;
 						}
-						bool flag54 = stg.pad.LEFT == 1;
-						if (flag54)
+						if (stg.pad.LEFT == 1)
 						{
 							this.cstg--;
 						}
-						bool flag55 = this.cstg > stg.MAXSTAGE - 1;
-						if (flag55)
+						if (this.cstg > stg.MAXSTAGE - 1)
 						{
 							this.cstg = 0;
 						}
-						bool flag56 = this.cstg < 0;
-						if (flag56)
+						if (this.cstg < 0)
 						{
 							this.cstg = stg.MAXSTAGE - 1;
 						}
 					}
-					bool flag57 = this.currentitem == 2;
-					if (flag57)
+					if (this.currentitem == 2)
 					{
-						bool flag58 = stg.pad.RIGHT == 1;
-						if (flag58)
+						if (stg.pad.RIGHT == 1)
 						{
 							this.csect++;
 						}
-						bool flag59 = stg.pad.LEFT == 1;
-						if (flag59)
+						if (stg.pad.LEFT == 1)
 						{
 							this.csect--;
 						}
-						bool flag60 = this.csect > stg.MAXSECTOR - 1;
-						if (flag60)
+						if (this.csect > stg.MAXSECTOR - 1)
 						{
 							this.csect = 0;
 						}
-						bool flag61 = this.csect < 0;
-						if (flag61)
+						if (this.csect < 0)
 						{
 							this.csect = stg.MAXSECTOR - 1;
 						}
 					}
 				}
-				bool flag62 = this.cursorpause == 0;
-				if (flag62)
+				if (this.cursorpause == 0)
 				{
-					bool flag63 = stg.pad.DOWN > 1 || stg.pad.DOWN > 15;
-					if (flag63)
+					if (stg.pad.DOWN > 1 || stg.pad.DOWN > 15)
 					{
 						this.currentitem++;
 						this.alphacursor = 0f;
 						this.cursorpause = 10;
 					}
-					bool flag64 = stg.pad.UP > 1 || stg.pad.UP > 15;
-					if (flag64)
+					if (stg.pad.UP > 1 || stg.pad.UP > 15)
 					{
 						this.currentitem--;
 						this.alphacursor = 0f;
@@ -686,13 +620,11 @@ namespace _3DSTG
 					// going up from 0 jumps to the last item. Because the bound is read from
 					// array[currentpage], currentpage has to be inside 0..8 by this point, which
 					// the page wrap above makes sure of.
-					bool flag65 = this.currentitem > array[this.currentpage];
-					if (flag65)
+					if (this.currentitem > array[this.currentpage])
 					{
 						this.currentitem = 0;
 					}
-					bool flag66 = this.currentitem < 0;
-					if (flag66)
+					if (this.currentitem < 0)
 					{
 						this.currentitem = array[this.currentpage];
 					}
@@ -700,226 +632,180 @@ namespace _3DSTG
 				// Full left-stick tilt changes a light's rot by 5 per frame, or a colour's
 				// saturation by 1/30 per frame, so about 30 frames take it from 0 to 1. Nothing
 				// clamps the result here.
-				bool flag67 = stg.pad.Lstick.X != 0f;
-				if (flag67)
+				if (stg.pad.Lstick.X != 0f)
 				{
-					bool flag68 = this.currentpage == 0;
-					if (flag68)
+					if (this.currentpage == 0)
 					{
-						bool flag69 = this.currentitem == 2;
-						if (flag69)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag70 = this.currentitem == 5;
-						if (flag70)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag71 = this.currentitem == 8;
-						if (flag71)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag72 = this.currentitem == 3;
-						if (flag72)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag73 = this.currentitem == 6;
-						if (flag73)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag74 = this.currentitem == 9;
-						if (flag74)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag75 = this.currentitem == 11;
-						if (flag75)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag76 = this.currentitem == 13;
-						if (flag76)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Y + stg.pad.Lstick.X / 30f;
 						}
 					}
-					bool flag77 = this.currentpage == 1;
-					if (flag77)
+					if (this.currentpage == 1)
 					{
-						bool flag78 = this.currentitem == 2;
-						if (flag78)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag79 = this.currentitem == 5;
-						if (flag79)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag80 = this.currentitem == 8;
-						if (flag80)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot += stg.pad.Lstick.X * 5f;
 						}
-						bool flag81 = this.currentitem == 3;
-						if (flag81)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag82 = this.currentitem == 6;
-						if (flag82)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag83 = this.currentitem == 9;
-						if (flag83)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag84 = this.currentitem == 11;
-						if (flag84)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag85 = this.currentitem == 13;
-						if (flag85)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Y = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Y + stg.pad.Lstick.X / 30f;
 						}
 					}
-					bool flag86 = this.currentpage == 2;
-					if (flag86)
+					if (this.currentpage == 2)
 					{
-						bool flag87 = this.currentitem == 4;
-						if (flag87)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Y = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Y + stg.pad.Lstick.X / 30f;
 						}
-						bool flag88 = this.currentitem == 8;
-						if (flag88)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Y = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Y + stg.pad.Lstick.X / 30f;
 						}
 					}
-					bool flag89 = this.currentpage == 6 && this.currentitem == 2;
-					if (flag89)
+					if (this.currentpage == 6 && this.currentitem == 2)
 					{
 						stg.dbd.dbd[this.cstg][this.csect].shlight.rot += stg.pad.Lstick.X * 5f;
 					}
 				}
 				// The vertical stick changes arc by 5 per frame and colour value by 1/30 per
 				// frame.
-				bool flag90 = stg.pad.Lstick.Y != 0f;
-				if (flag90)
+				if (stg.pad.Lstick.Y != 0f)
 				{
-					bool flag91 = this.currentpage == 0;
-					if (flag91)
+					if (this.currentpage == 0)
 					{
-						bool flag92 = this.currentitem == 2;
-						if (flag92)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc -= stg.pad.Lstick.Y * 5f;
 						}
-						bool flag93 = this.currentitem == 5;
-						if (flag93)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc += stg.pad.Lstick.Y * 5f;
 						}
-						bool flag94 = this.currentitem == 8;
-						if (flag94)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc += stg.pad.Lstick.Y * 5f;
 						}
-						bool flag95 = this.currentitem == 3;
-						if (flag95)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag96 = this.currentitem == 6;
-						if (flag96)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag97 = this.currentitem == 9;
-						if (flag97)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag98 = this.currentitem == 11;
-						if (flag98)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag99 = this.currentitem == 13;
-						if (flag99)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
 					}
-					bool flag100 = this.currentpage == 1;
-					if (flag100)
+					if (this.currentpage == 1)
 					{
-						bool flag101 = this.currentitem == 2;
-						if (flag101)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc -= stg.pad.Lstick.Y * 5f;
 						}
-						bool flag102 = this.currentitem == 5;
-						if (flag102)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc += stg.pad.Lstick.Y * 5f;
 						}
-						bool flag103 = this.currentitem == 8;
-						if (flag103)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc += stg.pad.Lstick.Y * 5f;
 						}
-						bool flag104 = this.currentitem == 3;
-						if (flag104)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag105 = this.currentitem == 6;
-						if (flag105)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag106 = this.currentitem == 9;
-						if (flag106)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag107 = this.currentitem == 11;
-						if (flag107)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag108 = this.currentitem == 13;
-						if (flag108)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Z = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.Z + stg.pad.Lstick.Y / 30f;
 						}
 					}
-					bool flag109 = this.currentpage == 2;
-					if (flag109)
+					if (this.currentpage == 2)
 					{
-						bool flag110 = this.currentitem == 4;
-						if (flag110)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Z = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.Z + stg.pad.Lstick.Y / 30f;
 						}
-						bool flag111 = this.currentitem == 8;
-						if (flag111)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Z = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.Z + stg.pad.Lstick.Y / 30f;
 						}
 					}
-					bool flag112 = this.currentpage == 6 && this.currentitem == 2;
-					if (flag112)
+					if (this.currentpage == 6 && this.currentitem == 2)
 					{
 						stg.dbd.dbd[this.cstg][this.csect].shlight.arc += stg.pad.Lstick.Y * 5f;
 					}
@@ -927,328 +813,262 @@ namespace _3DSTG
 				// The left trigger lowers hue by LTf/50 per frame, so a full press moves the hue
 				// by 1 in 50 frames. Fog near and far drop by 20 per frame, and bloom settings by
 				// 1/50 per frame.
-				bool flag113 = stg.pad.LTf > 0f;
-				if (flag113)
+				if (stg.pad.LTf > 0f)
 				{
-					bool flag114 = this.currentpage == 0;
-					if (flag114)
+					if (this.currentpage == 0)
 					{
-						bool flag115 = this.currentitem == 3;
-						if (flag115)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag116 = this.currentitem == 6;
-						if (flag116)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag117 = this.currentitem == 9;
-						if (flag117)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag118 = this.currentitem == 11;
-						if (flag118)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag119 = this.currentitem == 13;
-						if (flag119)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X - stg.pad.LTf / 50f;
 						}
 					}
-					bool flag120 = this.currentpage == 1;
-					if (flag120)
+					if (this.currentpage == 1)
 					{
-						bool flag121 = this.currentitem == 3;
-						if (flag121)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag122 = this.currentitem == 6;
-						if (flag122)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag123 = this.currentitem == 9;
-						if (flag123)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag124 = this.currentitem == 11;
-						if (flag124)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag125 = this.currentitem == 13;
-						if (flag125)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X - stg.pad.LTf / 50f;
 						}
 					}
-					bool flag126 = this.currentpage == 2;
-					if (flag126)
+					if (this.currentpage == 2)
 					{
-						bool flag127 = this.currentitem == 2;
-						if (flag127)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfog_near -= stg.pad.LTf * 20f;
 						}
-						bool flag128 = this.currentitem == 3;
-						if (flag128)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfog_far -= stg.pad.LTf * 20f;
 						}
-						bool flag129 = this.currentitem == 6;
-						if (flag129)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfog_near -= stg.pad.LTf * 20f;
 						}
-						bool flag130 = this.currentitem == 7;
-						if (flag130)
+						if (this.currentitem == 7)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfog_far -= stg.pad.LTf * 20f;
 						}
-						bool flag131 = this.currentitem == 4;
-						if (flag131)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X - stg.pad.LTf / 50f;
 						}
-						bool flag132 = this.currentitem == 8;
-						if (flag132)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X - stg.pad.LTf / 50f;
 						}
 					}
-					bool flag133 = this.currentpage == 4;
-					if (flag133)
+					if (this.currentpage == 4)
 					{
 						// The bloom buffer changes once per trigger press (LT == 1), unlike the
 						// analog settings next to it, which change every frame while the trigger
 						// is held.
-						bool flag134 = this.currentitem == 1 && stg.pad.LT == 1;
-						if (flag134)
+						if (this.currentitem == 1 && stg.pad.LT == 1)
 						{
 							stg.func.changebloombuffer(-1);
 						}
-						bool flag135 = this.currentitem == 2;
-						if (flag135)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold -= stg.pad.LTf / 50f;
 						}
-						bool flag136 = this.currentitem == 3;
-						if (flag136)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBlurAmount -= stg.pad.LTf / 50f;
 						}
-						bool flag137 = this.currentitem == 4;
-						if (flag137)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity -= stg.pad.LTf / 50f;
 						}
-						bool flag138 = this.currentitem == 5;
-						if (flag138)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity -= stg.pad.LTf / 50f;
 						}
-						bool flag139 = this.currentitem == 6;
-						if (flag139)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation -= stg.pad.LTf / 50f;
 						}
-						bool flag140 = this.currentitem == 7;
-						if (flag140)
+						if (this.currentitem == 7)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation -= stg.pad.LTf / 50f;
 						}
 					}
-					bool flag141 = this.currentpage == 6;
-					if (flag141)
+					if (this.currentpage == 6)
 					{
-						bool flag142 = this.currentitem == 2;
-						if (flag142)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].lightDistance -= stg.pad.LTf * 5f;
 						}
-						bool flag143 = this.currentitem == 3;
-						if (flag143)
+						if (this.currentitem == 3)
 						{
 							// Shadow depth and perspective move in fixed steps of 5 per frame,
 							// whatever the trigger pressure.
 							stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth -= 5f;
 						}
-						bool flag144 = this.currentitem == 4;
-						if (flag144)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].shadowperspective -= 5f;
 						}
 						// Keeps shadowperspective at 1 or more. The upper clamp under the right
 						// trigger keeps it at 179 or less.
-						bool flag145 = stg.dbd.dbd[this.cstg][this.csect].shadowperspective <= 0f;
-						if (flag145)
+						if (stg.dbd.dbd[this.cstg][this.csect].shadowperspective <= 0f)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].shadowperspective = 1f;
 						}
 					}
 				}
-				bool flag146 = stg.pad.RTf > 0f;
-				if (flag146)
+				if (stg.pad.RTf > 0f)
 				{
-					bool flag147 = this.currentpage == 0;
-					if (flag147)
+					if (this.currentpage == 0)
 					{
-						bool flag148 = this.currentitem == 3;
-						if (flag148)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag149 = this.currentitem == 6;
-						if (flag149)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag150 = this.currentitem == 9;
-						if (flag150)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag151 = this.currentitem == 11;
-						if (flag151)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag152 = this.currentitem == 13;
-						if (flag152)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv.X + stg.pad.RTf / 50f;
 						}
 					}
-					bool flag153 = this.currentpage == 1;
-					if (flag153)
+					if (this.currentpage == 1)
 					{
-						bool flag154 = this.currentitem == 3;
-						if (flag154)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag155 = this.currentitem == 6;
-						if (flag155)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag156 = this.currentitem == 9;
-						if (flag156)
+						if (this.currentitem == 9)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X = stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag157 = this.currentitem == 11;
-						if (flag157)
+						if (this.currentitem == 11)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag158 = this.currentitem == 13;
-						if (flag158)
+						if (this.currentitem == 13)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X = stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv.X + stg.pad.RTf / 50f;
 						}
 					}
-					bool flag159 = this.currentpage == 2;
-					if (flag159)
+					if (this.currentpage == 2)
 					{
-						bool flag160 = this.currentitem == 2;
-						if (flag160)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfog_near += stg.pad.RTf * 20f;
 						}
-						bool flag161 = this.currentitem == 3;
-						if (flag161)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfog_far += stg.pad.RTf * 20f;
 						}
-						bool flag162 = this.currentitem == 6;
-						if (flag162)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfog_near += stg.pad.RTf * 20f;
 						}
-						bool flag163 = this.currentitem == 7;
-						if (flag163)
+						if (this.currentitem == 7)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfog_far += stg.pad.RTf * 20f;
 						}
-						bool flag164 = this.currentitem == 4;
-						if (flag164)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].dfoghsv.X + stg.pad.RTf / 50f;
 						}
-						bool flag165 = this.currentitem == 8;
-						if (flag165)
+						if (this.currentitem == 8)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X = stg.dbd.dbd[this.cstg][this.csect].hfoghsv.X + stg.pad.RTf / 50f;
 						}
 					}
-					bool flag166 = this.currentpage == 4;
-					if (flag166)
+					if (this.currentpage == 4)
 					{
-						bool flag167 = this.currentitem == 1 && stg.pad.RT == 1;
-						if (flag167)
+						if (this.currentitem == 1 && stg.pad.RT == 1)
 						{
 							stg.func.changebloombuffer(1);
 						}
-						bool flag168 = this.currentitem == 2;
-						if (flag168)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold += stg.pad.RTf / 50f;
 						}
-						bool flag169 = this.currentitem == 3;
-						if (flag169)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBlurAmount += stg.pad.RTf / 50f;
 						}
-						bool flag170 = this.currentitem == 4;
-						if (flag170)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity += stg.pad.RTf / 50f;
 						}
-						bool flag171 = this.currentitem == 5;
-						if (flag171)
+						if (this.currentitem == 5)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity += stg.pad.RTf / 50f;
 						}
-						bool flag172 = this.currentitem == 6;
-						if (flag172)
+						if (this.currentitem == 6)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation += stg.pad.RTf / 50f;
 						}
-						bool flag173 = this.currentitem == 7;
-						if (flag173)
+						if (this.currentitem == 7)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation += stg.pad.RTf / 50f;
 						}
 					}
-					bool flag174 = this.currentpage == 6;
-					if (flag174)
+					if (this.currentpage == 6)
 					{
-						bool flag175 = this.currentitem == 2;
-						if (flag175)
+						if (this.currentitem == 2)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].lightDistance += stg.pad.RTf * 5f;
 						}
-						bool flag176 = this.currentitem == 3;
-						if (flag176)
+						if (this.currentitem == 3)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth += 5f;
 						}
-						bool flag177 = this.currentitem == 4;
-						if (flag177)
+						if (this.currentitem == 4)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].shadowperspective += 5f;
 						}
 						// Values of 180 and above are pulled back to 179, so the range stays 1 to
 						// 179.
-						bool flag178 = stg.dbd.dbd[this.cstg][this.csect].shadowperspective >= 180f;
-						if (flag178)
+						if (stg.dbd.dbd[this.cstg][this.csect].shadowperspective >= 180f)
 						{
 							stg.dbd.dbd[this.cstg][this.csect].shadowperspective = 179f;
 						}
@@ -1257,16 +1077,13 @@ namespace _3DSTG
 				// A is read as a single press. On page 8, item 3 saves; on page 7, A clears both
 				// enemy managers before the test enemy is created, so the spawn starts from an
 				// empty state.
-				bool flag179 = stg.pad.A == 1;
-				if (flag179)
+				if (stg.pad.A == 1)
 				{
-					bool flag180 = this.currentpage == 8 && this.currentitem == 3;
-					if (flag180)
+					if (this.currentpage == 8 && this.currentitem == 3)
 					{
 						stg.storage.SaveDebugMenuDataPre();
 					}
-					bool flag181 = this.currentpage == 7;
-					if (flag181)
+					if (this.currentpage == 7)
 					{
 						stg.ebm.initialize();
 						stg.enm.initialize();
@@ -1276,28 +1093,22 @@ namespace _3DSTG
 				// Tone curve editor. RB on item 1 cycles the curve through 0..3 (overall, R, G, B)
 				// and LB cycles the control point through 0..4. Every curve has exactly 5 control
 				// points, and the arrays are indexed by currenttonepoint.
-				bool flag182 = this.currentpage == 3;
-				if (flag182)
+				if (this.currentpage == 3)
 				{
-					bool flag183 = this.currentitem == 1;
-					if (flag183)
+					if (this.currentitem == 1)
 					{
-						bool flag184 = stg.pad.RB == 1;
-						if (flag184)
+						if (stg.pad.RB == 1)
 						{
 							this.currenttone++;
-							bool flag185 = this.currenttone > 3;
-							if (flag185)
+							if (this.currenttone > 3)
 							{
 								this.currenttone = 0;
 							}
 						}
-						bool flag186 = stg.pad.LB == 1;
-						if (flag186)
+						if (stg.pad.LB == 1)
 						{
 							this.currenttonepoint++;
-							bool flag187 = this.currenttonepoint > 4;
-							if (flag187)
+							if (this.currenttonepoint > 4)
 							{
 								this.currenttonepoint = 0;
 							}
@@ -1392,22 +1203,19 @@ namespace _3DSTG
 				}
 				// Tells the game which light set to highlight: 1 for character lights, 2 for
 				// background lights, 3 for the shadow light, and 0 on every other page.
-				bool flag188 = this.currentpage == 0;
-				if (flag188)
+				if (this.currentpage == 0)
 				{
 					stg.debugmenulight = 1;
 				}
 				else
 				{
-					bool flag189 = this.currentpage == 1;
-					if (flag189)
+					if (this.currentpage == 1)
 					{
 						stg.debugmenulight = 2;
 					}
 					else
 					{
-						bool flag190 = this.currentpage == 6;
-						if (flag190)
+						if (this.currentpage == 6)
 						{
 							stg.debugmenulight = 3;
 						}
@@ -1431,8 +1239,7 @@ namespace _3DSTG
 		/// </summary>
 		private string lencheck(string str)
 		{
-			bool flag = str.Length > 5;
-			if (flag)
+			if (str.Length > 5)
 			{
 				str = str.Remove(5, str.Length - 5);
 			}
