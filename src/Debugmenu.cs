@@ -219,8 +219,7 @@ namespace _3DSTG
 					}
 				}
 				this.spriteBatch.DrawString(stg.fontArial, this.cstg.ToString() + "   " + this.csect.ToString(), new Vector2((float)(num + 300), (float)(num2 + num3)), Color.White);
-				int num5 = this.currentpage;
-				switch (num5)
+				switch (this.currentpage)
 				{
 				case 0:
 					this.spriteBatch.DrawString(stg.fontArial, "PAGE0  CHARA-LIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
@@ -1117,8 +1116,7 @@ namespace _3DSTG
 					// Graph area of 259 by 259 pixels behind the 256-sample plot. Value 0 maps to
 					// y = 350 + num2 and value 1 maps to 255 pixels higher.
 					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 20, num2 + 95, 259, 259), new Color(0f, 0f, 0f, 0.2f));
-					int num6 = this.currenttone;
-					switch (num6)
+					switch (this.currenttone)
 					{
 					case 0:
 						// The left stick moves the selected control point by 1/100 per frame at
@@ -1165,8 +1163,7 @@ namespace _3DSTG
 					{
 						for (int j = 0; j < 4; j++)
 						{
-							int num7 = j;
-							switch (num7)
+							switch (j)
 							{
 							case 0:
 								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[i] * 255f + (float)num2), new Color(0.5f, 0.5f, 0.5f, 0.6f));
