@@ -33,10 +33,10 @@ namespace _3DSTG
 			this.spriteBatch.Draw(stg.colorcube, new Vector2(300f, 250f), new Color(1f, 1f, 1f, alphacursor));
 			// Only the hue is kept here, with S and V forced to 1, so the square shows the base
 			// hue that the sight's S and V values choose from.
-			Vector4 vector = new Vector4(hsv.X, 1f, 1f, alphacursor);
-			vector = stg.light.hsv2rgb(vector);
-			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(vector));
-			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(vector));
+			Vector4 huecolor = new Vector4(hsv.X, 1f, 1f, alphacursor);
+			huecolor = stg.light.hsv2rgb(huecolor);
+			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(huecolor));
+			this.spriteBatch.Draw(stg.colorcube2, new Vector2(300f, 250f), new Color(huecolor));
 			this.spriteBatch.Draw(stg.colorarrow, new Vector2(364f, 314f), null, Color.White, MathHelper.ToRadians(hsv.X * 360f - 150f), new Vector2(0f, 3f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
 			this.spriteBatch.Draw(stg.colorsight, new Vector2(317f + hsv.Y * 86f, 353f - hsv.Z * 86f), new Color(1f, 1f, 1f, alphacursor));
 		}
@@ -55,15 +55,15 @@ namespace _3DSTG
 				{
 					this.cursorpause--;
 				}
-				int num = 100;
-				int num2 = 100;
-				int num3 = 20;
-				int num4 = 0;
+				int menux = 100;
+				int menuy = 100;
+				int lineheight = 20;
+				int row = 0;
 				// Highest selectable item index for each page, indexed by currentpage (pages 0 to
 				// 8). The cursor wraps between 0 and this value, so a page with 0 has only its
 				// title row. Any row added to a page's list has to be added here too, or the
 				// cursor can't reach it.
-				int[] array = new int[]
+				int[] lastitem = new int[]
 				{
 					13,
 					13,
@@ -86,17 +86,17 @@ namespace _3DSTG
 					stg.debugbgcnt = 1f;
 				}
 				this.spriteBatch.Begin();
-				this.spriteBatch.Draw(stg.dot, new Rectangle(num - 30, num2 - 20, (int)(400f * stg.debugbgcnt), (int)(400f * stg.debugbgcnt)), new Color(0f, 0f, 0f, 0.4f));
+				this.spriteBatch.Draw(stg.dot, new Rectangle(menux - 30, menuy - 20, (int)(400f * stg.debugbgcnt), (int)(400f * stg.debugbgcnt)), new Color(0f, 0f, 0f, 0.4f));
 				// The title is row 0 and each page leaves a blank row after it, so item k is drawn
 				// on row k+1. Items after the first get an extra 20 pixels, e.g. item 2 sits at y
 				// = 100 + 20*2 + 20 = 160.
 				if (this.currentitem != 0)
 				{
-					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem + 20)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2(menux - 20, menuy + lineheight * this.currentitem + 20), Color.White);
 				}
 				else
 				{
-					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2((float)(num - 20), (float)(num2 + num3 * this.currentitem)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, ">", new Vector2(menux - 20, menuy + lineheight * this.currentitem), Color.White);
 				}
 				if (this.currentpage == 0)
 				{
@@ -106,88 +106,88 @@ namespace _3DSTG
 					{
 						// These defaults are always replaced by one of the branches below, because
 						// the enclosing test lets only those five items through.
-						string[] array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
-						string[] array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
+						string[] rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
+						string[] hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
 						if (this.currentitem == 3)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
-							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
-							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv);
 						}
 						if (this.currentitem == 6)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
-							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].color);
-							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv);
 						}
 						if (this.currentitem == 9)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
-							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].color);
-							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv);
 						}
 						if (this.currentitem == 11)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
-							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.color);
-							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv);
 						}
 						if (this.currentitem == 13)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
-							array2 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.color);
-							array3 = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv);
 						}
-						this.spriteBatch.DrawString(stg.fontArial, "R  " + array2[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "G  " + array2[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "B  " + array2[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "H  " + array3[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "S  " + array3[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "V  " + array3[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + rgbtext[0], new Vector2(menux + 180, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + rgbtext[1], new Vector2(menux + 180, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + rgbtext[2], new Vector2(menux + 180, menuy + 90), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + hsvtext[0], new Vector2(menux + 280, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + hsvtext[1], new Vector2(menux + 280, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + hsvtext[2], new Vector2(menux + 280, menuy + 90), Color.White);
 					}
 				}
 				if (this.currentpage == 1)
 				{
 					if (this.currentitem == 3 || this.currentitem == 6 || this.currentitem == 9 || this.currentitem == 11 || this.currentitem == 13)
 					{
-						string[] array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
-						string[] array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
+						string[] rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
+						string[] hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
 						if (this.currentitem == 3)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
-							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
-							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv);
 						}
 						if (this.currentitem == 6)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
-							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].color);
-							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv);
 						}
 						if (this.currentitem == 9)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
-							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].color);
-							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv);
 						}
 						if (this.currentitem == 11)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
-							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.color);
-							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv);
 						}
 						if (this.currentitem == 13)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
-							array4 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.color);
-							array5 = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.color);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv);
 						}
-						this.spriteBatch.DrawString(stg.fontArial, "R  " + array4[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "G  " + array4[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "B  " + array4[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "H  " + array5[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "S  " + array5[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "V  " + array5[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + rgbtext[0], new Vector2(menux + 180, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + rgbtext[1], new Vector2(menux + 180, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + rgbtext[2], new Vector2(menux + 180, menuy + 90), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + hsvtext[0], new Vector2(menux + 280, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + hsvtext[1], new Vector2(menux + 280, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + hsvtext[2], new Vector2(menux + 280, menuy + 90), Color.White);
 					}
 				}
 				if (this.currentpage == 2)
@@ -196,38 +196,38 @@ namespace _3DSTG
 					// fog).
 					if (this.currentitem == 4 || this.currentitem == 8)
 					{
-						string[] array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
-						string[] array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
+						string[] rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
+						string[] hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
 						if (this.currentitem == 4)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
-							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
-							array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfogcolor);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].dfoghsv);
 						}
 						if (this.currentitem == 8)
 						{
 							this.drawcpicker(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
-							array6 = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfogcolor);
-							array7 = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
+							rgbtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfogcolor);
+							hsvtext = this.strret(stg.dbd.dbd[this.cstg][this.csect].hfoghsv);
 						}
-						this.spriteBatch.DrawString(stg.fontArial, "R  " + array6[0], new Vector2((float)(num + 180), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "G  " + array6[1], new Vector2((float)(num + 180), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "B  " + array6[2], new Vector2((float)(num + 180), (float)(num2 + 90)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "H  " + array7[0], new Vector2((float)(num + 280), (float)(num2 + 50)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "S  " + array7[1], new Vector2((float)(num + 280), (float)(num2 + 70)), Color.White);
-						this.spriteBatch.DrawString(stg.fontArial, "V  " + array7[2], new Vector2((float)(num + 280), (float)(num2 + 90)), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "R  " + rgbtext[0], new Vector2(menux + 180, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "G  " + rgbtext[1], new Vector2(menux + 180, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "B  " + rgbtext[2], new Vector2(menux + 180, menuy + 90), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "H  " + hsvtext[0], new Vector2(menux + 280, menuy + 50), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "S  " + hsvtext[1], new Vector2(menux + 280, menuy + 70), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "V  " + hsvtext[2], new Vector2(menux + 280, menuy + 90), Color.White);
 					}
 				}
-				this.spriteBatch.DrawString(stg.fontArial, this.cstg.ToString() + "   " + this.csect.ToString(), new Vector2((float)(num + 300), (float)(num2 + num3)), Color.White);
+				this.spriteBatch.DrawString(stg.fontArial, this.cstg.ToString() + "   " + this.csect.ToString(), new Vector2(menux + 300, menuy + lineheight), Color.White);
 				switch (this.currentpage)
 				{
 				case 0:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE0  CHARA-LIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE0  CHARA-LIGHT", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 2)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -236,15 +236,15 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[0].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 5)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -253,15 +253,15 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[1].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 8)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -270,30 +270,30 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv)));
-					num4++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chlight[2].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_skycolor.hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].chhemi_groundcolor.hsv)));
+					row++;
 					break;
 				case 1:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE1  BG-LIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE1  BG-LIGHT", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light1", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 2)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -302,15 +302,15 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[0].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light2", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 5)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -319,15 +319,15 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[1].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Light3", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 8)
 					{
 						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
@@ -336,85 +336,85 @@ namespace _3DSTG
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot,
 							"   arc  ",
 							stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc
-						}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
+						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv)));
-					num4++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bglight[2].hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Sky", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_skycolor.hsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  hemisphere Ground", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].bghemi_groundcolor.hsv)));
+					row++;
 					break;
 				case 2:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE2  FOG", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Distance Fog", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].dfog_near, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].dfog_far, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].dfoghsv)));
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  Height Fog", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].hfog_near, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].hfog_far, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 80, num2 + num3 * num4 + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].hfoghsv)));
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE2  FOG", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Distance Fog", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].dfog_near, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].dfog_far, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].dfoghsv)));
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  Height Fog", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Near      " + stg.dbd.dbd[this.cstg][this.csect].hfog_near, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    Far       " + stg.dbd.dbd[this.cstg][this.csect].hfog_far, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 80, menuy + lineheight * row + 5, 30, 15), new Color(stg.light.hsv2rgb(stg.dbd.dbd[this.cstg][this.csect].hfoghsv)));
+					row++;
 					break;
 				case 3:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE3  TONE CURVE", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  EDIT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE3  TONE CURVE", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  EDIT", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
 					break;
 				case 4:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE4  BLOOM", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  change Bloom Buffer", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BloomThreshold     " + stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BlurAmount              " + stg.dbd.dbd[this.cstg][this.csect].gBlurAmount, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BloomIntensity         " + stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BaseIntensity           " + stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BloomSaturation       " + stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  BaseSaturation        " + stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation, new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE4  BLOOM", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  change Bloom Buffer", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomThreshold     " + stg.dbd.dbd[this.cstg][this.csect].gBloomThreshold, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BlurAmount              " + stg.dbd.dbd[this.cstg][this.csect].gBlurAmount, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomIntensity         " + stg.dbd.dbd[this.cstg][this.csect].gBloomIntensity, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BaseIntensity           " + stg.dbd.dbd[this.cstg][this.csect].gBaseIntensity, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BloomSaturation       " + stg.dbd.dbd[this.cstg][this.csect].gBloomSaturation, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  BaseSaturation        " + stg.dbd.dbd[this.cstg][this.csect].gBaseSaturation, new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
 					break;
 				case 5:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE5  MATERIAL", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE5  MATERIAL", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
 					break;
 				case 6:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE6  SHADOWLIGHT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  ShadowLight", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE6  SHADOWLIGHT", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ShadowLight", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
 					{
 						"rot  ",
@@ -423,39 +423,39 @@ namespace _3DSTG
 						stg.dbd.dbd[this.cstg][this.csect].shlight.arc,
 						"   dist   ",
 						stg.dbd.dbd[this.cstg][this.csect].lightDistance
-					}), new Vector2((float)(num + 120), (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "   shadowMaxDepth    " + stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "   shadowperspective    " + stg.dbd.dbd[this.cstg][this.csect].shadowperspective.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
+					}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "   shadowMaxDepth    " + stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "   shadowperspective    " + stg.dbd.dbd[this.cstg][this.csect].shadowperspective.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
 					break;
 				case 7:
 					// While page 7 is open the attack number is converted to stg.DQ every frame,
 					// so the enum name shown below always matches the current number.
 					stg.ebm.dq = (stg.DQ)stg.dbattackno;
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE7  ENEMY", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  ENEMY              " + stg.dbenemyno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  MOVE                " + stg.dbmoveno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  ATTACK           " + stg.dbattackno.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  " + stg.ebm.dq.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE7  ENEMY", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ENEMY              " + stg.dbenemyno.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  MOVE                " + stg.dbmoveno.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  ATTACK           " + stg.dbattackno.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  " + stg.ebm.dq.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
 					break;
 				case 8:
-					this.spriteBatch.DrawString(stg.fontArial, "PAGE8  SAVE and STAGE SELECT", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  STAGE              " + this.cstg.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  SECTOR           " + this.csect.ToString(), new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
-					this.spriteBatch.DrawString(stg.fontArial, "  SAVE            push A", new Vector2((float)num, (float)(num2 + num3 * num4)), Color.White);
-					num4++;
+					this.spriteBatch.DrawString(stg.fontArial, "PAGE8  SAVE and STAGE SELECT", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  STAGE              " + this.cstg.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  SECTOR           " + this.csect.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
+					this.spriteBatch.DrawString(stg.fontArial, "  SAVE            push A", new Vector2(menux, menuy + lineheight * row), Color.White);
+					row++;
 					break;
 				}
 				// Page, stage and sector switching works only on the title row (item 0) and only
@@ -617,15 +617,15 @@ namespace _3DSTG
 					}
 					// Wrap the cursor at both ends. Going down past the last item returns to 0 and
 					// going up from 0 jumps to the last item. Because the bound is read from
-					// array[currentpage], currentpage has to be inside 0..8 by this point, which
+					// lastitem[currentpage], currentpage has to be inside 0..8 by this point, which
 					// the page wrap above makes sure of.
-					if (this.currentitem > array[this.currentpage])
+					if (this.currentitem > lastitem[this.currentpage])
 					{
 						this.currentitem = 0;
 					}
 					if (this.currentitem < 0)
 					{
-						this.currentitem = array[this.currentpage];
+						this.currentitem = lastitem[this.currentpage];
 					}
 				}
 				// Full left-stick tilt changes a light's rot by 5 per frame, or a colour's
@@ -1114,8 +1114,8 @@ namespace _3DSTG
 						}
 					}
 					// Graph area of 259 by 259 pixels behind the 256-sample plot. Value 0 maps to
-					// y = 350 + num2 and value 1 maps to 255 pixels higher.
-					this.spriteBatch.Draw(stg.dot, new Rectangle(num + 20, num2 + 95, 259, 259), new Color(0f, 0f, 0f, 0.2f));
+					// y = 350 + menuy and value 1 maps to 255 pixels higher.
+					this.spriteBatch.Draw(stg.dot, new Rectangle(menux + 20, menuy + 95, 259, 259), new Color(0f, 0f, 0f, 0.2f));
 					switch (this.currenttone)
 					{
 					case 0:
@@ -1154,10 +1154,10 @@ namespace _3DSTG
 					}
 					for (int i = 0; i < 256; i++)
 					{
-						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - (this.tonef[i] - 0.5f + (float)i / 255f) * 255f + (float)num2), new Color(1f, 1f, 1f, 0.6f));
-						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toner[i] * 255f + (float)num2), new Color(1f, 0f, 0f, 0.6f));
-						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toneg[i] * 255f + (float)num2), new Color(0f, 1f, 0f, 0.6f));
-						this.spriteBatch.Draw(stg.dot, new Vector2((float)(i + 20 + num), 350f - this.toneb[i] * 255f + (float)num2), new Color(0f, 0f, 1f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(i + 20 + menux, 350f - (this.tonef[i] - 0.5f + (float)i / 255f) * 255f + menuy), new Color(1f, 1f, 1f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(i + 20 + menux, 350f - this.toner[i] * 255f + menuy), new Color(1f, 0f, 0f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(i + 20 + menux, 350f - this.toneg[i] * 255f + menuy), new Color(0f, 1f, 0f, 0.6f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(i + 20 + menux, 350f - this.toneb[i] * 255f + menuy), new Color(0f, 0f, 1f, 0.6f));
 					}
 					for (int i = 0; i < 5; i++)
 					{
@@ -1166,16 +1166,16 @@ namespace _3DSTG
 							switch (j)
 							{
 							case 0:
-								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[i] * 255f + (float)num2), new Color(0.5f, 0.5f, 0.5f, 0.6f));
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[i] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[i] * 255f + menuy), new Color(0.5f, 0.5f, 0.5f, 0.6f));
 								break;
 							case 1:
-								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[i] * 255f + (float)num2), new Color(0.5f, 0f, 0f, 0.6f));
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[i] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[i] * 255f + menuy), new Color(0.5f, 0f, 0f, 0.6f));
 								break;
 							case 2:
-								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[i] * 255f + (float)num2), new Color(0f, 0.5f, 0f, 0.6f));
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[i] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[i] * 255f + menuy), new Color(0f, 0.5f, 0f, 0.6f));
 								break;
 							case 3:
-								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[i] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[i] * 255f + (float)num2), new Color(0f, 0f, 0.5f, 0.6f));
+								this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[i] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[i] * 255f + menuy), new Color(0f, 0f, 0.5f, 0.6f));
 								break;
 							}
 						}
@@ -1185,16 +1185,16 @@ namespace _3DSTG
 					case 0:
 						// The selected point blinks with sin(gamecnt*20 degrees), a cycle of 18
 						// frames.
-						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonefx[this.currenttonepoint] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonefy[this.currenttonepoint] * 255f + menuy), new Color((float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), 0f, 0.8f));
 						break;
 					case 1:
-						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonerx[this.currenttonepoint] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonery[this.currenttonepoint] * 255f + menuy), new Color((float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), 0f, 0.8f));
 						break;
 					case 2:
-						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonegx[this.currenttonepoint] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].tonegy[this.currenttonepoint] * 255f + menuy), new Color((float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), 0f, 0.8f));
 						break;
 					case 3:
-						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[this.currenttonepoint] * 255f + 20f + (float)num, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[this.currenttonepoint] * 255f + (float)num2), new Color((float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.gamecnt * 20))), 0f, 0.8f));
+						this.spriteBatch.Draw(stg.dot, new Vector2(stg.dbd.dbd[this.cstg][this.csect].tonebx[this.currenttonepoint] * 255f + 20f + menux, 350f - stg.dbd.dbd[this.cstg][this.csect].toneby[this.currenttonepoint] * 255f + menuy), new Color((float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 20)), 0f, 0.8f));
 						break;
 					}
 				}
