@@ -813,7 +813,7 @@ namespace _3DSTG
                 mistParticles = new MistParticleSystem(this, Content);
                 // Set the draw order so the explosions and fire
                 // will appear over the top of the smoke.
-                sparkParticles.DrawOrder = MAXDISTORTION;
+                sparkParticles.DrawOrder = 100;
                 smokePlumeParticles.DrawOrder = 200;
                 projectileTrailParticles.DrawOrder = 300;
                 meteorTrailParticles.DrawOrder = 350;
@@ -1189,10 +1189,10 @@ namespace _3DSTG
             distortiontarget = new RenderTarget2D(GraphicsDevice, DISPLAYWIDTH, DISPLAYHEIGHT, 1, SurfaceFormat.Color, mst, 0);
             tsunamitarget = new RenderTarget2D(GraphicsDevice, DISPLAYWIDTH, DISPLAYHEIGHT, 1, SurfaceFormat.Color, mst, 0);
 
-            // The ranking target is 1024 wide and MAXBULLET (2048) pixels tall, and its depth
+            // The ranking target is 1024 wide and 2048 pixels tall, and its depth
             // buffer is the same size.
-            rankingtarget = new RenderTarget2D(GraphicsDevice, 1024, MAXBULLET, 1, SurfaceFormat.Color, mst, 0);
-            rankingDepthBuffer = new DepthStencilBuffer(GraphicsDevice, 1024, MAXBULLET, DepthFormat.Depth24Stencil8, mst, 0);
+            rankingtarget = new RenderTarget2D(GraphicsDevice, 1024, 2048, 1, SurfaceFormat.Color, mst, 0);
+            rankingDepthBuffer = new DepthStencilBuffer(GraphicsDevice, 1024, 2048, DepthFormat.Depth24Stencil8, mst, 0);
 
             #endregion
             #region Particle
