@@ -1012,10 +1012,9 @@ namespace _3DSTG
             GraphicsDevice.Clear(Color.Black);
 
             // Uses the GameTime saved in Update, since Draw passes its own.
-            GameTime gametime = ggametime;
             // PlaybackSpeedDivider slows animation. For example, a divider of 2 plays at half
             // speed. Pause freezes the animation by using zero elapsed time.
-            TimeSpan ElapsedTime = TimeSpan.FromTicks(gametime.ElapsedGameTime.Ticks / PlaybackSpeedDivider);
+            TimeSpan ElapsedTime = TimeSpan.FromTicks(ggametime.ElapsedGameTime.Ticks / PlaybackSpeedDivider);
             if (_3DSTG.stg.PAUSE)
                 ElapsedTime = TimeSpan.Zero;
 
@@ -1034,7 +1033,6 @@ namespace _3DSTG
                     {
                         foreach (InstancedModelPart part in instancedModel.ModelParts)
                         {
-                            Effect effect = part.Effect;
                             part.Begin2(camera.view, projection, camera.gamematrix, camera.camerapos);
 
                             instanceVB.Flip();
@@ -1078,8 +1076,6 @@ namespace _3DSTG
                     {
                         foreach (InstancedModelPart part in instancedModel_item.ModelParts)
                         {
-                            Effect effect = part.Effect;
-                            
                             part.Begin(camera.view, projection, camera.gamematrix, camera.camerapos);
 
                             instanceVB_item.Flip();
@@ -1753,7 +1749,6 @@ namespace _3DSTG
         {
             // Pins this worker to hardware thread 5. bulletthread uses 3 and idlethread uses 4.
             Thread.CurrentThread.SetProcessorAffinity(new int[] { 5 });
-            GameTime gameTime = ggametime;
             while (multithread)
             {
                 if (threadcntitem == 1)
@@ -1780,7 +1775,6 @@ namespace _3DSTG
         void bulletthread()
         {
             Thread.CurrentThread.SetProcessorAffinity(new int[] { 3 });
-            GameTime gameTime = ggametime;
             while (multithread)
             {
                 if (threadcnt == 1)
@@ -1806,7 +1800,6 @@ namespace _3DSTG
         void idlethread()
         {
             Thread.CurrentThread.SetProcessorAffinity(new int[] { 4 });
-            GameTime gameTime = ggametime;
             while (multithread)
             {
                 if (threadcnt == 1)
@@ -1855,7 +1848,6 @@ namespace _3DSTG
         void savethread()
         {
             Thread.CurrentThread.SetProcessorAffinity(new int[] { 5 });
-            GameTime gameTime = ggametime;
             if (threadcntsave == 1)
             {
                 storage.SaveGameDataPre();
@@ -2161,8 +2153,7 @@ namespace _3DSTG
                 jikim.Animations[1].Loop = false;
                 jikim.Animations[2].Loop = false;
 
-                TimeSpan ptlapse = gameTime.ElapsedGameTime;
-                dt = (float)ptlapse.TotalSeconds;
+                dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                 #region Update GameObjects
                 if (multithread == false)
@@ -2828,7 +2819,6 @@ namespace _3DSTG
             {
                 aData.ComputeBoneTransforms(transforms);
                 bones = aData.BoneTransforms;
-                int tbones = bones.Length;
             }
 
             int i = 0;
@@ -3072,15 +3062,13 @@ namespace _3DSTG
         public static void adbhit(Matrix mat, int i)
         {
             bsm.boss[0].partspos[i] = Vector3.Transform(Vector3.Zero, mat);
-            Vector3 pos = camera.viewport.Project(bsm.boss[0].partspos[i], projection, view, Matrix.Identity);
-            bsm.boss[0].partsspos[i] = pos;
+            bsm.boss[0].partsspos[i] = camera.viewport.Project(bsm.boss[0].partspos[i], projection, view, Matrix.Identity);
         }
 
         public static void adbhit2(Matrix mat, Vector3 pos, int i)
         {
             bsm.boss[0].partspos[i] = pos;
-            Vector3 pos2 = camera.viewport.Project(bsm.boss[0].partspos[i], projection, view, mat);
-            bsm.boss[0].partsspos[i] = pos2;
+            bsm.boss[0].partsspos[i] = camera.viewport.Project(bsm.boss[0].partspos[i], projection, view, mat);
         }
 
         public void drawlightball()
@@ -3118,8 +3106,7 @@ namespace _3DSTG
                     {
                         effect.EnableDefaultLighting();
 
-                        Matrix tmatrix = world;
-                        tmatrix = Matrix.CreateScale(light.lightdist / 10) * world * Matrix.CreateTranslation(light.shlight.pos) * Matrix.CreateTranslation(camera.lookatpos);
+                        Matrix tmatrix = Matrix.CreateScale(light.lightdist / 10) * world * Matrix.CreateTranslation(light.shlight.pos) * Matrix.CreateTranslation(camera.lookatpos);
 
                         effect.Parameters["World"].SetValue(tmatrix);
                         effect.Parameters["View"].SetValue(view);
