@@ -2173,13 +2173,11 @@ namespace _3DSTG
                 // starting while the first still runs.
                 if (multithread == true && multithreadrun == false)
                 {
-                    ThreadStart a1 = new ThreadStart(itemthread);
-                    Thread t1 = new Thread(a1);
-                    t1.Start();
+                    Thread itemworker = new Thread(new ThreadStart(itemthread));
+                    itemworker.Start();
 
-                    ThreadStart b1 = new ThreadStart(bulletthread);
-                    Thread t2 = new Thread(b1);
-                    t2.Start();
+                    Thread bulletworker = new Thread(new ThreadStart(bulletthread));
+                    bulletworker.Start();
 
                     multithreadrun = true;
                 }
@@ -2212,10 +2210,9 @@ namespace _3DSTG
                     {
                         // Shows the storage message for 60 frames while the save thread runs.
                         storagemessagecnt = 60;
-                        ThreadStart e1 = new ThreadStart(savethread);
-                        Thread t5 = new Thread(e1);
+                        Thread saveworker = new Thread(new ThreadStart(savethread));
                         threadcntsave = 1;
-                        t5.Start();
+                        saveworker.Start();
                         multithreadrunsave = true;
 
                         saveflag = false;
@@ -2241,9 +2238,8 @@ namespace _3DSTG
                 // handshake as the in-game workers.
                 if (multithread == true && multithreadrun == false)
                 {
-                    ThreadStart d1 = new ThreadStart(networkthread);
-                    Thread t4 = new Thread(d1);
-                    t4.Start();
+                    Thread networkworker = new Thread(new ThreadStart(networkthread));
+                    networkworker.Start();
                     multithreadrun = true;
                 }
                 if (multithread == true)
