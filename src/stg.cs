@@ -896,7 +896,7 @@ namespace _3DSTG
             Interest.X = 0; Interest.Y = 0; Interest.Z = 0;
 
             FieldOfView = 45f;
-            AspectRatio = 1280f / 720f; // standard TV
+            AspectRatio = (float)DISPLAYWIDTH / DISPLAYHEIGHT; // standard TV
 
             bloom.Visible=true;
 
@@ -1380,13 +1380,13 @@ namespace _3DSTG
             chr_scorename_end = new char[10][];
             chr_scoreinfo_end = new char[10][];
 
-            chr_globalhiscore = new char[1000][];
-            chr_globalscorename = new char[1000][];
-            chr_globalscoreinfo = new char[1000][];
+            chr_globalhiscore = new char[MAXGLOBALRANKING][];
+            chr_globalscorename = new char[MAXGLOBALRANKING][];
+            chr_globalscoreinfo = new char[MAXGLOBALRANKING][];
 
-            chr_globalhiscore_end = new char[1000][];
-            chr_globalscorename_end = new char[1000][];
-            chr_globalscoreinfo_end = new char[1000][];
+            chr_globalhiscore_end = new char[MAXGLOBALRANKING][];
+            chr_globalscorename_end = new char[MAXGLOBALRANKING][];
+            chr_globalscoreinfo_end = new char[MAXGLOBALRANKING][];
 
             chr_number = new char[10001][];
             chr_number2 = new char[1001][];
@@ -1472,16 +1472,16 @@ namespace _3DSTG
             saveData.hiscore = new int[10];
             saveData.scorename = new string[10];
             saveData.scoreinfo = new string[10];
-            saveData.globalhiscore = new int[1000];
-            saveData.globalscorename = new string[1000];
-            saveData.globalscoreinfo = new string[1000];
+            saveData.globalhiscore = new int[MAXGLOBALRANKING];
+            saveData.globalscorename = new string[MAXGLOBALRANKING];
+            saveData.globalscoreinfo = new string[MAXGLOBALRANKING];
 
             saveData.hiscore_end = new int[10];
             saveData.scorename_end = new string[10];
             saveData.scoreinfo_end = new string[10];
-            saveData.globalhiscore_end = new int[1000];
-            saveData.globalscorename_end = new string[1000];
-            saveData.globalscoreinfo_end = new string[1000];
+            saveData.globalhiscore_end = new int[MAXGLOBALRANKING];
+            saveData.globalscorename_end = new string[MAXGLOBALRANKING];
+            saveData.globalscoreinfo_end = new string[MAXGLOBALRANKING];
 
             hiscorereceive = new int[MAXGLOBALRANKING];
             scorenamereceive = new string[MAXGLOBALRANKING];
