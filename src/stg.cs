@@ -1015,7 +1015,7 @@ namespace _3DSTG
             // PlaybackSpeedDivider slows animation. For example, a divider of 2 plays at half
             // speed. Pause freezes the animation by using zero elapsed time.
             TimeSpan ElapsedTime = TimeSpan.FromTicks(ggametime.ElapsedGameTime.Ticks / PlaybackSpeedDivider);
-            if (_3DSTG.stg.PAUSE)
+            if (PAUSE)
                 ElapsedTime = TimeSpan.Zero;
 
             #region instancing
@@ -1713,16 +1713,16 @@ namespace _3DSTG
 
             network.initialize(graphics.GraphicsDevice);
 
-            Guide.NotificationPosition = Microsoft.Xna.Framework.GamerServices.NotificationPosition.BottomRight;
+            Guide.NotificationPosition = NotificationPosition.BottomRight;
 
 
             if (gotoingame)
             {
-                gamemode = _3DSTG.stg.GAMEMODE.INGAME;
+                gamemode = GAMEMODE.INGAME;
 
                 if (gotoinfinite)
                 {
-                    gametype = _3DSTG.stg.GAMETYPE.ENDLESS;
+                    gametype = GAMETYPE.ENDLESS;
                 }
 
                 gamemodecnt = 0;
@@ -2488,7 +2488,7 @@ namespace _3DSTG
                             if (efm.distortion[i].type == 0)
                                 spriteBatch.Draw(revolvecirclepic, new Vector2(efm.distortion[i].spos.X, efm.distortion[i].spos.Y), new Rectangle(0, 0, 512, 512), new Color(255, 255, 255, (byte)(efm.distortion[i].life * 4)), 0, new Vector2(256, 256), efm.distortion[i].size, SpriteEffects.None, 0);
                             else if (efm.distortion[i].type == 10)
-                                spriteBatch.Draw(revolvecirclepic3, new Vector2(efm.distortion[i].spos.X, efm.distortion[i].spos.Y), new Rectangle(0, 0, 256, 256), new Color(1f, 1f, 1f, (float)func.getsin(efm.distortion[i].life * 2f)), 0, new Vector2(128, 128), new Vector2(4, 4), SpriteEffects.None, 0);
+                                spriteBatch.Draw(revolvecirclepic3, new Vector2(efm.distortion[i].spos.X, efm.distortion[i].spos.Y), new Rectangle(0, 0, 256, 256), new Color(1f, 1f, 1f, func.getsin(efm.distortion[i].life * 2f)), 0, new Vector2(128, 128), new Vector2(4, 4), SpriteEffects.None, 0);
                             else if (efm.distortion[i].type == 1)
                                 spriteBatch.Draw(revolvecirclepic, new Vector2(efm.distortion[i].spos.X, efm.distortion[i].spos.Y), new Rectangle(0, 0, 512, 512), new Color(255, 255, 255, (byte)(efm.distortion[i].life * 3)), 0, new Vector2(256, 256), efm.distortion[i].size, SpriteEffects.None, 0);
                         }
