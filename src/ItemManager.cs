@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using System;
-using System.Runtime.CompilerServices;
 
 namespace _3DSTG
 {
@@ -208,7 +207,7 @@ namespace _3DSTG
         /// Takes a free slot, starting from index 0. Only X and Y of pos are used. The item lives
         /// 1500 updates. With all fifteen slots in use, no item is dropped.
         /// </summary>
-        public void create(Vector3 pos, int num)
+        public void create(Vector3 pos, int type)
         {
             int i = 0;
             while (i < item.Length && item[i].life > 0)
@@ -222,13 +221,13 @@ namespace _3DSTG
             item[i].pos.Y = pos.Y + stg.getrndf() * 100f - 50f;
             // The random target point fixes only the heading. The item then bounces, so it does
             // not stop there.
-            Microsoft.Xna.Framework.Vector2 vector = new Microsoft.Xna.Framework.Vector2(stg.getrndf() * 200f, stg.getrndf() * 640f + 40f);
-            double num2 = Math.Sqrt((double)((vector.X - item[i].pos.X) * (vector.X - item[i].pos.X) + (vector.Y - item[i].pos.Y) * (vector.Y - item[i].pos.Y)));
+            Vector2 target = new Vector2(stg.getrndf() * 200f, stg.getrndf() * 640f + 40f);
+            double distance = Math.Sqrt((target.X - item[i].pos.X) * (target.X - item[i].pos.X) + (target.Y - item[i].pos.Y) * (target.Y - item[i].pos.Y));
             // Dividing by the distance and multiplying by 3 sets a speed of 3 per update. Example:
             // spawn (600,300) and target (100,300) give distance 500 and move (-3,0).
-            item[i].move.X = (vector.X - item[i].pos.X) / (float)num2 * 3f;
-            item[i].move.Y = (vector.Y - item[i].pos.Y) / (float)num2 * 3f;
-            item[i].type = num;
+            item[i].move.X = (target.X - item[i].pos.X) / (float)distance * 3f;
+            item[i].move.Y = (target.Y - item[i].pos.Y) / (float)distance * 3f;
+            item[i].type = type;
         }
 
         /// <summary>
@@ -327,48 +326,48 @@ namespace _3DSTG
                 stg.saveData.enemybeatflaginfinite[type] = true;
             }
             // Counts the beaten types among 0 to 9 and stores that count in jisseki[19].
-            int num = 0;
+            int cnt = 0;
             if (stg.saveData.enemybeatflaginfinite[0])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[1])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[2])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[3])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[4])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[5])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[6])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[7])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[8])
             {
-                num++;
+                cnt++;
             }
             if (stg.saveData.enemybeatflaginfinite[9])
             {
-                num++;
+                cnt++;
             }
-            stg.saveData.jisseki[19] = num;
+            stg.saveData.jisseki[19] = cnt;
             // The cap is applied after the addition, so this method never leaves the multiplier
             // above 16. Example: 14 + 5 gives 16.
             if (stg.gsys.infinitemultiplier > 16f)
