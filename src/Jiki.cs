@@ -77,9 +77,9 @@ namespace _3DSTG
 		/// </summary>
 		public void shot()
 		{
-			int num = 1;
-			if (stg.gsys.doubleshotcnt > 0) num = 2;
-			for (int n = 0; n < num; n++)
+			int shots = 1;
+			if (stg.gsys.doubleshotcnt > 0) shots = 2;
+			for (int n = 0; n < shots; n++)
 			{
 				float dir = 1f;
 				if (n == 1) dir = -1f;
