@@ -67,34 +67,34 @@ namespace _3DSTG
             if (type == 1)
             {
                 // Each item starts within ±2.5 of birthpos on every axis.
-                Position.X = birthpos.X + 5 * ((float)stg.getrndf() - 0.5f);
-                Position.Y = birthpos.Y + 5 * ((float)stg.getrndf() - 0.5f);
-                Position.Z = birthpos.Z + 5 * ((float)stg.getrndf() - 0.5f);
+                Position.X = birthpos.X + 5 * (stg.getrndf() - 0.5f);
+                Position.Y = birthpos.Y + 5 * (stg.getrndf() - 0.5f);
+                Position.Z = birthpos.Z + 5 * (stg.getrndf() - 0.5f);
 
                 Velocity.X = -20;
                 Velocity.Y = 0f;
                 Velocity.Z = 0;
                 //randomize Matrix
-                RotateAxis = Vector3.Transform(Vector3.UnitX, Matrix.CreateFromYawPitchRoll((float)rndX_rad, 0, (float)rndZ_rad));
+                RotateAxis = Vector3.Transform(Vector3.UnitX, Matrix.CreateFromYawPitchRoll(rndX_rad, 0, rndZ_rad));
                 LifeTime = 200;
-                Rotation = (0.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
-                RotationSpeed = (0.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
+                Rotation = (0.5f + stg.getrndf()) * MathHelper.TwoPi;
+                RotationSpeed = (0.5f + stg.getrndf()) * MathHelper.TwoPi;
             }
 			if (type == 0)
             {
-                Position.X = birthpos.X + 2 * ((float)stg.getrndf() - 0.5f);
-                Position.Y = birthpos.Y + 2 * ((float)stg.getrndf() - 0.5f);
-                Position.Z = birthpos.Z + 2 * ((float)stg.getrndf() - 0.5f);
+                Position.X = birthpos.X + 2 * (stg.getrndf() - 0.5f);
+                Position.Y = birthpos.Y + 2 * (stg.getrndf() - 0.5f);
+                Position.Z = birthpos.Z + 2 * (stg.getrndf() - 0.5f);
 
-                Velocity.X = -15 + 5 * (float)stg.getrndf();
-                Velocity.Y = -2 + 10 * (float)stg.getrndf();
-                Velocity.Z = -5 + 10 * (float)stg.getrndf();
-                RotateAxis = Vector3.Transform(Vector3.UnitZ, Matrix.CreateFromYawPitchRoll((float)rndX_rad, 0, (float)rndZ_rad));
+                Velocity.X = -15 + 5 * stg.getrndf();
+                Velocity.Y = -2 + 10 * stg.getrndf();
+                Velocity.Z = -5 + 10 * stg.getrndf();
+                RotateAxis = Vector3.Transform(Vector3.UnitZ, Matrix.CreateFromYawPitchRoll(rndX_rad, 0, rndZ_rad));
                 // Debris lives 40 frames; Update ties its scale to LifeTime, so it shrinks from
                 // 4.0 to nothing.
                 LifeTime = 40;
-                Rotation = (1.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
-                RotationSpeed = (1.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
+                Rotation = (1.5f + stg.getrndf()) * MathHelper.TwoPi;
+                RotationSpeed = (1.5f + stg.getrndf()) * MathHelper.TwoPi;
             }
             if (type == 2)
             {
@@ -105,10 +105,10 @@ namespace _3DSTG
                 Velocity.X = -8;
                 Velocity.Y = 0;
                 Velocity.Z = 0;
-                RotateAxis = Vector3.Transform(Vector3.UnitZ, Matrix.CreateFromYawPitchRoll((float)rndX_rad, 0, (float)rndZ_rad));
+                RotateAxis = Vector3.Transform(Vector3.UnitZ, Matrix.CreateFromYawPitchRoll(rndX_rad, 0, rndZ_rad));
                 LifeTime = 100;
-                Rotation = (1.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
-                RotationSpeed = (1.5f + (float)stg.getrndf()) * MathHelper.TwoPi;
+                Rotation = (1.5f + stg.getrndf()) * MathHelper.TwoPi;
+                RotationSpeed = (1.5f + stg.getrndf()) * MathHelper.TwoPi;
             }
             Scale = 1.3f;
         }
@@ -191,7 +191,7 @@ namespace _3DSTG
                     // Taking 250 from at most 200 frames of life makes this the item's last frame,
                     // so a pickup is counted once.
                     LifeTime -= 250;
-                    if ((int)(stg.gametype) == 0)
+                    if (stg.gametype == stg.GAMETYPE.ARCADE)
                     {
                         stg.gsys.score += 100;
                         stg.gsys.gauge_bomb += 5;
