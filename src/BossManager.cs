@@ -251,11 +251,10 @@ namespace _3DSTG
             switch (level)
             {
                 case 1:
-                    int[] f1 = new int[4];
                     // The same attacks are placed into rows in a shuffled order. The zero
                     // terminator goes at the row equal to the attack count, so a 4-attack schedule
                     // ends at row 4.
-                    f1 = stg.func.bossattackrandomize(4);
+                    int[] f1 = stg.func.bossattackrandomize(4);
                     boss[a].attackdata[f1[0], 0] = 300; boss[a].attackdata[f1[0], 1] = 31;
                     boss[a].attackdata[f1[1], 0] = 300; boss[a].attackdata[f1[1], 1] = 23;
                     boss[a].attackdata[f1[2], 0] = 300; boss[a].attackdata[f1[2], 1] = 27;
@@ -264,8 +263,7 @@ namespace _3DSTG
                     break;
 
                 case 2:
-                    int[] f2 = new int[4];
-                    f2 = stg.func.bossattackrandomize(4);
+                    int[] f2 = stg.func.bossattackrandomize(4);
                     boss[a].attackdata[f2[0], 0] = 300; boss[a].attackdata[f2[0], 1] = 34;
                     boss[a].attackdata[f2[1], 0] = 300; boss[a].attackdata[f2[1], 1] = 23;
                     boss[a].attackdata[f2[2], 0] = 300; boss[a].attackdata[f2[2], 1] = 36;
@@ -274,8 +272,7 @@ namespace _3DSTG
                     break;
 
                 case 3:
-                    int[] f3 = new int[5];
-                    f3 = stg.func.bossattackrandomize(5);
+                    int[] f3 = stg.func.bossattackrandomize(5);
                     boss[a].attackdata[f3[0], 0] = 300; boss[a].attackdata[f3[0], 1] = 31;
                     boss[a].attackdata[f3[1], 0] = 300; boss[a].attackdata[f3[1], 1] = 34;
                     boss[a].attackdata[f3[2], 0] = 300; boss[a].attackdata[f3[2], 1] = 24;
@@ -285,8 +282,7 @@ namespace _3DSTG
                     break;
 
                 case 4:
-                    int[] f4 = new int[5];
-                    f4 = stg.func.bossattackrandomize(5);
+                    int[] f4 = stg.func.bossattackrandomize(5);
                     boss[a].attackdata[f4[0], 0] = 300; boss[a].attackdata[f4[0], 1] = 36;
                     boss[a].attackdata[f4[1], 0] = 300; boss[a].attackdata[f4[1], 1] = 23;
                     boss[a].attackdata[f4[2], 0] = 300; boss[a].attackdata[f4[2], 1] = 25;
@@ -296,8 +292,7 @@ namespace _3DSTG
                     break;
 
                 case 5:
-                    int[] f5 = new int[6];
-                    f5 = stg.func.bossattackrandomize(6);
+                    int[] f5 = stg.func.bossattackrandomize(6);
                     boss[a].attackdata[f5[0], 0] = 300; boss[a].attackdata[f5[0], 1] = 30;
                     boss[a].attackdata[f5[1], 0] = 300; boss[a].attackdata[f5[1], 1] = 37;
                     boss[a].attackdata[f5[2], 0] = 300; boss[a].attackdata[f5[2], 1] = 25;
@@ -838,7 +833,7 @@ namespace _3DSTG
                         graphicsDevice.RenderState.SourceBlend = Blend.InverseBlendFactor;
                         graphicsDevice.RenderState.DestinationBlend = Blend.SourceAlpha;
                     }
-                    graphicsDevice.RenderState.BlendFactor = new Color((float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2), (float)stg.func.getsin(boss.cnt / 2));
+                    graphicsDevice.RenderState.BlendFactor = new Color(stg.func.getsin(boss.cnt / 2), stg.func.getsin(boss.cnt / 2), stg.func.getsin(boss.cnt / 2), stg.func.getsin(boss.cnt / 2));
                 }
                 else
                 {
