@@ -1558,7 +1558,7 @@ namespace _3DSTG
                                 stg.ebm.ebullet[stg.ebaddpt].rotmove.Y = 0;
                                 stg.ebm.ebullet[stg.ebaddpt].rotmove.Z = 1f;
 
-                                Matrix ypr2 = Matrix.CreateFromAxisAngle(Vector3.UnitX, MathHelper.ToRadians((float)(-i * 12 - 90)));
+                                Matrix ypr2 = Matrix.CreateFromAxisAngle(Vector3.UnitX, MathHelper.ToRadians(-i * 12 - 90));
                                 stg.ebm.ebullet[stg.ebaddpt].rotmove = Vector3.Transform(stg.ebm.ebullet[stg.ebaddpt].rotmove, ypr2);
                             }
                         }
