@@ -17,7 +17,7 @@ namespace _3DSTG
     {
         public stg.DQ dq;
 
-        public Ebullet[] ebullet = new Ebullet[2048]; //2048
+        public Ebullet[] ebullet = new Ebullet[stg.MAXBULLET]; //2048
 
         public Vector3 aim;
         public Vector3 aim2;
@@ -28,7 +28,7 @@ namespace _3DSTG
 
         public EbulletManager()
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < stg.MAXBULLET; i++)
             {
                 ebullet[i] = new Ebullet();
             }
@@ -50,7 +50,7 @@ namespace _3DSTG
         /// </summary>
         public void initialize()
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < stg.MAXBULLET; i++)
             {
                 ebullet[i].life = 0;
             }
@@ -61,7 +61,7 @@ namespace _3DSTG
         /// </summary>
         public void update()
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < stg.MAXBULLET; i++)
             {
                 if (ebullet[i].life > 0)
                 {
@@ -72,7 +72,7 @@ namespace _3DSTG
 
         public void draw(SpriteBatch spriteBatch)
         {
-            for (int i = 0; i < 2048; i++)
+            for (int i = 0; i < stg.MAXBULLET; i++)
             {
                 if (ebullet[i].life > 0)
                 {
@@ -290,7 +290,7 @@ namespace _3DSTG
                     while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0)
                     {
                         stg.efm.particle2daddpoint++;
-                        if (stg.efm.particle2daddpoint >= 1024)
+                        if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D)
                         {
                             stg.efm.particle2daddpoint = 0;
                         }
@@ -307,7 +307,7 @@ namespace _3DSTG
             if (ebullet.reflectflag == true)
             {
                 //enemy hit
-                for (int i = 0; i < 150; i++)
+                for (int i = 0; i < stg.MAXENEMY; i++)
                 {
                     // Checks up to 150 enemies. The ebullet.life > 0 test stops the loop once the
                     // bullet has hit, so one reflected bullet damages at most one target.
@@ -333,7 +333,7 @@ namespace _3DSTG
                                 while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0)
                                 {
                                     stg.efm.particle2daddpoint++;
-                                    if (stg.efm.particle2daddpoint >= 1024)
+                                    if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D)
                                     {
                                         stg.efm.particle2daddpoint = 0;
                                     }
@@ -438,7 +438,7 @@ namespace _3DSTG
                                 while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0)
                                 {
                                     stg.efm.particle2daddpoint++;
-                                    if (stg.efm.particle2daddpoint >= 1024)
+                                    if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D)
                                     {
                                         stg.efm.particle2daddpoint = 0;
                                     }
@@ -551,7 +551,7 @@ namespace _3DSTG
                                 while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0)
                                 {
                                     stg.efm.particle2daddpoint++;
-                                    if (stg.efm.particle2daddpoint >= 1024)
+                                    if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D)
                                     {
                                         stg.efm.particle2daddpoint = 0;
                                     }
@@ -610,7 +610,7 @@ namespace _3DSTG
 
                     // Checks up to 70 player shots. Only laser shots (type 1) cancel bullets, and
                     // only types below 10.
-                    for (int i = 0; i < 70; i++)
+                    for (int i = 0; i < stg.MAXSHOT; i++)
                     {
                         if (stg.shm.shot[i].life > 0 && ebullet.life > 0)
                         {
@@ -695,7 +695,7 @@ namespace _3DSTG
             while (ebullet[stg.ebaddpt].life != 0)
             {
                 stg.ebaddpt++;
-                if (stg.ebaddpt >= 2048)
+                if (stg.ebaddpt >= stg.MAXBULLET)
                 {
                     stg.ebaddpt = 0;
                 }

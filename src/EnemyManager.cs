@@ -19,7 +19,7 @@ namespace _3DSTG
         /// Fixed pool of 150 slots. A slot with alive equal to 0 is free and gets reused by
         /// enemycreate; nothing is ever removed from the array.
         /// </summary>
-        public Enemy[] enemy = new Enemy[150];
+        public Enemy[] enemy = new Enemy[stg.MAXENEMY];
         /// <summary>
         /// Pending spawn patterns. A slot with life equal to 0 is free; setpattern fills the first
         /// free one and birthcheck drains it.
@@ -67,7 +67,7 @@ namespace _3DSTG
         {
             // Every slot is filled once here so later code can index any element without a null
             // check.
-            for (int i = 0; i < 150; i++) enemy[i] = new Enemy();
+            for (int i = 0; i < stg.MAXENEMY; i++) enemy[i] = new Enemy();
             for (int i = 0; i < 20; i++) enemypattern[i] = new Enemypattern();
         }
         //*****************************************************************************************
@@ -87,7 +87,7 @@ namespace _3DSTG
         {
             // Puts every pool slot and pattern slot back to the free state so a new run starts
             // with no enemies or queued waves.
-            for (int i = 0; i < 150; i++)
+            for (int i = 0; i < stg.MAXENEMY; i++)
             {
               enemy[i].life=0;
               enemy[i].alive = 0;
@@ -112,7 +112,7 @@ namespace _3DSTG
         {
             // Only slots with alive above 0 are stepped. Dying enemies keep alive at 1 while
             // deadcnt counts down, so their drop sequence also runs from here.
-            for (int i = 0; i < 150; i++) if (enemy[i].alive>0)moving(enemy[i]);
+            for (int i = 0; i < stg.MAXENEMY; i++) if (enemy[i].alive>0)moving(enemy[i]);
         }
         //*****************************************************************************************
         public void draw(TimeSpan ElapsedTime)

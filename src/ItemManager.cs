@@ -41,7 +41,7 @@ namespace _3DSTG
     }
     public class ItemManager
     {
-        public Item[] item = new Item[15];
+        public Item[] item = new Item[stg.MAXITEM];
         public int bonusnum;
         public int misscnt;
 
@@ -57,7 +57,7 @@ namespace _3DSTG
             bonusnum = 0;
             misscnt = 0;
 
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < stg.MAXITEM; i++)
             {
                 item[i] = new Item();
             }
@@ -77,7 +77,7 @@ namespace _3DSTG
         public void initialize()
         {
             bonusnum = 0;
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < stg.MAXITEM; i++)
             {
                 item[i].life = 0;
             }
@@ -93,7 +93,7 @@ namespace _3DSTG
 
         public void update()
         {
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < stg.MAXITEM; i++)
             {
                 if (item[i].life > 0)
                 {

@@ -83,7 +83,7 @@ namespace _3DSTG
 			{
 				float dir = 1f;
 				if (n == 1) dir = -1f;
-				for (int sc = 0; sc < 70; sc++)
+				for (int sc = 0; sc < stg.MAXSHOT; sc++)
 				{
 					if (stg.shm.shot[sc].life == 0)
 					{
@@ -135,7 +135,7 @@ namespace _3DSTG
 					if (stg.gsys.doubleshotcnt == 0) continue;
 					mx = -2f;
 				}
-				for (int sc = 0; sc < 70; sc++)
+				for (int sc = 0; sc < stg.MAXSHOT; sc++)
 				{
 					if (stg.shm.shot[sc].life == 0)
 					{

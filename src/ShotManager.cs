@@ -10,20 +10,20 @@ namespace _3DSTG															//名前空間を宣言
 		/// <summary>
 		/// A fixed pool of 70 shots. A slot is in use only while its life is above 0.
 		/// </summary>
-		public Shot[] shot = new Shot[70];
+		public Shot[] shot = new Shot[stg.MAXSHOT];
 		/// <summary>
 		/// Initializes a new instance of the ShotManager class.
 		/// </summary>
 		public ShotManager()
 		{
-			for (int i = 0; i < 70; i++) {
+			for (int i = 0; i < stg.MAXSHOT; i++) {
 				shot[i] = new Shot();
 				shot[i].life = 0;
 			}
 		}
 		public void initialize()
 		{
-			for (int i = 0; i < 70; i ++) {
+			for (int i = 0; i < stg.MAXSHOT; i ++) {
 				shot[i].life = 0;
 			}
 		}
@@ -58,7 +58,7 @@ namespace _3DSTG															//名前空間を宣言
 		public void update()
 		{
 			int sc;
-			for (sc = 0; sc < 70; sc++ ) {
+			for (sc = 0; sc < stg.MAXSHOT; sc++ ) {
 				if (shot[sc].life > 0) {
 					moving(shot[sc]);
 				}
@@ -73,10 +73,10 @@ namespace _3DSTG															//名前空間を宣言
 			int sc;
 			int ec;
 			int bc;
-			for (sc = 0; sc < 70; sc++ ) {
+			for (sc = 0; sc < stg.MAXSHOT; sc++ ) {
 				if (shot[sc].life > 0) {
 					//敵に当たったかどうか
-					for (ec = 0; ec < 150; ec++ ) {
+					for (ec = 0; ec < stg.MAXENEMY; ec++ ) {
 						// The shot's own life is checked because it is cleared on its first hit.
 						// This keeps one shot from hitting more than one enemy or boss.
 						if (stg.enm.enemy[ec].framein && stg.enm.enemy[ec].life > 0 && shot[sc].life > 0) {
@@ -100,7 +100,7 @@ namespace _3DSTG															//名前空間を宣言
 									// to 0, and carries on from the last slot used.
 									while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0) {
 										stg.efm.particle2daddpoint ++;
-										if (stg.efm.particle2daddpoint >= 1024) {
+										if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D) {
 											stg.efm.particle2daddpoint = 0;
 										}
 									}
@@ -242,7 +242,7 @@ namespace _3DSTG															//名前空間を宣言
 								for (int i = 0; i < 2; i ++) {
 									while (stg.efm.particle2d[stg.efm.particle2daddpoint].life != 0) {
 										stg.efm.particle2daddpoint ++;
-										if (stg.efm.particle2daddpoint >= 1024) {
+										if (stg.efm.particle2daddpoint >= stg.MAXPARTICLE2D) {
 											stg.efm.particle2daddpoint = 0;
 										}
 									}
