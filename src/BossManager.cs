@@ -637,8 +637,8 @@ namespace _3DSTG
                     stg.camera.blurpower = (int)((200 - boss.deadcnt) * 0.035f);
                 }
                 // The blur centre is normalised against a 1280x720 screen.
-                stg.camera.blurx = boss.spos.X / 1280f;
-                stg.camera.blury = boss.spos.Y / 720f;
+                stg.camera.blurx = boss.spos.X / stg.DISPLAYWIDTH;
+                stg.camera.blury = boss.spos.Y / stg.DISPLAYHEIGHT;
 
                 if (stg.gametype == stg.GAMETYPE.ARCADE)
                 {

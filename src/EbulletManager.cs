@@ -459,8 +459,8 @@ namespace _3DSTG
                                 stg.camera.quakecnt = 10;
                                 // Screen position is divided by 1280x720 to give a 0 to 1 blur
                                 // centre.
-                                stg.camera.blurx = bpos.X / 1280.0f;
-                                stg.camera.blury = bpos.Y / 720.0f;
+                                stg.camera.blurx = bpos.X / stg.DISPLAYWIDTH;
+                                stg.camera.blury = bpos.Y / stg.DISPLAYHEIGHT;
                                 if (stg.gametype == stg.GAMETYPE.ARCADE)
                                 {
                                     // Story score is (20000 - life) * 0.2, truncated, then times
@@ -647,7 +647,7 @@ namespace _3DSTG
                     // The warp sweep clears bullets right of 1380 - (100 - stagewarpcnt) * 26
                     // pixels. For example, stagewarpcnt 100 clears nothing on screen, and 50
                     // clears everything right of 80.
-                    if (ebullet.spos.X > (1280 + 100 - ((100 - stg.stagewarpcnt) * 26)))
+                    if (ebullet.spos.X > (stg.DISPLAYWIDTH + 100 - ((100 - stg.stagewarpcnt) * 26)))
                     {
                         ebullet.life = 0;
                         stg.bulletindisplay--;

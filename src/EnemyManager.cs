@@ -225,7 +225,7 @@ namespace _3DSTG
                 {
                     // framein turns true once the projected position enters the 1280x720 screen
                     // plus a 10-pixel margin.
-                    if (enemy.spos.X > -10 && enemy.spos.X < 1280 + 10 && enemy.spos.Y < 720 + 10 && enemy.spos.Y > -10) enemy.framein=true;
+                    if (enemy.spos.X > -10 && enemy.spos.X < stg.DISPLAYWIDTH + 10 && enemy.spos.Y < stg.DISPLAYHEIGHT + 10 && enemy.spos.Y > -10) enemy.framein=true;
                     // An enemy that never appeared on screen is only dropped when it passes X -35,
                     // and it costs no rank.
                     if (enemy.pos.X < -35)
@@ -363,8 +363,8 @@ namespace _3DSTG
                     stg.camera.blurpower = 1.0f;
                 }
                 // Blur centre is the screen position scaled to 0..1 over a 1280x720 frame.
-                stg.camera.blurx = ep.X/1280.0f;
-                stg.camera.blury= ep.Y / 720.0f;
+                stg.camera.blurx = ep.X/stg.DISPLAYWIDTH;
+                stg.camera.blury= ep.Y / stg.DISPLAYHEIGHT;
             }
 
             stg.gsys.enemydestroyed++;

@@ -65,8 +65,8 @@ namespace _3DSTG
 			Vector3 s = stg.camera.viewport.Project(Vector3.Transform(next, stg.camera.ypr), stg.projection, stg.view, stg.camera.gamematrix);
 
 			//画面外に出ないように
-			if ((s.X >= 48 || mv.X > 0) && (s.X <= 1280 - 48 || mv.X < 0)) pos.X = next.X;
-			if ((s.Y >= 48 || mv.Y < 0) && (s.Y <= 720 - 48 || mv.Y > 0)) pos.Y = next.Y;
+			if ((s.X >= 48 || mv.X > 0) && (s.X <= stg.DISPLAYWIDTH - 48 || mv.X < 0)) pos.X = next.X;
+			if ((s.Y >= 48 || mv.Y < 0) && (s.Y <= stg.DISPLAYHEIGHT - 48 || mv.Y > 0)) pos.Y = next.Y;
 
 			//上下移動で傾ける
 			role += (mv.Y * 30f - role) * 0.2f;
@@ -171,8 +171,8 @@ namespace _3DSTG
 			stg.camera.quakecnt = 30;
 			stg.camera.quakepower = 1.0f;
 			stg.camera.blurpower = 1.0f;
-			stg.camera.blurx = spos.X / 1280.0f;
-			stg.camera.blury = spos.Y / 720.0f;
+			stg.camera.blurx = spos.X / stg.DISPLAYWIDTH;
+			stg.camera.blury = spos.Y / stg.DISPLAYHEIGHT;
 
 			for (int a = 0; a < 3; a++)
 			{

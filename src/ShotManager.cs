@@ -51,7 +51,7 @@ namespace _3DSTG															//名前空間を宣言
 			shot.spos = stg.camera.viewport.Project(shot.pos, stg.projection, stg.view, stg.camera.gamematrix);
 			// A shot dies once it is 200 pixels past the left edge or 210 past the right edge of a
 			// 1280-wide screen, or after 60 frames.
-			if (shot.spos.X > 1280 + 210 || shot.spos.X < -200 || shot.cnt > 60) {
+			if (shot.spos.X > stg.DISPLAYWIDTH + 210 || shot.spos.X < -200 || shot.cnt > 60) {
 				shot.life = 0;
 			}
 		}
@@ -259,8 +259,8 @@ namespace _3DSTG															//名前空間を宣言
 									stg.camera.quakecnt = 10;
 									// Turns the boss's screen position into a 0 to 1 blur center
 									// on a 1280x720 screen.
-									stg.camera.blurx = bpos.X / 1280;
-									stg.camera.blury = bpos.Y / 720;
+									stg.camera.blurx = bpos.X / stg.DISPLAYWIDTH;
+									stg.camera.blury = bpos.Y / stg.DISPLAYHEIGHT;
 									if (stg.gametype == stg.GAMETYPE.ARCADE) {
 										stg.gsys.score += stg.gdata.bdatarot[stg.bsm.boss[bc].type,1] * stg.gsys.itemgetcnt;
 									} else {
