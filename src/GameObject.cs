@@ -42,11 +42,11 @@ namespace _3DSTG
                 (2.0f + stg.getrndf() * -4.0f, 2.0f + stg.getrndf() * -4.0f, 2.0f + stg.getrndf() * -4.0f);;
 
             float rndyaw = stg.getrndf() * 6.28318548f;
-            float rndpitch = stg.getrndf() * 6.28318548f;
+            float rndroll = stg.getrndf() * 6.28318548f;
 
             // Rotating UnitX by a random yaw and roll gives a unit-length spin axis in a random
             // direction.
-            RotateAxis = Vector3.Transform(Vector3.UnitX, Matrix.CreateFromYawPitchRoll(rndyaw, 0, rndpitch));
+            RotateAxis = Vector3.Transform(Vector3.UnitX, Matrix.CreateFromYawPitchRoll(rndyaw, 0, rndroll));
             Rotation = stg.getrndf() * 6.28318548f;
 
             RotationSpeed = stg.getrndf() * 6.28318548f;
@@ -155,7 +155,7 @@ namespace _3DSTG
                 // times.
                 if (stg.gsys.bombcnt > 30)
                 {
-                    Velocity *= -(float)stg.gsys.bombcnt * 0.014f;
+                    Velocity *= -stg.gsys.bombcnt * 0.014f;
                 }
                 else if (stg.gsys.bombcnt > 0)
                 {
