@@ -129,27 +129,27 @@ namespace _3DSTG															//名前空間を宣言
 										stg.gsys.lasermultiply ++;
 										if (stg.saveData.showlasermultiplier && stg.gametype == stg.GAMETYPE.ARCADE) {
 											//倍率演出スタート
-											int sc2 = 0;
-											while (stg.efm.multidraw[sc2].life != 0) {
-												sc2 ++;
+											int dnum = 0;
+											while (stg.efm.multidraw[dnum].life != 0) {
+												dnum ++;
 											}
-											stg.efm.multidraw[sc2].life = 60;
-											stg.efm.multidraw[sc2].multi = stg.gsys.lasermultiply;
-											stg.efm.multidraw[sc2].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.3f;
-											stg.efm.multidraw[sc2].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.7f;
-											stg.efm.multidraw[sc2].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.7f;
+											stg.efm.multidraw[dnum].life = 60;
+											stg.efm.multidraw[dnum].multi = stg.gsys.lasermultiply;
+											stg.efm.multidraw[dnum].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.3f;
+											stg.efm.multidraw[dnum].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.7f;
+											stg.efm.multidraw[dnum].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * stg.gsys.lasermultiply * 0.7f;
 										}
 										if (stg.saveData.showlasermultiplier && stg.gametype == stg.GAMETYPE.ENDLESS) {
 											//倍率演出スタート
-											int sc2 = 0;
-											while (stg.efm.multidraw[sc2].life != 0) {
-												sc2 ++;
+											int dnum = 0;
+											while (stg.efm.multidraw[dnum].life != 0) {
+												dnum ++;
 											}
-											stg.efm.multidraw[sc2].life = 60;
-											stg.efm.multidraw[sc2].multi = (int)stg.gsys.infinitemultiplier;
-											stg.efm.multidraw[sc2].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.3f;
-											stg.efm.multidraw[sc2].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
-											stg.efm.multidraw[sc2].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
+											stg.efm.multidraw[dnum].life = 60;
+											stg.efm.multidraw[dnum].multi = (int)stg.gsys.infinitemultiplier;
+											stg.efm.multidraw[dnum].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.3f;
+											stg.efm.multidraw[dnum].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
+											stg.efm.multidraw[dnum].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * (int)stg.gsys.infinitemultiplier * 0.7f;
 										}
 										if (stg.gametype == stg.GAMETYPE.ARCADE) {
 											// Example: a multiplier of 3, an item count of 2 and
@@ -171,15 +171,15 @@ namespace _3DSTG															//名前空間を宣言
 									} else {
 										if (stg.saveData.showlasermultiplier && stg.gametype == stg.GAMETYPE.ENDLESS) {
 											//倍率演出スタート
-											int sc2 = 0;
-											while (stg.efm.multidraw[sc2].life != 0) {
-												sc2 ++;
+											int dnum = 0;
+											while (stg.efm.multidraw[dnum].life != 0) {
+												dnum ++;
 											}
-											stg.efm.multidraw[sc2].life = 60;
-											stg.efm.multidraw[sc2].multi = 1;
-											stg.efm.multidraw[sc2].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * 0.3f;
-											stg.efm.multidraw[sc2].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * 0.7f;
-											stg.efm.multidraw[sc2].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * 0.7f;
+											stg.efm.multidraw[dnum].life = 60;
+											stg.efm.multidraw[dnum].multi = 1;
+											stg.efm.multidraw[dnum].pos.X =-5f + stg.enm.enemy[ec].pos.X + (stg.getrndf() - 0.5f) * 0.3f;
+											stg.efm.multidraw[dnum].pos.Y = stg.enm.enemy[ec].pos.Y + (stg.getrndf() - 0.5f) * 0.7f;
+											stg.efm.multidraw[dnum].pos.Z = stg.enm.enemy[ec].pos.Z + (stg.getrndf() - 0.5f) * 0.7f;
 										}
 										if (stg.gametype == stg.GAMETYPE.ARCADE) {
 											stg.gsys.score += stg.gsys.itemgetcnt * stg.gdata.edatarot[stg.enm.enemy[ec].type,1];
