@@ -336,8 +336,8 @@ namespace _3DSTG
                     stg.snd.soundBank.PlayCue("se_hypercharged", stg.snd.audiolistener, stg.snd.audioemitter);
                 }
             }
-            gauge_laser = (int)MathHelper.Clamp((float)gauge_laser, 0f, 10000f);
-            gauge_bomb = (int)MathHelper.Clamp((float)gauge_bomb, 0f, 10000f);
+            gauge_laser = (int)MathHelper.Clamp(gauge_laser, 0f, 10000f);
+            gauge_bomb = (int)MathHelper.Clamp(gauge_bomb, 0f, 10000f);
             if (lasercnt > 0)
             {
                 stg.light3color = new Vector3(0f, lasercnt * 0.05f, lasercnt * 0.15f);
@@ -352,12 +352,9 @@ namespace _3DSTG
             }
             stg.Light3Position = stg.jiki.rotpos;
             stg.Light3Position2 = stg.jiki.rotpos;
-            // The same 2-unit X offset is applied to both light positions through refs, so the
-            // stored fields change and not local copies.
-            ref Vector3 g = ref stg.Light3Position;
-            g.X += 2f;
-            ref Vector3 i = ref stg.Light3Position2;
-            i.X += 2f;
+            // The same 2-unit X offset is applied to both light positions.
+            stg.Light3Position.X += 2f;
+            stg.Light3Position2.X += 2f;
             if (stg.shotnow > 0)
             {
                 stg.shotnow--;
@@ -407,10 +404,10 @@ namespace _3DSTG
                 {
                     for (int a = 0; a < 1; a++)
                     {
-                        double b = (double)stg.getrndf() * 3.141592653589793 * 2.0;
-                        float c = (float)Math.Cos(b);
-                        float d = (float)Math.Sin(b);
-                        stg.mistParticles.AddParticle(new Vector3(c * 20f + stg.getrndf() * 50f, -180f + stg.getrndf() * 20f, d * 50f + stg.getrndf() * 20f), new Vector3(c * 1000f + 100f + stg.getrndf() * 200f, -50f + stg.getrndf() * 20f, d * 1000f + stg.getrndf() * 200f));
+                        double angle = stg.getrndf() * Math.PI * 2.0;
+                        float x = (float)Math.Cos(angle);
+                        float z = (float)Math.Sin(angle);
+                        stg.mistParticles.AddParticle(new Vector3(x * 20f + stg.getrndf() * 50f, -180f + stg.getrndf() * 20f, z * 50f + stg.getrndf() * 20f), new Vector3(x * 1000f + 100f + stg.getrndf() * 200f, -50f + stg.getrndf() * 20f, z * 1000f + stg.getrndf() * 200f));
                     }
                 }
             }
