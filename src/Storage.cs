@@ -280,10 +280,10 @@ namespace _3DSTG
                     path = Path.Combine(container.Path, "savedata.rvv.dcp");
 
                     //reade
-                    Stream stream2 = File.Open(path, FileMode.Open);
+                    Stream stream = File.Open(path, FileMode.Open);
                     XmlSerializer ser = new XmlSerializer(typeof(stg.SaveData));
-                    stg.saveData = (stg.SaveData)ser.Deserialize(stream2);
-                    stream2.Close();
+                    stg.saveData = (stg.SaveData)ser.Deserialize(stream);
+                    stream.Close();
 
                     if (File.Exists(path)) { File.Delete(path); }
 
@@ -425,19 +425,19 @@ namespace _3DSTG
 
         public void LoadDebugMenuData2()
         {
-            string file2 = Path.Combine(StorageContainer.TitleLocation, "Content/");
-            file2 = Path.Combine(file2, "dat.xnb");
+            string filename = Path.Combine(StorageContainer.TitleLocation, "Content/");
+            filename = Path.Combine(filename, "dat.xnb");
 
             // Check to see whether the save exists.
-            if (!File.Exists(file2))
+            if (!File.Exists(filename))
             // If not, we're done.
             {
                 return;
             }
             // No exception handling here: a corrupt or locked file propagates to the caller.
-            FileStream inStream = new FileStream(file2, FileMode.Open);
+            FileStream inStream = new FileStream(filename, FileMode.Open);
             DeflateStream defStream = new DeflateStream(inStream, CompressionMode.Decompress);
-            FileStream outStream = new FileStream(file2 + ".dcp", FileMode.Create);
+            FileStream outStream = new FileStream(filename + ".dcp", FileMode.Create);
 
             int rsz;
             byte[] buffer = new byte[512];
@@ -451,17 +451,17 @@ namespace _3DSTG
             defStream.Close();
             outStream.Close();
 
-            file2 = Path.Combine(StorageContainer.TitleLocation, "Content/");
-            // Rebuilt path equals file2 + ".dcp" from above; both must stay in step.
-            file2 = Path.Combine(file2, "dat.xnb.dcp");
+            filename = Path.Combine(StorageContainer.TitleLocation, "Content/");
+            // Rebuilt path equals filename + ".dcp" from above; both must stay in step.
+            filename = Path.Combine(filename, "dat.xnb.dcp");
 
             //reade
-            Stream stream2 = File.Open(file2, FileMode.Open, FileAccess.Read);
+            Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
             XmlSerializer ser = new XmlSerializer(typeof(stg.DebugMenuData));
-            stg.dbd = (stg.DebugMenuData)ser.Deserialize(stream2);
-            stream2.Close();
+            stg.dbd = (stg.DebugMenuData)ser.Deserialize(stream);
+            stream.Close();
 
-            if (File.Exists(file2)) { File.Delete(file2); }
+            if (File.Exists(filename)) { File.Delete(filename); }
 
         }
 
@@ -486,24 +486,24 @@ namespace _3DSTG
 
         public void LoadDebugMenuData()
         {
-            string file2 = Path.Combine(StorageContainer.TitleLocation, "Content/");
-            file2 = Path.Combine(file2, "debugdata.xml");
+            string filename = Path.Combine(StorageContainer.TitleLocation, "Content/");
+            filename = Path.Combine(filename, "debugdata.xml");
 
             // Check to see whether the save exists.
-            if (!File.Exists(file2))
+            if (!File.Exists(filename))
             // If not, we're done.
             {
                 return;
             }
 
             //reade
-            Stream stream2 = File.Open(file2, FileMode.Open, FileAccess.Read);
+            Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
             XmlSerializer ser = new XmlSerializer(typeof(stg.DebugMenuData));
 
             // Replaces the whole stg.dbd object; fields missing from the XML take the type's
             // default values.
-            stg.dbd = (stg.DebugMenuData)ser.Deserialize(stream2);
-            stream2.Close();
+            stg.dbd = (stg.DebugMenuData)ser.Deserialize(stream);
+            stream.Close();
 
         }
         #endregion
