@@ -56,7 +56,7 @@ namespace _3DSTG
             // which is padded to "3.50". A whole number such as 3 becomes "3.00", and 10 / 3 =
             // "3.333333" is cut to "3.33". stagecnt must not be zero: float division then gives
             // infinity or NaN text instead of an exception.
-            float avrpower = (float)stg.gsys.rankaverage / (float)stg.stagecnt;
+            float avrpower = (float)stg.gsys.rankaverage / stg.stagecnt;
             string avrpowerstr = avrpower.ToString();
             // A one-character result has no decimal point, so ".00" is added here before the loop
             // below pads with zeros.
@@ -342,7 +342,7 @@ namespace _3DSTG
         {
             // 11 means "not ranked". Any value of 10 or more skips the insertion.
             int rankinposition = 11;   // ランクインした順位は10位以内なのでそれより大きい数を
-            float avrpower = (float)stg.gsys.rankaverage / (float)stg.stagecnt;
+            float avrpower = (float)stg.gsys.rankaverage / stg.stagecnt;
             string avrpowerstr = avrpower.ToString();
             while (avrpowerstr.Length == 1)
             {
@@ -392,7 +392,6 @@ namespace _3DSTG
             {
                 // 1001 means "not ranked globally". Anything of 1000 or more skips the insertion.
                 int globalrankinposition = 1001;
-                    globalrankinposition = 1001;
                 for (int i = 0; i < 999; i++)
                 {
                     // Here the lower bound is >=, so a score tied with entry i+1 is placed above
@@ -469,7 +468,7 @@ namespace _3DSTG
         public void rankincheckpc()
         {
             int rankinposition = 11;   // ランクインした順位は10位以内なのでそれより大きい数を
-            float avrpower = (float)stg.gsys.rankaverage / (float)stg.stagecnt;
+            float avrpower = (float)stg.gsys.rankaverage / stg.stagecnt;
             string avrpowerstr = avrpower.ToString();
             while (avrpowerstr.Length == 1)
             {
@@ -550,7 +549,6 @@ namespace _3DSTG
             if (rankinposition == 0)
             {
                 int globalrankinposition = 1001;
-                    globalrankinposition = 1001;
                 for (int i = 0; i < 999; i++)
                 {
                     if (stg.gsys.score >= stg.saveData.globalhiscore_end[i + 1] && stg.gsys.score < stg.saveData.globalhiscore_end[i])
@@ -660,14 +658,14 @@ namespace _3DSTG
                         stg.saveData.globalscoreinfo[globalrankinposition] = stg.scoreinforeceive[i];
 
                         // 重複データの削除
-                        int j2 = globalrankinposition + 1;
+                        int dup = globalrankinposition + 1;
                         // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
                         int last = 1000;
-                        while (j2 < 998 && j2 < last)
+                        while (dup < 998 && dup < last)
                         {
-                            if (stg.saveData.globalscorename[globalrankinposition] == stg.saveData.globalscorename[j2])
+                            if (stg.saveData.globalscorename[globalrankinposition] == stg.saveData.globalscorename[dup])
                             {
-                                for (int k = j2; k < 999; k++)
+                                for (int k = dup; k < 999; k++)
                                 {
                                     stg.saveData.globalhiscore[k] = stg.saveData.globalhiscore[k + 1];
                                     stg.saveData.globalscorename[k] = stg.saveData.globalscorename[k + 1];
@@ -677,7 +675,7 @@ namespace _3DSTG
                             }
                             else
                             {
-                                j2++;
+                                dup++;
                             }
                         }
                     }
@@ -730,14 +728,14 @@ namespace _3DSTG
                         stg.saveData.globalscoreinfo_end[globalrankinposition] = stg.scoreinforeceive_end[i];
 
                         // 重複データの削除
-                        int j2 = globalrankinposition + 1;
+                        int dup = globalrankinposition + 1;
                         // Each removal leaves a copy of the last entry at the end; the scan stops before the copies.
                         int last = 1000;
-                        while (j2 < 998 && j2 < last)
+                        while (dup < 998 && dup < last)
                         {
-                            if (stg.saveData.globalscorename_end[globalrankinposition] == stg.saveData.globalscorename_end[j2])
+                            if (stg.saveData.globalscorename_end[globalrankinposition] == stg.saveData.globalscorename_end[dup])
                             {
-                                for (int k = j2; k < 999; k++)
+                                for (int k = dup; k < 999; k++)
                                 {
                                     stg.saveData.globalhiscore_end[k] = stg.saveData.globalhiscore_end[k + 1];
                                     stg.saveData.globalscorename_end[k] = stg.saveData.globalscorename_end[k + 1];
@@ -747,7 +745,7 @@ namespace _3DSTG
                             }
                             else
                             {
-                                j2++;
+                                dup++;
                             }
                         }
                     }
@@ -967,8 +965,8 @@ namespace _3DSTG
         /// </summary>
         public void randomize10()
         {
-            int a = 0;
-            int flag = 0;
+            int pick = 0;
+            int differentcount = 0;
             bool wakuflag = true;
 
             for (int i = 0; i < 10; i++)
@@ -981,21 +979,21 @@ namespace _3DSTG
                 wakuflag = true;
                 while (wakuflag)
                 {
-                    flag = 0;
-                    a = stg.rnd.Next(10);
+                    differentcount = 0;
+                    pick = stg.rnd.Next(10);
                     for (int j = 0; j < 10; j++)
                     {
-                        if (stg.random10[j] != a)
+                        if (stg.random10[j] != pick)
                         {
-                            flag++;
+                            differentcount++;
                         }
                     }
-                    if (flag >= 10)
+                    if (differentcount >= 10)
                     {
                         wakuflag = false;
                     }
                 }
-                stg.random10[i] = a;
+                stg.random10[i] = pick;
             }
         }
 
@@ -1006,8 +1004,8 @@ namespace _3DSTG
         public int[] bossattackrandomize(int num)
         {
             int[] random = new int[num];
-            int a = 0;
-            int flag = 0;
+            int pick = 0;
+            int differentcount = 0;
             bool wakuflag = true;
 
             for (int i = 0; i < num; i++)
@@ -1020,21 +1018,21 @@ namespace _3DSTG
                 wakuflag = true;
                 while (wakuflag)
                 {
-                    flag = 0;
-                    a = stg.rnd.Next(num);
+                    differentcount = 0;
+                    pick = stg.rnd.Next(num);
                     for (int j = 0; j < num; j++)
                     {
-                        if (random[j] != a)
+                        if (random[j] != pick)
                         {
-                            flag++;
+                            differentcount++;
                         }
                     }
-                    if (flag >= num)
+                    if (differentcount >= num)
                     {
                         wakuflag = false;
                     }
                 }
-                random[i] = a;
+                random[i] = pick;
             }
             return random;
         }
@@ -1048,17 +1046,17 @@ namespace _3DSTG
 
         public int getitem()
         {
-            // a runs from 0 to 104. Item weights out of 105 are: 0 takes 21 (0–20), 1 takes 20, 2
+            // roll runs from 0 to 104. Item weights out of 105 are: 0 takes 21 (0–20), 1 takes 20, 2
             // takes 15, 3 takes 10, 4 takes 20, 5 takes 10 and 6 takes 9.
-            int a = (int)(stg.getrndf() * 105);
+            int roll = (int)(stg.getrndf() * 105);
             int ret = 0;
-            if (a <= 20) ret = 0;
-            if (a > 20 && a <= 40) ret = 1;
-            if (a > 40 && a <= 55) ret = 2;
-            if (a > 55 && a <= 65) ret = 3;
-            if (a > 65 && a <= 85) ret = 4;
-            if (a > 85 && a <= 95) ret = 5;
-            if (a > 95 && a <= 105) ret = 6;
+            if (roll <= 20) ret = 0;
+            if (roll > 20 && roll <= 40) ret = 1;
+            if (roll > 40 && roll <= 55) ret = 2;
+            if (roll > 55 && roll <= 65) ret = 3;
+            if (roll > 65 && roll <= 85) ret = 4;
+            if (roll > 85 && roll <= 95) ret = 5;
+            if (roll > 95 && roll <= 105) ret = 6;
 
             return ret;
         }
