@@ -484,12 +484,12 @@ namespace _3DSTG
             // The counter i is shared by both grid loops and must be reset to 0 before the trophy
             // grid, otherwise it would start at 96 and run past the 21-entry array.
             int i = 0;
-            for (int b = 0; b < 6; b++)
+            for (int row = 0; row < 6; row++)
             {
-                for (int a = 0; a < 16; a++)
+                for (int col = 0; col < 16; col++)
                 {
-                    fontpos[i].X = a * 64;
-                    fontpos[i].Y = b * 64;
+                    fontpos[i].X = col * 64;
+                    fontpos[i].Y = row * 64;
                     i++;
                 }
             }
@@ -498,9 +498,9 @@ namespace _3DSTG
             // 0..100 stays in bounds. Every entry is cleared to zero before any friend ranking is
             // read.
             friendrank = new int[101];
-            for (int i2 = 0; i2 < 101; i2++)
+            for (int place = 0; place < 101; place++)
             {
-                friendrank[i2] = 0;
+                friendrank[place] = 0;
             }
 
             // Trophy icons lie on a 7 by 3 grid of 128-pixel cells, which fills all 21 slots
@@ -508,12 +508,12 @@ namespace _3DSTG
             // both the array and the loop bounds together.
             jissekicursorpos = new Vector2[21];
             i = 0;
-            for (int b = 0; b < 3; b++)
+            for (int row = 0; row < 3; row++)
             {
-                for (int a = 0; a < 7; a++)
+                for (int col = 0; col < 7; col++)
                 {
-                    jissekicursorpos[i].X = a * 128;
-                    jissekicursorpos[i].Y = b * 128;
+                    jissekicursorpos[i].X = col * 128;
+                    jissekicursorpos[i].Y = row * 128;
                     i++;
                 }
             }
