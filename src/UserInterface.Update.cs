@@ -1720,10 +1720,7 @@ namespace _3DSTG
 
                     if (stg.pad.LB > 0 && stg.pad.RB > 0)
                     {
-                        GamePadButtons gg;
-                        gg = stg.gamePadState.Buttons;
-
-                        if (gg.RightStick == ButtonState.Pressed)
+                        if (stg.gamePadState.Buttons.RightStick == ButtonState.Pressed)
                         {
                             if (stg.gamePadState.Buttons.LeftStick == ButtonState.Pressed)
                             {
