@@ -22,7 +22,7 @@ namespace _3DSTG
             if (stg.gamemode == stg.GAMEMODE.DEVLOGO)
             {
                 GraphicsDevice.Clear(Color.Black);
-                spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 0));
+                spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, 0));
 
                 if (scenechangecnt == 0)
                 {
@@ -98,7 +98,7 @@ namespace _3DSTG
                     {
                         alpha = 0;
                     }
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, alpha));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, alpha));
                     // Once leaving for the game has started, a white flash that fades over 100
                     // scene-change counts is drawn over the black fade.
                     if (scenechangecnt >= 0 && gotoingame == true)
@@ -108,7 +108,7 @@ namespace _3DSTG
                         {
                             alpha = 0;
                         }
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(1, 1, 1, alpha));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1, 1, 1, alpha));
                     }
                 }
             }
@@ -151,7 +151,7 @@ namespace _3DSTG
                     {
                         alpha = 0;
                     }
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(1, 1, 1, alpha));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1, 1, 1, alpha));
                 }
 
                 // After bossdeadcnt passes 260, the white overlay rises by 0.033 per count and is
@@ -159,12 +159,12 @@ namespace _3DSTG
                 if (stg.gsys.bossdeadcnt > 260)
                 {
                     alpha = (stg.gsys.bossdeadcnt - 260) * 0.033f;
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(1, 1, 1, alpha));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1, 1, 1, alpha));
                 }
 
                 if (stg.gsys.resultcnt > 0)
                 {
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, (100 - stg.gsys.resultcnt) * 0.01f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, (100 - stg.gsys.resultcnt) * 0.01f));
                 }
             }
 
@@ -226,7 +226,7 @@ namespace _3DSTG
                     // gameoverfinishcnt is decremented inside Draw. The black overlay fades out
                     // over about 30 counts, from 0.99 at 30 down to 0.
                     gameoverfinishcnt--;
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, gameoverfinishcnt * 0.033f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, gameoverfinishcnt * 0.033f));
                 }
             }
 
@@ -237,7 +237,7 @@ namespace _3DSTG
                 {
                     // The white backdrop reaches full opacity after 50 counts. Each statistic row
                     // then appears 30 counts after the previous one.
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(1, 1, 1, stg.gamemodecnt * 0.02f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1, 1, 1, stg.gamemodecnt * 0.02f));
                     if (stg.gamemodecnt > 30)
                     {
                         drawfont(0, chr_Rank_average, new Vector2(350, 120), 20, new Vector2(1, 1), uibgreen, 1, false);
@@ -342,7 +342,7 @@ namespace _3DSTG
 
                 if (stg.gametype == stg.GAMETYPE.ENDLESS)
                 {
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 1));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, 1));
                 }
 
                 // The screen fades to black while gameoverfinishcnt counts down from above 30. At
@@ -351,7 +351,7 @@ namespace _3DSTG
                 if (stg.gametype == stg.GAMETYPE.ARCADE && gameoverfinishcnt > 30)
                 {
                     gameoverfinishcnt--;
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0, 0, 0, 1 - (gameoverfinishcnt - 30) * 0.033f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0, 0, 0, 1 - (gameoverfinishcnt - 30) * 0.033f));
                 }
 
                 // The endless game type is already fully black, but its counter still has to run
@@ -364,18 +364,18 @@ namespace _3DSTG
             // The saving notice is drawn over any mode while storagemessagecnt is positive.
             if (stg.storagemessagecnt > 0)
             {
-                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, 1280, 50), new Color(0, 0, 0, 0.7f));
+                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, stg.DISPLAYWIDTH, 50), new Color(0, 0, 0, 0.7f));
                 drawfont(0, chr_nowsaving, new Vector2(460, 365), 34, mfontsize * 1.5f, Color.White, 1, false);
             }
             if (trialmodemessagecnt > 0 && stg.gamemode == stg.GAMEMODE.RANKING)
             {
-                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, 1280, 50), new Color(0, 0, 0, 0.7f));
+                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, stg.DISPLAYWIDTH, 50), new Color(0, 0, 0, 0.7f));
                 drawfont(0, chr_trial, new Vector2(110, 355), 14, new Vector2(0.8f, 1.2f), Color.White, 1, false);
 
             }
             if (trialmodemessagecnt > 0 && stg.gamemode == stg.GAMEMODE.GALLERY && gallerycursor == GALLERYMENU.SOUNDROOM)
             {
-                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, 1280, 50), new Color(0, 0, 0, 0.7f));
+                spriteBatch.Draw(stg.dot, new Rectangle(0, 310, stg.DISPLAYWIDTH, 50), new Color(0, 0, 0, 0.7f));
                 drawfont(0, chr_trialsound, new Vector2(360, 355), 14, new Vector2(0.8f, 1.2f), Color.White, 1, false);
 
             }
