@@ -15,8 +15,7 @@ namespace _3DSTG
         public override void Draw(GameTime gameTime)
         {
             // gamecnt times 10 is taken as degrees, so sin completes one cycle every 36 counts.
-            // The cast to int drops any fraction before the conversion.
-            sin = (float)Math.Sin( MathHelper.ToRadians((int)(stg.gamecnt * 10)));
+            sin = (float)Math.Sin( MathHelper.ToRadians(stg.gamecnt * 10));
             GraphicsDevice.SetRenderTarget(0, stg.mainrendertarget);
             spriteBatch.Begin();
             if (stg.gamemode == stg.GAMEMODE.DEVLOGO)
@@ -62,8 +61,8 @@ namespace _3DSTG
                 {
                     spriteBatch.DrawString(stg.fontArial, "CONTINUE?", new Vector2(600, 300), Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                     // Integer division, so a continuecnt of 119 shows 1.
-                    int timedev60 = stg.gsys.continuecnt / 60;
-                    spriteBatch.DrawString(stg.fontArial, timedev60.ToString(), new Vector2(600, 350), Color.White, 0, Vector2.Zero, 5, SpriteEffects.None, 0);
+                    int continuesec = stg.gsys.continuecnt / 60;
+                    spriteBatch.DrawString(stg.fontArial, continuesec.ToString(), new Vector2(600, 350), Color.White, 0, Vector2.Zero, 5, SpriteEffects.None, 0);
                 }
 
             }
@@ -302,21 +301,21 @@ namespace _3DSTG
                     // The average is formatted to a four-character string. For example, 2.5
                     // becomes "2.50", 3 becomes "3.00" and 12.345 becomes "12.3". Remove only
                     // trims characters past the fourth.
-                    float df = (float)stg.gsys.rankaverage / stg.stagecnt;
-                    string ds = df.ToString();
+                    float avrpower = (float)stg.gsys.rankaverage / stg.stagecnt;
+                    string avrpowerstr = avrpower.ToString();
                     // A whole number has no decimal point, so ".00" is added here rather than in
                     // the padding loop.
-                    if (ds.Length == 1) { ds += ".00"; }
-                    while (ds.Length < 4)
+                    if (avrpowerstr.Length == 1) { avrpowerstr += ".00"; }
+                    while (avrpowerstr.Length < 4)
                     {
-                        ds += "0";
+                        avrpowerstr += "0";
                     }
-                    ds = ds.Remove(4, ds.Length - 4);
+                    avrpowerstr = avrpowerstr.Remove(4, avrpowerstr.Length - 4);
                     // The values appear on the same 30-count schedule as their labels above, so
                     // both sides of a row show up together.
                     if (stg.gamemodecnt > 30)
                     {
-                        drawfont(0, ds, new Vector2(900, 120), 20, new Vector2(1, 1), uibgreen, -1, false);
+                        drawfont(0, avrpowerstr, new Vector2(900, 120), 20, new Vector2(1, 1), uibgreen, -1, false);
 
                     }
 
@@ -536,21 +535,21 @@ namespace _3DSTG
                 spriteBatch.DrawString(stg.Font, "nodamage: " + stg.gsys.inf_nodamage.ToString(), new Vector2(700, 230), Color.White);
                 for (int i = 1; i < 11; i++)
                 {
-                    int j = 0;
+                    int stageno = 0;
                     // The tenth row reads random10[0], so the ten rows cover indices 1 to 9 and
                     // then 0. Values are shown offset by one.
                     if (i == 10)
                     {
-                        j = stg.random10[0] + 1;
+                        stageno = stg.random10[0] + 1;
                     }
                     else
                     {
-                        j = stg.random10[i] + 1;
+                        stageno = stg.random10[i] + 1;
                     }
                     // Wave labels run from wavesector*10+1 to wavesector*10+10. For example,
                     // sector 2 gives wave21 to wave30.
-                    int ab = stg.gsys.wavesector * 10 + i;
-                    spriteBatch.DrawString(stg.Font, "wave" + ab + ":" + j, new Vector2(500, 200 + i * 15), Color.White);
+                    int waveno = stg.gsys.wavesector * 10 + i;
+                    spriteBatch.DrawString(stg.Font, "wave" + waveno + ":" + stageno, new Vector2(500, 200 + i * 15), Color.White);
                 }
                 spriteBatch.DrawString(stg.Font, "networkcnt: " + stg.network.networkcnt.ToString(), new Vector2(800, 480), Color.White);
                 spriteBatch.DrawString(stg.Font, "finishcnt: " + stg.network.forcefinishcnt.ToString(), new Vector2(800, 460), Color.White);
@@ -586,9 +585,9 @@ namespace _3DSTG
                     // The icon cell is taken from jissekicursorpos by achievement number and drawn
                     // 128x128 around its centre. Its scale pulses around 0.7 by ±0.04, in step
                     // with gamecnt.
-                    spriteBatch.Draw(jisseki_unlocked, new Vector2(400, 630 + cnt), new Rectangle((int)jissekicursorpos[stg.jisseki.pokon[i].number].X, (int)jissekicursorpos[stg.jisseki.pokon[i].number].Y, 128, 128), stg.func.getcolor3((int)(stg.gamecnt * 10)), 0, new Vector2(64, 64), 0.7f + stg.func.getsin((int)(stg.gamecnt * 10)) * 0.04f, SpriteEffects.None, 1);
-                    drawfont(0, chr_TROPHY_UNLOCKED, new Vector2(460, 630 + cnt), 20, new Vector2(1, 1), stg.func.getcolor3((int)(stg.gamecnt * 10)), 1, false);
-                    drawfont(0, stg.jisseki.jissekiname[stg.jisseki.pokon[i].number], new Vector2(460, 660 + cnt), 13, new Vector2(0.8f, 1), stg.func.getcolor3((int)(stg.gamecnt * 10)), 1, false);
+                    spriteBatch.Draw(jisseki_unlocked, new Vector2(400, 630 + cnt), new Rectangle((int)jissekicursorpos[stg.jisseki.pokon[i].number].X, (int)jissekicursorpos[stg.jisseki.pokon[i].number].Y, 128, 128), stg.func.getcolor3(stg.gamecnt * 10), 0, new Vector2(64, 64), 0.7f + stg.func.getsin(stg.gamecnt * 10) * 0.04f, SpriteEffects.None, 1);
+                    drawfont(0, chr_TROPHY_UNLOCKED, new Vector2(460, 630 + cnt), 20, new Vector2(1, 1), stg.func.getcolor3(stg.gamecnt * 10), 1, false);
+                    drawfont(0, stg.jisseki.jissekiname[stg.jisseki.pokon[i].number], new Vector2(460, 660 + cnt), 13, new Vector2(0.8f, 1), stg.func.getcolor3(stg.gamecnt * 10), 1, false);
 
                     // Each active pop-up is placed 100 px above the previous one, so up to ten
                     // stack upward from y 630.
