@@ -1000,10 +1000,10 @@ namespace _3DSTG
                             {
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    double angle_rad1 = (stg.getrndf() * Math.PI) * 2;
+                                    double angle = (stg.getrndf() * Math.PI) * 2;
 
-                                    float x = (float)Math.Cos(angle_rad1);
-                                    float z = (float)Math.Sin(angle_rad1);
+                                    float x = (float)Math.Cos(angle);
+                                    float z = (float)Math.Sin(angle);
                                     stg.mistParticles.AddParticle(new Vector3(x * 150 + stg.getrndf() * 50, -200 + stg.getrndf() * 20, z * 150 + stg.getrndf() * 50), new Vector3(x * 400 + 100 + stg.getrndf() * 100, stg.getrndf() * 20, z * 400 + stg.getrndf() * 100));
                                 }
                                 //レーザー雲をついか
@@ -1029,8 +1029,8 @@ namespace _3DSTG
                         stg.camera.blurpower = 1;
                         // Converts the player's screen position into 0..1 blur centre coordinates
                         // for a 1280x720 screen.
-                        stg.camera.blurx = stg.jiki.spos.X / 1280;
-                        stg.camera.blury = stg.jiki.spos.Y / 720;
+                        stg.camera.blurx = stg.jiki.spos.X / stg.DISPLAYWIDTH;
+                        stg.camera.blury = stg.jiki.spos.Y / stg.DISPLAYHEIGHT;
 
                         stg.jikim.Animations[2].Reset();
                         stg.jikim.AnimationIndex = 2;
