@@ -196,23 +196,23 @@ namespace _3DSTG
         /// </summary>
         public void fadeoutvolume(int x)
         {
-            audiocategory_bgm.SetVolume((float)(x * 0.02f * stg.saveData.volume_bgm));
-            audiocategory_se.SetVolume((float)(x * 0.02f * stg.saveData.volume_se));
+            audiocategory_bgm.SetVolume(x * 0.02f * stg.saveData.volume_bgm);
+            audiocategory_se.SetVolume(x * 0.02f * stg.saveData.volume_se);
         }
         /// <summary>
         /// Same as fadeoutvolume with a 100-step scale: x of 100 is full volume, 50 is half.
         /// </summary>
         public void fadeoutvolume2(int x)
         {
-            audiocategory_bgm.SetVolume((float)(x * 0.01f * stg.saveData.volume_bgm));
-            audiocategory_se.SetVolume((float)(x * 0.01f * stg.saveData.volume_se));
+            audiocategory_bgm.SetVolume(x * 0.01f * stg.saveData.volume_bgm);
+            audiocategory_se.SetVolume(x * 0.01f * stg.saveData.volume_se);
         }
         /// <summary>
         /// Fades only music, leaving sound effects at their current level.
         /// </summary>
         public void fadeoutvolume3(int x)
         {
-            audiocategory_bgm.SetVolume((float)(x * 0.01f * stg.saveData.volume_bgm));
+            audiocategory_bgm.SetVolume(x * 0.01f * stg.saveData.volume_bgm);
             
         }
         /// <summary>
