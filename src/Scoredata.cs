@@ -15,19 +15,19 @@ namespace _3DSTG
         public string info;
 
 
-        public Scoredata(int s, string g, string i)
+        public Scoredata(int score, string gamertag, string info)
         {
-            score = s;
-            gamertag = g;
-            info = i;
+            this.score = score;
+            this.gamertag = gamertag;
+            this.info = info;
         }
 
         public int CompareTo(object x)
         {
             // A non-Scoredata argument throws InvalidCastException.
-            Scoredata temp = (Scoredata)x;
+            Scoredata other = (Scoredata)x;
             // The comparison is reversed, so sorting puts the highest score first.
-            return temp.score.CompareTo(score);
+            return other.score.CompareTo(score);
         }
     }
 }
