@@ -86,8 +86,7 @@ namespace _3DSTG
         }
         public string returnbutton(int x)
         {
-            int button = x;
-            switch (button)
+            switch (x)
             {
                 case 0:
                     return "Y";
