@@ -34,7 +34,7 @@ namespace _3DSTG
         {
             // A 70%-opaque black band across the full 1280-pixel width sits behind the saving
             // notice so the text stays readable over the game.
-            spriteBatch.Draw(stg.dot, new Rectangle(0, 310, 1280, 50), new Color(0f, 0f, 0f, 0.7f));
+            spriteBatch.Draw(stg.dot, new Rectangle(0, 310, stg.DISPLAYWIDTH, 50), new Color(0f, 0f, 0f, 0.7f));
             drawfont(0, chr_nowsaving, new Vector2(460f, 365f), 34, mfontsize * 1.5f, Color.White, 1, false);
         }
 
@@ -262,7 +262,7 @@ namespace _3DSTG
             // moved, a redraw was requested (rankingredrawflag > 0), or the local table
             // (rankingtype 0) is shown, which is redrawn every frame so its pulsing highlight
             // keeps animating.
-            if (stg.gamemode != stg.GAMEMODE.RANKING || (!(exrankpos != rankpos) && rankingredrawflag <= 0 && rankingtype != 0))
+            if (stg.gamemode != stg.GAMEMODE.RANKING || (exrankpos == rankpos && rankingredrawflag <= 0 && rankingtype != 0))
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace _3DSTG
                                 // The player's own local entry is tinted and its alpha pulses
                                 // between 0.6 and 1.0. stg.gamecnt * 10 degrees gives one full
                                 // sine cycle every 36 frames.
-                                rankcolor = (rankcolor = new Color(150f, 255f, 200f, (float)Math.Sin(MathHelper.ToRadians((float)stg.gamecnt * 10f)) * 0.2f + 0.8f));
+                                rankcolor = new Color(150f, 255f, 200f, (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 10f)) * 0.2f + 0.8f);
                             }
                             else
                             {
@@ -333,7 +333,7 @@ namespace _3DSTG
                         // are drawn in a frame. With rankpos = -700 that is rows 11 to 31.
                         for (int i = 0; i < 1000; i++)
                         {
-                            if ((float)i < (0f - rankpos) / 70f + 22f && (float)i > (0f - rankpos) / 70f + 1f)
+                            if (i < -rankpos / 70f + 22f && i > -rankpos / 70f + 1f)
                             {
                                 drawfont(2, stg.chr_number2[i + 1], new Vector2(placepos, placeposy + i * 70 + (int)rankpos), 21, new Vector2(1.2f, 2.8f), rankcolor, -1, false);
                                 drawfont(2, stg.chr_number2[i + 1], new Vector2(placepos + 1, 1 + placeposy + i * 70 + (int)rankpos), 21, new Vector2(1.2f, 2.8f), rankcolor, -1, false);
@@ -418,7 +418,7 @@ namespace _3DSTG
                     {
                         if (l == stg.rankinpositioninfinitelocal)
                         {
-                            rankcolor = (rankcolor = new Color(150f, 255f, 200f, (float)Math.Sin(MathHelper.ToRadians((float)stg.gamecnt * 10f)) * 0.2f + 0.8f));
+                            rankcolor = new Color(150f, 255f, 200f, (float)Math.Sin(MathHelper.ToRadians(stg.gamecnt * 10f)) * 0.2f + 0.8f);
                         }
                         else
                         {
@@ -439,7 +439,7 @@ namespace _3DSTG
                         {
                             // The visible window here is wider than in the first mode: rows
                             // strictly between -rankpos/70 and -rankpos/70 + 30.
-                            if ((float)m < (0f - rankpos) / 70f + 30f && (float)m > (0f - rankpos) / 70f + 0f)
+                            if (m < -rankpos / 70f + 30f && m > -rankpos / 70f + 0f)
                             {
                                 drawfont(2, stg.chr_number2[m + 1], new Vector2(placepos, placeposy + m * 70 + (int)rankpos), 21, new Vector2(1.2f, 2.8f), rankcolor, -1, false);
                                 drawfont(2, stg.chr_number2[m + 1], new Vector2(placepos + 1, 1 + placeposy + m * 70 + (int)rankpos), 21, new Vector2(1.2f, 2.8f), rankcolor, -1, false);
