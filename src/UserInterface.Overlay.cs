@@ -691,20 +691,19 @@ namespace _3DSTG
                     }
 
 
-                    int num8 = 0;
-                    num8 = (int)(stg.gsys.infinitemultiplier * 100f);
+                    int scaledmultiplier = (int)(stg.gsys.infinitemultiplier * 100f);
 
 
 
                     // Values below 10.00 (a scaled value under 1000) use chr_number2, without
                     // padding.
-                    if (num8 < 1000)
+                    if (scaledmultiplier < 1000)
                     {
-                        drawinfmulti(2, stg.chr_number2[num8], new Vector2(1100f, 650f) + uiquake, 50, new Vector2(2.5f, 3f), uicolor2, -1, false);
+                        drawinfmulti(2, stg.chr_number2[scaledmultiplier], new Vector2(1100f, 650f) + uiquake, 50, new Vector2(2.5f, 3f), uicolor2, -1, false);
                     }
                     else
                     {
-                        drawinfmulti(2, stg.chr_number[num8], new Vector2(1100f, 650f) + uiquake, 50, new Vector2(2.5f, 3f), uicolor2, -1, false);
+                        drawinfmulti(2, stg.chr_number[scaledmultiplier], new Vector2(1100f, 650f) + uiquake, 50, new Vector2(2.5f, 3f), uicolor2, -1, false);
                     }
 
 
@@ -1009,16 +1008,14 @@ namespace _3DSTG
                     int num13 = stg.saveData.playtime_arcade / 216000;
                     int num14 = stg.saveData.playtime_arcade % 216000 / 3600;
                     int num15 = stg.saveData.playtime_arcade % 216000 % 3600 / 60;
-                    int n = 0;
-                    drawfont(n, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
                     num12++;
 
                     drawfont(0, chr_INFINITE_RANGE_playtime, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
                     num13 = stg.saveData.playtime_endless / 216000;
                     num14 = stg.saveData.playtime_endless % 216000 / 3600;
                     num15 = stg.saveData.playtime_endless % 216000 % 3600 / 60;
-                    int n2 = 0;
-                    drawfont(n2, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
                     num12++;
 
                     drawfont(0, chr_SHORT_RANGE_play_count, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace-4, mfontsize, Color.White, 1, false);
