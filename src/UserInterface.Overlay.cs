@@ -201,51 +201,51 @@ namespace _3DSTG
                     // example, volume_bgm 0.75 becomes 75. The results index chr_number2, so each
                     // stored value must stay within the range that the table's length allows once
                     // multiplied by 100. A value of exactly 1.0 gives index 100.
-                    int num2 = (int)(stg.saveData.volume_bgm * 100f);
-                    int num3 = (int)(stg.saveData.volume_se * 100f);
-                    int num4 = (int)(stg.saveData.vibration * 100f);
-                    int num5 = (int)(stg.saveData.camerafx * 100f);
-                    int num6 = (int)(stg.saveData.bgbright * 100f);
+                    int bgmpercent = (int)(stg.saveData.volume_bgm * 100f);
+                    int sepercent = (int)(stg.saveData.volume_se * 100f);
+                    int vibrationpercent = (int)(stg.saveData.vibration * 100f);
+                    int camerafxpercent = (int)(stg.saveData.camerafx * 100f);
+                    int bgbrightpercent = (int)(stg.saveData.bgbright * 100f);
                     drawfont(0, chr_BGM_VOLUME, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[num2], new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, stg.chr_number2[bgmpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
                     num++;
                     drawfont(0, chr_SE_VOLUME, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[num3], new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, stg.chr_number2[sepercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
                     num++;
                     drawfont(0, chr_CONTROLLER_VIBRATION, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[num4], new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, stg.chr_number2[vibrationpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
                     num++;
                     drawfont(0, chr_CAMERA_QUAKEFX, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[num5], new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, stg.chr_number2[camerafxpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
                     num++;
                     drawfont(0, chr_BGBRIGHTNESS, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
                     // The "%" glyph and the number share the same x, 12 pixels left of the other
                     // values. The number is drawn with alignment -1 and the glyph with 1, so they
                     // extend from the same anchor point in opposite directions.
                     drawfont(0, chr_POURCENT, new Vector2((float)(optionposx + optionvaluex - 12), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[num6], new Vector2((float)(optionposx + optionvaluex - 12), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
+                    drawfont(0, stg.chr_number2[bgbrightpercent], new Vector2(optionposx + optionvaluex - 12, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
                     num++;
                     // The value arrows are drawn after all the value rows, so the arrow sits over
                     // the row the cursor is on.
                     if (optioncursor == OPTIONMENU.BGM)
                     {
-                        drawarrow(num2);
+                        drawarrow(bgmpercent);
                     }
                     if (optioncursor == OPTIONMENU.SE)
                     {
-                        drawarrow(num3);
+                        drawarrow(sepercent);
                     }
                     if (optioncursor == OPTIONMENU.VIBRATION)
                     {
-                        drawarrow(num4);
+                        drawarrow(vibrationpercent);
                     }
                     if (optioncursor == OPTIONMENU.CAMERAFX)
                     {
-                        drawarrow(num5);
+                        drawarrow(camerafxpercent);
                     }
                     if (optioncursor == OPTIONMENU.BGBRIGHT)
                     {
-                        drawarrow(num6);
+                        drawarrow(bgbrightpercent);
                     }
                     // Each extra option unlocks when gamerscore reaches its threshold in
                     // exoptioncondition, indexes 0 to 6 in row order. A locked option still takes
