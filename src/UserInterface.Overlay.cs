@@ -474,7 +474,7 @@ namespace _3DSTG
                             {
                                 stg.efm.multidraw[i].life--;
                             }
-                            int num7 = 1;
+                            int shownmulti = 1;
                             // In gametype 0, the shown number counts up by one per frame of age,
                             // capped at multi; for example, with multi 5 it shows 1, 2, 3, 4, 5,
                             // 5, and so on. In other types it ramps up over the first 30 frames
@@ -483,31 +483,31 @@ namespace _3DSTG
                             // 1.
                             if (stg.gametype == 0)
                             {
-                                // Life is at most 60 here, so num7 stays at or above 0. A life
+                                // Life is at most 60 here, so shownmulti stays at or above 0. A life
                                 // value above 60 would give a negative chr_multi index.
-                                num7 = 60 - stg.efm.multidraw[i].life;
-                                if (num7 > stg.efm.multidraw[i].multi)
+                                shownmulti = 60 - stg.efm.multidraw[i].life;
+                                if (shownmulti > stg.efm.multidraw[i].multi)
                                 {
-                                    num7 = stg.efm.multidraw[i].multi;
+                                    shownmulti = stg.efm.multidraw[i].multi;
                                 }
                             }
                             else
                             {
                                 if (stg.efm.multidraw[i].life < 30)
                                 {
-                                    num7 = stg.efm.multidraw[i].multi;
+                                    shownmulti = stg.efm.multidraw[i].multi;
                                 }
                                 else
                                 {
-                                    num7 = (int)((float)stg.efm.multidraw[i].multi * ((float)(60 - stg.efm.multidraw[i].life) / 30.0f));
+                                    shownmulti = (int)(stg.efm.multidraw[i].multi * ((60 - stg.efm.multidraw[i].life) / 30.0f));
                                 }
-                                if (num7 > stg.efm.multidraw[i].multi)
+                                if (shownmulti > stg.efm.multidraw[i].multi)
                                 {
-                                    num7 = stg.efm.multidraw[i].multi;
+                                    shownmulti = stg.efm.multidraw[i].multi;
                                 }
-                                if (num7 < 1)
+                                if (shownmulti < 1)
                                 {
-                                    num7 = 1;
+                                    shownmulti = 1;
                                 }
                             }
                             // The popup drifts up and to the right by one pixel on each axis per
@@ -521,24 +521,24 @@ namespace _3DSTG
                             {
                                 // In ENDLESS, multipliers of 16 and above get a pulsing colour
                                 // driven by stagecnt; all others use a fixed pink.
-                                if (stg.gametype == stg.GAMETYPE.ENDLESS && num7 >= 16)
+                                if (stg.gametype == stg.GAMETYPE.ENDLESS && shownmulti >= 16)
                                 {
-                                    drawfont(2, stg.chr_multi[num7], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + (float)num7 * 2f), new Vector2(1.5f + (float)num7 * 0.15f, 1.5f + (float)num7 * 0.15f), new Color((float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, (float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.2f + 0.4f, (float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, 1f), 1, false);
+                                    drawfont(2, stg.chr_multi[shownmulti], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + shownmulti * 2f), new Vector2(1.5f + shownmulti * 0.15f, 1.5f + shownmulti * 0.15f), new Color((float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, (float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.2f + 0.4f, (float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, 1f), 1, false);
                                 }
                                 else
                                 {
-                                    drawfont(2, stg.chr_multi[num7], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + (float)num7 * 2f), new Vector2(1.5f + (float)num7 * 0.15f, 1.5f + (float)num7 * 0.15f), new Color(255, 150, 255), 1, false);
+                                    drawfont(2, stg.chr_multi[shownmulti], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + shownmulti * 2f), new Vector2(1.5f + shownmulti * 0.15f, 1.5f + shownmulti * 0.15f), new Color(255, 150, 255), 1, false);
                                 }
                             }
                             else
                             {
-                                if (stg.gametype == stg.GAMETYPE.ENDLESS && num7 >= 16)
+                                if (stg.gametype == stg.GAMETYPE.ENDLESS && shownmulti >= 16)
                                 {
-                                    drawfont(2, stg.chr_multi[num7], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + (float)num7 * 2f), new Vector2(1.5f + (float)num7 * 0.1f, (1.5f + (float)num7 * 0.1f) * (float)stg.efm.multidraw[i].life * 0.1f), new Color((float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, (float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.2f + 0.4f, (float)Math.Abs(Math.Sin((double)MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, 1f), 1, false);
+                                    drawfont(2, stg.chr_multi[shownmulti], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + shownmulti * 2f), new Vector2(1.5f + shownmulti * 0.1f, (1.5f + shownmulti * 0.1f) * stg.efm.multidraw[i].life * 0.1f), new Color((float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, (float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.2f + 0.4f, (float)Math.Abs(Math.Sin(MathHelper.ToRadians(stg.stagecnt * 40f))) * 0.3f + 0.7f, 1f), 1, false);
                                 }
                                 else
                                 {
-                                    drawfont(2, stg.chr_multi[num7], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + (float)num7 * 2f), new Vector2(1.5f + (float)num7 * 0.1f, (1.5f + (float)num7 * 0.1f) * (float)stg.efm.multidraw[i].life * 0.1f), new Color(255, 150, 255), 1, false);
+                                    drawfont(2, stg.chr_multi[shownmulti], new Vector2(stg.efm.multidraw[i].spos.X, stg.efm.multidraw[i].spos.Y), (int)(30f + shownmulti * 2f), new Vector2(1.5f + shownmulti * 0.1f, (1.5f + shownmulti * 0.1f) * stg.efm.multidraw[i].life * 0.1f), new Color(255, 150, 255), 1, false);
                                 }
                             }
                         }
