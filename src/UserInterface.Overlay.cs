@@ -558,37 +558,37 @@ namespace _3DSTG
                     // becomes 12, 3456 and 7890. A group is drawn from chr_number2 when it is the
                     // leading group and has fewer than four digits. Otherwise chr_number is used,
                     // presumably a zero-padded form, so inner groups keep their leading zeros.
-                    int num8 = stg.gsys.score / 100000000;
-                    int num9 = (stg.gsys.score - num8 * 100000000) / 10000;
-                    int num10 = stg.gsys.score % 10000;
-                    if (num8 < 1000)
+                    int highgroup = stg.gsys.score / 100000000;
+                    int middlegroup = (stg.gsys.score - highgroup * 100000000) / 10000;
+                    int lowgroup = stg.gsys.score % 10000;
+                    if (highgroup < 1000)
                     {
-                        ch0 = stg.chr_number2[num8];
+                        ch0 = stg.chr_number2[highgroup];
                     }
                     else
                     {
-                        ch0 = stg.chr_number[num8];
+                        ch0 = stg.chr_number[highgroup];
                     }
-                    if (num9 < 1000 && stg.gsys.score < 100000000)
+                    if (middlegroup < 1000 && stg.gsys.score < 100000000)
                     {
-                        ch1 = stg.chr_number2[num9];
-                    }
-                    else
-                    {
-                        ch1 = stg.chr_number[num9];
-                    }
-                    if (num10 < 1000 && stg.gsys.score < 10000)
-                    {
-                        ch2 = stg.chr_number2[num10];
+                        ch1 = stg.chr_number2[middlegroup];
                     }
                     else
                     {
-                        ch2 = stg.chr_number[num10];
+                        ch1 = stg.chr_number[middlegroup];
+                    }
+                    if (lowgroup < 1000 && stg.gsys.score < 10000)
+                    {
+                        ch2 = stg.chr_number2[lowgroup];
+                    }
+                    else
+                    {
+                        ch2 = stg.chr_number[lowgroup];
                     }
                     drawfont(0, ch2, new Vector2(1100f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
                     // An all-zero middle group is skipped unless a higher group exists. In that
                     // case chr_number[0] fills the gap.
-                    if (num9 > 0)
+                    if (middlegroup > 0)
                     {
                         drawfont(0, ch1, new Vector2(1020f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
                     }
@@ -596,7 +596,7 @@ namespace _3DSTG
                     {
                         drawfont(0, stg.chr_number[0], new Vector2(1020f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
                     }
-                    if (num8 > 0)
+                    if (highgroup > 0)
                     {
                         drawfont(0, ch0, new Vector2(940f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
                     }
@@ -606,26 +606,26 @@ namespace _3DSTG
                     drawfont(0, chr_x, new Vector2(150f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, 1, false);
                     // The item count is split into a high part and a low four-digit part, using
                     // the same padding rule as the score.
-                    int num7 = stg.gsys.itemgetcnt / 10000;
-                    int num8 = stg.gsys.itemgetcnt % 10000;
-                    if (num7 < 1000)
+                    int highpart = stg.gsys.itemgetcnt / 10000;
+                    int lowpart = stg.gsys.itemgetcnt % 10000;
+                    if (highpart < 1000)
                     {
-                        ch1 = stg.chr_number2[num7];
+                        ch1 = stg.chr_number2[highpart];
                     }
                     else
                     {
-                        ch1 = stg.chr_number[num7];
+                        ch1 = stg.chr_number[highpart];
                     }
-                    if (num8 < 1000 && stg.gsys.itemgetcnt < 10000)
+                    if (lowpart < 1000 && stg.gsys.itemgetcnt < 10000)
                     {
-                        ch2 = stg.chr_number2[num8];
+                        ch2 = stg.chr_number2[lowpart];
                     }
                     else
                     {
-                        ch2 = stg.chr_number[num8];
+                        ch2 = stg.chr_number[lowpart];
                     }
                     drawfont(0, ch2, new Vector2(270f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
-                    if (num7 > 0)
+                    if (highpart > 0)
                     {
                         drawfont(0, ch1, new Vector2(190f, 100f) + uiquake, 20, new Vector2(1f, 1f), uicolor, -1, false);
                     }
