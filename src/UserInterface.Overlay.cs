@@ -720,9 +720,9 @@ namespace _3DSTG
                     drawfont(0, chr_GAMEOVER, new Vector2(500f, 360f), 30, new Vector2(1.5f, 1.5f), new Color(1f, 1f, 1f, (float)(180 - stg.gsys.resultcnt) * 0.0055f), 1, false);
                 }
 
-                // num11 counts only the active bonus messages, so they stack in consecutive
+                // messagerow counts only the active bonus messages, so they stack in consecutive
                 // 30-pixel rows with no gaps for empty slots.
-                int num11 = 0;
+                int messagerow = 0;
                 for (int j = 0; j < 10; j++)
                 {
                     if (stg.itm.bonusmessage[j].life > 0)
@@ -731,55 +731,55 @@ namespace _3DSTG
                         {
                             stg.itm.bonusmessage[j].life--;
                         }
-                        int num12 = 0;
+                        int slideoffset = 0;
                         // During the first frames of a message (life above 170), it slides in from
                         // the right at 20 pixels per frame; at life 175 it sits 100 pixels to the
                         // right.
                         if (stg.itm.bonusmessage[j].life > 170)
                         {
-                            num12 = (stg.itm.bonusmessage[j].life - 170) * 20;
+                            slideoffset = (stg.itm.bonusmessage[j].life - 170) * 20;
                         }
                         switch (stg.itm.bonusmessage[j].type)
                         {
                             case 0:
-                                drawfont(0, chr_bonus_enemy, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_enemy, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 1:
-                                drawfont(0, chr_bonus_nomiss, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_nomiss, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 2:
-                                drawfont(0, chr_bonus_500_bullet, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_500_bullet, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 3:
-                                drawfont(0, chr_bonus_5nomiss, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_5nomiss, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 4:
-                                drawfont(0, chr_bonus_10nomiss, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_10nomiss, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 5:
-                                drawfont(0, chr_bonus_reflect, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_reflect, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 6:
-                                drawfont(0, chr_bonus_nicerecovery, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_nicerecovery, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 7:
-                                drawfont(0, chr_bonus_quickdestruction, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_quickdestruction, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 8:
-                                drawfont(0, chr_bonus_stealth, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_stealth, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                             case 9:
-                                drawfont(0, chr_bonus_overdriver, new Vector2((float)(800 + num12), (float)(200 + num11 * 30)), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
-                                num11++;
+                                drawfont(0, chr_bonus_overdriver, new Vector2(800 + slideoffset, 200 + messagerow * 30), 20, new Vector2(1.1f, 1.3f), stg.func.getcolor2(stg.stagecnt * 30), 1,false);
+                                messagerow++;
                                 break;
                         }
                     }
