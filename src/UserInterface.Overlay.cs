@@ -830,38 +830,38 @@ namespace _3DSTG
                     {
                         if (stg.jiki.life > 0)
                         {
-                            int num7 = stg.stagewarpcnt;
+                            int bannertimer = stg.stagewarpcnt;
                             if (stg.stagecnt < 100)
                             {
-                                num7 = 100 - stg.stagecnt;
+                                bannertimer = 100 - stg.stagecnt;
                             }
-                            int num8 = 500;
+                            int bannerx = 500;
                             // The number shown is the next wave while the warp timer is 50 or
                             // more. Once it falls below 50, or at stage start, it is the current
                             // wave.
-                            int num13 = stg.gsys.wave + 1;
+                            int shownwave = stg.gsys.wave + 1;
                             if (stg.stagecnt < 100)
                             {
-                                num13 = stg.gsys.wave;
+                                shownwave = stg.gsys.wave;
                             }
-                            if (num7 < 50)
+                            if (bannertimer < 50)
                             {
-                                num13 = stg.gsys.wave;
+                                shownwave = stg.gsys.wave;
                             }
                             // The banner slides in from the left above 80 and out to the right
                             // below 20, at 40 pixels per frame; at timer 90 its x is 500 - 400 =
                             // 100.
-                            if (num7 > 80)
+                            if (bannertimer > 80)
                             {
-                                num8 = 500 - (num7 - 80) * 40;
+                                bannerx = 500 - (bannertimer - 80) * 40;
                             }
-                            if (num7 < 20)
+                            if (bannertimer < 20)
                             {
-                                num8 = 500 + (20 - num7) * 40;
+                                bannerx = 500 + (20 - bannertimer) * 40;
                             }
-                            drawfont(0, chr_WAVE, new Vector2((float)num8, 360f) + uiquake, 30, new Vector2(1.5f, 1.5f), uicolor, 1,false);
+                            drawfont(0, chr_WAVE, new Vector2(bannerx, 360f) + uiquake, 30, new Vector2(1.5f, 1.5f), uicolor, 1,false);
                             // Unlike the WAVE label, the wave number is not offset by uiquake.
-                            drawfont(0, stg.chr_number2[num13], new Vector2((float)(num8 + 200), 360f), 30, new Vector2(1.5f, 1.5f), uicolor, 1, false);
+                            drawfont(0, stg.chr_number2[shownwave], new Vector2(bannerx + 200, 360f), 30, new Vector2(1.5f, 1.5f), uicolor, 1, false);
                         }
                     }
                 }
