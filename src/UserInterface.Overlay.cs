@@ -1000,47 +1000,47 @@ namespace _3DSTG
                 }
                 if (playstatus)
                 {
-                    int num12 = 0;
+                    int recordrow = 0;
                     drawfont(0, chr_PLAYRECORD, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
-                    drawfont(0, chr_SHORT_RANGE_playtime, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace-4, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_SHORT_RANGE_playtime, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace-4, mfontsize, Color.White, 1, false);
                     // The stored playtime is in frames at 60 per second, so 216000 frames make one
                     // hour. For example, 230000 frames shows 01:03:53.
-                    int num13 = stg.saveData.playtime_arcade / 216000;
-                    int num14 = stg.saveData.playtime_arcade % 216000 / 3600;
-                    int num15 = stg.saveData.playtime_arcade % 216000 % 3600 / 60;
-                    drawfont(0, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                    num12++;
+                    int hours = stg.saveData.playtime_arcade / 216000;
+                    int minutes = stg.saveData.playtime_arcade % 216000 / 3600;
+                    int seconds = stg.saveData.playtime_arcade % 216000 % 3600 / 60;
+                    drawfont(0, returntime(hours) + ":" + returntime(minutes) + ":" + returntime(seconds), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_INFINITE_RANGE_playtime, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
-                    num13 = stg.saveData.playtime_endless / 216000;
-                    num14 = stg.saveData.playtime_endless % 216000 / 3600;
-                    num15 = stg.saveData.playtime_endless % 216000 % 3600 / 60;
-                    drawfont(0, returntime(num13) + ":" + returntime(num14) + ":" + returntime(num15), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_INFINITE_RANGE_playtime, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace - 4, mfontsize, Color.White, 1, false);
+                    hours = stg.saveData.playtime_endless / 216000;
+                    minutes = stg.saveData.playtime_endless % 216000 / 3600;
+                    seconds = stg.saveData.playtime_endless % 216000 % 3600 / 60;
+                    drawfont(0, returntime(hours) + ":" + returntime(minutes) + ":" + returntime(seconds), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_SHORT_RANGE_play_count, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace-4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.playcount_arcade.ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace-2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_SHORT_RANGE_play_count, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace-4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.playcount_arcade.ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace-2, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_INFINITE_RANGE_play_count, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace-4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.playcount_endless.ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace-2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_INFINITE_RANGE_play_count, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace-4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.playcount_endless.ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace-2, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_Enemy_destroyed, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.jisseki[2].ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace - 2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_Enemy_destroyed, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace - 4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.jisseki[2].ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace - 2, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_Bullet_destroyed, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.jisseki[5].ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace - 2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_Bullet_destroyed, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace - 4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.jisseki[5].ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace - 2, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_Multiplier_item_got, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.jisseki[6].ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace - 2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_Multiplier_item_got, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace - 4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.jisseki[6].ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace - 2, mfontsize, Color.White, -1, false);
+                    recordrow++;
 
-                    drawfont(0, chr_Misscount, new Vector2((float)recordposx, (float)(recordposy + num12 * myspace)), mfontspace - 4, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.saveData.hidan.ToString(), new Vector2((float)(recordposx + recordvaluex), (float)(recordposy + num12 * myspace)), mfontspace - 2, mfontsize, Color.White, -1, false);
-                    num12++;
+                    drawfont(0, chr_Misscount, new Vector2(recordposx, recordposy + recordrow * myspace), mfontspace - 4, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.saveData.hidan.ToString(), new Vector2(recordposx + recordvaluex, recordposy + recordrow * myspace), mfontspace - 2, mfontsize, Color.White, -1, false);
+                    recordrow++;
                 }
                 if (jisseki)
                 {
