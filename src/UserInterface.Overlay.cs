@@ -1048,107 +1048,107 @@ namespace _3DSTG
                     int gamerscore = stg.jisseki.getgamerscore();
                     drawfont(0, stg.chr_number2[gamerscore], new Vector2(660f, 160f), mfontspace+6, new Vector2(1.3f, 1.3f), Color.White, -1, false);
                     drawfont(0, "G", new Vector2(680f, 160f), mfontspace+6, new Vector2(1.3f, 1.3f), Color.White, 1, false);
-                    int n3 = 0;
-                    for (int l = 0; l < 3; l++)
+                    int slidex = 0;
+                    for (int tilerow = 0; tilerow < 3; tilerow++)
                     {
-                        for (int m = 0; m < 7; m++)
+                        for (int tilecolumn = 0; tilecolumn < 7; tilecolumn++)
                         {
                             // The trophy tiles slide in from the right while changecnt is 100 or
                             // less, and each column starts 100 pixels further out. Once changecnt
-                            // passes 100, n3 keeps its last value; it is 0 only for column 0 at
+                            // passes 100, slidex keeps its last value; it is 0 only for column 0 at
                             // the moment changecnt reaches 100.
                             if (changecnt <= 100)
                             {
-                                n3 = 1000 - changecnt * 100 + m * 100;
+                                slidex = 1000 - changecnt * 100 + tilecolumn * 100;
                             }
-                            if (n3 < 0)
+                            if (slidex < 0)
                             {
-                                n3 = 0;
+                                slidex = 0;
                             }
                             // A locked trophy is drawn as the locked tile, plus an unlocked strip
                             // rising from the bottom. The strip's height is its progress out of
                             // that trophy's target; for example, jisseki[3] = 250 of 500 gives 64
                             // pixels. Progress beyond the target is not capped here.
-                            if (!stg.saveData.jissekiflag[m + 7 * l])
+                            if (!stg.saveData.jissekiflag[tilecolumn + 7 * tilerow])
                             {
-                                spriteBatch.Draw(jisseki_locked, new Vector2((float)(196 + m * 128 + n3), (float)(170 + l * 128)), new Rectangle?(new Rectangle(m * 128, l * 128, 128, 128)), Color.White);
-                                int num16 = 0;
-                                switch (m + 7 * l)
+                                spriteBatch.Draw(jisseki_locked, new Vector2(196 + tilecolumn * 128 + slidex, 170 + tilerow * 128), new Rectangle(tilecolumn * 128, tilerow * 128, 128, 128), Color.White);
+                                int stripheight = 0;
+                                switch (tilecolumn + 7 * tilerow)
                                 {
                                     case 0:
                                         break;
                                     case 1:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[1] / 216000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[1] / 216000f));
                                         break;
                                     case 2:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[2] / 10000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[2] / 10000f));
                                         break;
                                     case 3:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[3] / 500f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[3] / 500f));
                                         break;
                                     case 4:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[4] / 3000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[4] / 3000f));
                                         break;
                                     case 5:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[5] / 50000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[5] / 50000f));
                                         break;
                                     case 6:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[6] / 100000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[6] / 100000f));
                                         break;
                                     case 7:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[7] / 5f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[7] / 5f));
                                         break;
                                     case 8:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[8] / 5f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[8] / 5f));
                                         break;
                                     case 9:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[9] / 5f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[9] / 5f));
                                         break;
                                     case 10:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[10] / 10000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[10] / 10000000f));
                                         break;
                                     case 11:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[11] / 30000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[11] / 30000000f));
                                         break;
                                     case 12:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[12] / 50000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[12] / 50000000f));
                                         break;
                                     case 13:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[13] / 30f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[13] / 30f));
                                         break;
                                     case 14:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[14] / 50f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[14] / 50f));
                                         break;
                                     case 15:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[15] / 100f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[15] / 100f));
                                         break;
                                     case 16:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[16] / 10000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[16] / 10000000f));
                                         break;
                                     case 17:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[17] / 30000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[17] / 30000000f));
                                         break;
                                     case 18:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[18] / 50000000f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[18] / 50000000f));
                                         break;
                                     case 19:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[19] / 10f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[19] / 10f));
                                         break;
                                     case 20:
-                                        num16 = (int)(128f * ((float)stg.saveData.jisseki[20] / 5f));
+                                        stripheight = (int)(128f * (stg.saveData.jisseki[20] / 5f));
                                         break;
                                 }
                                 // While the trophies are entering, the progress bar grows with
                                 // changecnt.
                                 if (changecnt < 100)
                                 {
-                                    num16 = (int)((float)num16 * ((float)changecnt * 0.01f));
+                                    stripheight = (int)(stripheight * (changecnt * 0.01f));
                                 }
-                                spriteBatch.Draw(jisseki_unlocked, new Vector2((float)(196 + m * 128 + n3), (float)(170 + l * 128 + 128 - num16)), new Rectangle?(new Rectangle(m * 128, l * 128 + 128 - num16, 128, num16)), new Color(170, 170, 170));
+                                spriteBatch.Draw(jisseki_unlocked, new Vector2(196 + tilecolumn * 128 + slidex, 170 + tilerow * 128 + 128 - stripheight), new Rectangle(tilecolumn * 128, tilerow * 128 + 128 - stripheight, 128, stripheight), new Color(170, 170, 170));
                             }
                             else
                             {
-                                spriteBatch.Draw(jisseki_unlocked, new Vector2((float)(196 + m * 128 + n3), (float)(170 + l * 128)), new Rectangle?(new Rectangle(m * 128, l * 128, 128, 128)), Color.White);
+                                spriteBatch.Draw(jisseki_unlocked, new Vector2(196 + tilecolumn * 128 + slidex, 170 + tilerow * 128), new Rectangle(tilecolumn * 128, tilerow * 128, 128, 128), Color.White);
                             }
                         }
                     }
