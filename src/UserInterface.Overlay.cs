@@ -423,7 +423,7 @@ namespace _3DSTG
                     // 3 reads y 96 to 128.
                     if (stg.japanese)
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 620, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 620, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
                         // Cursor values 6 to 12 are the seven gated options. Each one maps to
                         // exoptioncondition[cursor - 6], so cursor 6 checks index 0 and cursor 12
                         // checks index 6. Values outside that range always show their own help
@@ -815,14 +815,14 @@ namespace _3DSTG
                     // with up to 0.5 alpha.
                     if (stg.stagewarpcnt < 70 && stg.stagewarpcnt > 10)
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(1f, 1f, 1f, (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.stagewarpcnt - 10) * 3f * stg.saveData.bgbright)) * 0.2f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1f, 1f, 1f, (float)Math.Sin(MathHelper.ToRadians((stg.stagewarpcnt - 10) * 3f * stg.saveData.bgbright)) * 0.2f));
                     }
                 }
                 else
                 {
                     if (stg.stagewarpcnt < 70 && stg.stagewarpcnt > 10)
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, 1280, 720), new Color(0f, 0f, 0f, (float)Math.Sin((double)MathHelper.ToRadians((float)(stg.stagewarpcnt - 10) * 3f)) * 0.5f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(0f, 0f, 0f, (float)Math.Sin(MathHelper.ToRadians((stg.stagewarpcnt - 10) * 3f)) * 0.5f));
                     }
                     // The WAVE banner shows while a warp is running, or during the first 100
                     // frames of a stage. In the latter case it uses 100 - stagecnt as the timer.
@@ -993,7 +993,7 @@ namespace _3DSTG
                 }
                 if (trialmodemessagecnt > 0 && gallerycursor == GALLERYMENU.SOUNDROOM && stg.japanese)
                 {
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 600, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
 
                     spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 29*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
                     spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 29 * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
@@ -1163,7 +1163,7 @@ namespace _3DSTG
                     }
                     if (stg.japanese)
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 620, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 620, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
 
                         spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, jissekicursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
                         spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, jissekicursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
@@ -1235,7 +1235,7 @@ namespace _3DSTG
                 // for the network notice, each 32 pixels high.
                 if (trialmodemessagecnt > 0 && stg.japanese)
                 {
-                    spriteBatch.Draw(stg.dot, new Rectangle(0, 600, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                    spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
                     spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 31*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
                     spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 31*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
                 }
@@ -1245,12 +1245,12 @@ namespace _3DSTG
                 {
                     if (stg.japanese)
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 600, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
                         spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 30*32, 1024, 32)), stg.func.getcolor2(stg.gamecnt * 2));
                     }
                     else
                     {
-                        spriteBatch.Draw(stg.dot, new Rectangle(0, 600, 1280, 32), new Color(0f, 0f, 0f, 0.7f));
+                        spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
                         drawfont(0, chr_needgold, new Vector2(240f, 635f), 14, new Vector2(0.8f, 1.2f), stg.func.getcolor2(stg.gamecnt * 2), 1,false);
                         drawfont(0, chr_needgold, new Vector2(240f, 635f), 14, new Vector2(0.8f, 1.2f), stg.func.getcolor2(stg.gamecnt * 2), 1,false);
                     }
