@@ -37,35 +37,35 @@ namespace _3DSTG
 
             if (stg.gamemode == stg.GAMEMODE.TITLE)
             {
-                int num = 0;
+                int row = 0;
                 // The arrow's y uses the same menuposy + index * myspace formula as the items. So
                 // the cursor enum's integer values must match the order the items are drawn in
                 // below.
                 drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)cursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                drawfont(0, chr_SHORT_RANGE_MODE, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_INFINITE_RANGE_MODE, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_RANKING, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_GALLERY, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_HOW_TO_PLAY, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_CREDITS, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_OPTIONS, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                num++;
-                drawfont(0, chr_QUIT, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                drawfont(0, chr_SHORT_RANGE_MODE, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_INFINITE_RANGE_MODE, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_RANKING, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_GALLERY, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_HOW_TO_PLAY, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_CREDITS, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_OPTIONS, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                row++;
+                drawfont(0, chr_QUIT, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                 // The second increment leaves a blank row between QUIT and the trial-mode line.
-                num++;
-                num++;
+                row++;
+                row++;
                 // The trial line sits after the blank row and is drawn only while the platform
                 // reports trial mode.
                 if (Guide.IsTrialMode)
                 {
-                    drawfont(0, chr_TRIALMODE, new Vector2((float)menuposx, (float)(menuposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
+                    drawfont(0, chr_TRIALMODE, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
                 }
                 // The title picture is drawn last so it covers the menu text while gotoingame is
                 // set.
@@ -873,23 +873,23 @@ namespace _3DSTG
                 drawfont(0, chr_CREDITS, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
 
 
-                int num15 = 0;
-                drawfont(0, chr_credit1, new Vector2((float)(menuposx - 200), (float)(menuposy + num15 * myspace - 160)), mfontspace+4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
-                num15++;
-                drawfont(0, chr_credit2, new Vector2((float)(menuposx - 200), (float)(menuposy + num15 * myspace - 160)), mfontspace+4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
-                num15++;
-                num15++;
-                drawfont(0, chr_credit3, new Vector2((float)(menuposx + 200), (float)(menuposy + num15 * myspace - 160)), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
-                num15++;
-                num15++;
-                drawfont(0, chr_credit4, new Vector2((float)(menuposx - 200), (float)(menuposy + num15 * myspace - 160)), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
-                num15++;
-                drawfont(0, chr_credit5, new Vector2((float)(menuposx + 200), (float)(menuposy + num15 * myspace - 160)), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
-                num15++;
-                num15++;
-                num15++;
-                drawfont(0, chr_credit6, new Vector2((float)(menuposx-50), (float)(menuposy + num15 * myspace - 160)), mfontspace, new Vector2(1.2f, 1.2f), Color.White, 1, false);
-                num15++;
+                int row = 0;
+                drawfont(0, chr_credit1, new Vector2(menuposx - 200, menuposy + row * myspace - 160), mfontspace+4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
+                row++;
+                drawfont(0, chr_credit2, new Vector2(menuposx - 200, menuposy + row * myspace - 160), mfontspace+4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
+                row++;
+                row++;
+                drawfont(0, chr_credit3, new Vector2(menuposx + 200, menuposy + row * myspace - 160), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
+                row++;
+                row++;
+                drawfont(0, chr_credit4, new Vector2(menuposx - 200, menuposy + row * myspace - 160), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
+                row++;
+                drawfont(0, chr_credit5, new Vector2(menuposx + 200, menuposy + row * myspace - 160), mfontspace + 4, new Vector2(1.4f, 1.4f), Color.White, 1, false);
+                row++;
+                row++;
+                row++;
+                drawfont(0, chr_credit6, new Vector2(menuposx-50, menuposy + row * myspace - 160), mfontspace, new Vector2(1.2f, 1.2f), Color.White, 1, false);
+                row++;
 
             }
 
@@ -930,61 +930,61 @@ namespace _3DSTG
 
             if (stg.gamemode == stg.GAMEMODE.GALLERY)
             {
-                int num11 = 0;
+                int row = 0;
                 if (!playstatus && !jisseki && !soundroom)
                 {
                     drawfont(0, chr_GALLERY, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1,false);
                     drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)gallerycursor * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, chr_PLAYRECORD, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    num11++;
-                    drawfont(0, chr_TROPHIES, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    num11++;
-                    drawfont(0, chr_SOUNDROOM, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    num11++;
-                    drawfont(0, chr_EXIT, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    num11++;
+                    drawfont(0, chr_PLAYRECORD, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_TROPHIES, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_SOUNDROOM, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_EXIT, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
                 }
                 if (soundroom)
                 {
                     drawfont(0, chr_SOUNDROOM, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1,false);
                     drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)soundcursor * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, chr_SOUNDTITLE, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_SOUNDTITLE, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                     if (soundcursor == SOUNDMENU.SOUND)
                     {
                         if (stg.gamemodecnt % 50 > 20)
                         {
-                            drawfont(0, ">", new Vector2((float)(menuposx + 490), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
+                            drawfont(0, ">", new Vector2(menuposx + 490, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                         }
                         if (stg.gamemodecnt % 50 > 20)
                         {
-                            drawfont(0, "<", new Vector2((float)(menuposx + 170), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
+                            drawfont(0, "<", new Vector2(menuposx + 170, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                         }
                     }
                     switch (stg.userinterface.soundtestnum)
                     {
                         case 0:
-                            drawfont(0, chr_TITLE, new Vector2((float)(menuposx + 250), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                            num11++;
+                            drawfont(0, chr_TITLE, new Vector2(menuposx + 250, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                            row++;
                             break;
                         case 1:
-                            drawfont(0, chr_SHORT1, new Vector2((float)(menuposx + 220), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                            num11++;
+                            drawfont(0, chr_SHORT1, new Vector2(menuposx + 220, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                            row++;
                             break;
                         case 2:
-                            drawfont(0, chr_INFINITE1, new Vector2((float)(menuposx + 200), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                            num11++;
+                            drawfont(0, chr_INFINITE1, new Vector2(menuposx + 200, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                            row++;
                             break;
                         case 3:
-                            drawfont(0, chr_INFINITE2, new Vector2((float)(menuposx + 260), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                            num11++;
+                            drawfont(0, chr_INFINITE2, new Vector2(menuposx + 260, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                            row++;
                             break;
                         case 4:
-                            drawfont(0, chr_INFINITE3, new Vector2((float)(menuposx + 250), (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                            num11++;
+                            drawfont(0, chr_INFINITE3, new Vector2(menuposx + 250, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                            row++;
                             break;
                     }
-                    drawfont(0, chr_EXIT, new Vector2((float)menuposx, (float)(menuposy + num11 * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
-                    num11++;
+                    drawfont(0, chr_EXIT, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
                 }
                 // The trial-mode notice is cleared as soon as the gallery cursor leaves SOUNDROOM.
                 if (trialmodemessagecnt > 0 && gallerycursor != GALLERYMENU.SOUNDROOM)
