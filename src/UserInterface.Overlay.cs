@@ -77,7 +77,7 @@ namespace _3DSTG
 
             if (stg.gamemode == stg.GAMEMODE.OPTION)
             {
-                int num = 0;
+                int row = 0;
                 // The trophy gamerscore is read once here and compared against exoptioncondition
                 // to decide which extra options are shown as unlocked.
                 int gamerscore = stg.jisseki.getgamerscore();
@@ -87,84 +87,84 @@ namespace _3DSTG
                 if (!gameconfigflag && !keyconfigflag && !screenadjustflag)
                 {
                     drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(optionmainposy + (int)option2cursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num = 0;
+                    row = 0;
                     drawfont(0, chr_OPTIONS, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
-                    drawfont(0, chr_GAMECONFIG, new Vector2((float)menuposx, (float)(optionmainposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
-                    drawfont(0, chr_KEYCONFIG, new Vector2((float)menuposx, (float)(optionmainposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
-                    drawfont(0, chr_SCREEN_ADJUST, new Vector2((float)menuposx, (float)(optionmainposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
-                    drawfont(0, chr_EXIT, new Vector2((float)menuposx, (float)(optionmainposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
+                    drawfont(0, chr_GAMECONFIG, new Vector2(menuposx, optionmainposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_KEYCONFIG, new Vector2(menuposx, optionmainposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_SCREEN_ADJUST, new Vector2(menuposx, optionmainposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_EXIT, new Vector2(menuposx, optionmainposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
                 }
                 if (keyconfigflag)
                 {
                     // The arrow is indexed by keyconfigcursor, so that enum's order must follow
                     // the rows below: SHOT, LASER, OVERDRIVE, REVOLVEL, REVOLVER, EXIT.
                     drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(keyconfposy + (int)keyconfigcursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num = 0;
+                    row = 0;
                     drawfont(0, chr_KEYCONFIG, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
-                    drawfont(0, chr_SHOT, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_SHOT, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     // On PC the raw button value is printed with ToString. Otherwise returnbutton
                     // turns it into a label. Exactly one of the two branches runs, and each
-                    // advances num once, so every row advances once either way.
+                    // advances row once, so row moves on by one either way.
                     if (stg.PC)
                     {
-                        drawfont(0, stg.saveData.SHOTBUTTON.ToString(), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, stg.saveData.SHOTBUTTON.ToString(), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (!stg.PC)
                     {
-                        drawfont(0, returnbutton(stg.saveData.SHOTBUTTON), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, returnbutton(stg.saveData.SHOTBUTTON), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_LASER, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_LASER, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     if (stg.PC)
                     {
-                        drawfont(0, stg.saveData.LASERBUTTON.ToString(), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, stg.saveData.LASERBUTTON.ToString(), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (!stg.PC)
                     {
-                        drawfont(0, returnbutton(stg.saveData.LASERBUTTON), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, returnbutton(stg.saveData.LASERBUTTON), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_OVERDRIVE, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_OVERDRIVE, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     if (stg.PC)
                     {
-                        drawfont(0, stg.saveData.OVERDRIVEBUTTON.ToString(), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, stg.saveData.OVERDRIVEBUTTON.ToString(), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (!stg.PC)
                     {
-                        drawfont(0, returnbutton(stg.saveData.OVERDRIVEBUTTON), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, returnbutton(stg.saveData.OVERDRIVEBUTTON), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_REVOLVEL, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_REVOLVEL, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     if (stg.PC)
                     {
-                        drawfont(0, stg.saveData.REVOLVELBUTTON.ToString(), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, stg.saveData.REVOLVELBUTTON.ToString(), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (!stg.PC)
                     {
-                        drawfont(0, returnbutton(stg.saveData.REVOLVELBUTTON), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, returnbutton(stg.saveData.REVOLVELBUTTON), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_REVOLVER, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_REVOLVER, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     if (stg.PC)
                     {
-                        drawfont(0, stg.saveData.REVOLVERBUTTON.ToString(), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, stg.saveData.REVOLVERBUTTON.ToString(), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (!stg.PC)
                     {
-                        drawfont(0, returnbutton(stg.saveData.REVOLVERBUTTON), new Vector2((float)(menuposx + 300), (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, returnbutton(stg.saveData.REVOLVERBUTTON), new Vector2(menuposx + 300, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_EXIT, new Vector2((float)menuposx, (float)(keyconfposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
+                    drawfont(0, chr_EXIT, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
                 }
                 if (screenadjustflag)
                 {
@@ -177,10 +177,10 @@ namespace _3DSTG
                 }
                 if (gameconfigflag)
                 {
-                    num = 0;
+                    row = 0;
                     drawfont(0, chr_GAMECONFIG, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
                     drawfont(0, chr_arrow, new Vector2((float)(optionposx - 50), (float)(optionposy + (int)optioncursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, chr_LANGUAGE, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_LANGUAGE, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     // The language row uses drawarrow3 with a bool, unlike the numeric rows, which
                     // use drawarrow with an int.
                     if (optioncursor == OPTIONMENU.LANGUAGE)
@@ -189,13 +189,13 @@ namespace _3DSTG
                     }
                     if (stg.japanese)
                     {
-                        drawfont(0, chr_JAPANESE, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                        num++;
+                        drawfont(0, chr_JAPANESE, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                        row++;
                     }
                     else
                     {
-                        drawfont(0, chr_ENGLISH, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                        num++;
+                        drawfont(0, chr_ENGLISH, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                        row++;
                     }
                     // The settings are stored as fractions and shown as whole percentages; for
                     // example, volume_bgm 0.75 becomes 75. The results index chr_number2, so each
@@ -206,25 +206,25 @@ namespace _3DSTG
                     int vibrationpercent = (int)(stg.saveData.vibration * 100f);
                     int camerafxpercent = (int)(stg.saveData.camerafx * 100f);
                     int bgbrightpercent = (int)(stg.saveData.bgbright * 100f);
-                    drawfont(0, chr_BGM_VOLUME, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[bgmpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
-                    num++;
-                    drawfont(0, chr_SE_VOLUME, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[sepercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
-                    num++;
-                    drawfont(0, chr_CONTROLLER_VIBRATION, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[vibrationpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
-                    num++;
-                    drawfont(0, chr_CAMERA_QUAKEFX, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[camerafxpercent], new Vector2(optionposx + optionvaluex, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
-                    num++;
-                    drawfont(0, chr_BGBRIGHTNESS, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_BGM_VOLUME, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.chr_number2[bgmpercent], new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    row++;
+                    drawfont(0, chr_SE_VOLUME, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.chr_number2[sepercent], new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    row++;
+                    drawfont(0, chr_CONTROLLER_VIBRATION, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.chr_number2[vibrationpercent], new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    row++;
+                    drawfont(0, chr_CAMERA_QUAKEFX, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.chr_number2[camerafxpercent], new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    row++;
+                    drawfont(0, chr_BGBRIGHTNESS, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     // The "%" glyph and the number share the same x, 12 pixels left of the other
                     // values. The number is drawn with alignment -1 and the glyph with 1, so they
                     // extend from the same anchor point in opposite directions.
-                    drawfont(0, chr_POURCENT, new Vector2((float)(optionposx + optionvaluex - 12), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    drawfont(0, stg.chr_number2[bgbrightpercent], new Vector2(optionposx + optionvaluex - 12, optionposy + num * myspace), mfontspace, mfontsize, Color.White, -1, false);
-                    num++;
+                    drawfont(0, chr_POURCENT, new Vector2(optionposx + optionvaluex - 12, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, stg.chr_number2[bgbrightpercent], new Vector2(optionposx + optionvaluex - 12, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                    row++;
                     // The value arrows are drawn after all the value rows, so the arrow sits over
                     // the row the cursor is on.
                     if (optioncursor == OPTIONMENU.BGM)
@@ -253,145 +253,145 @@ namespace _3DSTG
                     // mapping, the same whether or not an option is unlocked.
                     if (gamerscore >= exoptioncondition[0])
                     {
-                        drawfont(0, chr_UNROTATE_BACKGROUND, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_UNROTATE_BACKGROUND, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.UNROTATE)
                         {
                             drawarrow(stg.saveData.unrotatebg);
                         }
                         if (stg.saveData.unrotatebg)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[1])
                     {
-                        drawfont(0, chr_DISPLAY_SCORE, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_DISPLAY_SCORE, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.SCORE)
                         {
                             drawarrow(stg.saveData.showscore);
                         }
                         if (stg.saveData.showscore)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[2])
                     {
-                        drawfont(0, chr_DISPLAY_MULTIPLIER, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_DISPLAY_MULTIPLIER, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.MULTIPLIER)
                         {
                             drawarrow(stg.saveData.showmultiplier);
                         }
                         if (stg.saveData.showmultiplier)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[3])
                     {
-                        drawfont(0, chr_DISPLAY_RANK, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_DISPLAY_RANK, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.RANK)
                         {
                             drawarrow(stg.saveData.showrank);
                         }
                         if (stg.saveData.showrank)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[4])
                     {
-                        drawfont(0, chr_DISPLAY_LASERMULTIPLIER, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_DISPLAY_LASERMULTIPLIER, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.LASERMULTIPLIER)
                         {
                             drawarrow(stg.saveData.showlasermultiplier);
                         }
                         if (stg.saveData.showlasermultiplier)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[5])
                     {
-                        drawfont(0, chr_MULTIWINDOW, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_MULTIWINDOW, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.MULTIWINDOW)
                         {
                             drawarrow(stg.saveData.multiwindow);
                         }
                         if (stg.saveData.multiwindow)
                         {
-                            drawfont(0, chr_ON, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_ON, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
                     if (gamerscore >= exoptioncondition[6])
                     {
-                        drawfont(0, chr_MULTIRANDOM, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                        drawfont(0, chr_MULTIRANDOM, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                         if (optioncursor == OPTIONMENU.MULTIRANDOM)
                         {
                             // multirandom is an integer level, not a flag, so it uses drawarrow2.
@@ -401,23 +401,23 @@ namespace _3DSTG
                         }
                         if (stg.saveData.multirandom == 0)
                         {
-                            drawfont(0, chr_OFF, new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, chr_OFF, new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                         else
                         {
-                            drawfont(0, stg.chr_number2[stg.saveData.multirandom], new Vector2((float)(optionposx + optionvaluex), (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, -1, false);
-                            num++;
+                            drawfont(0, stg.chr_number2[stg.saveData.multirandom], new Vector2(optionposx + optionvaluex, optionposy + row * myspace), mfontspace, mfontsize, Color.White, -1, false);
+                            row++;
                         }
                     }
                     else
                     {
-                        drawfont(0, chr_HATENA, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                        num++;
+                        drawfont(0, chr_HATENA, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                        row++;
                     }
-                    drawfont(0, chr_DEFAULT_SETTING, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
-                    num++;
-                    drawfont(0, chr_EXIT, new Vector2((float)optionposx, (float)(optionposy + num * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_DEFAULT_SETTING, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
+                    row++;
+                    drawfont(0, chr_EXIT, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     // The Japanese help strip is cut from the japanese sheet, one 32-pixel-high
                     // row per option cursor value. Row n starts at y = n * 32; for example, cursor
                     // 3 reads y 96 to 128.
