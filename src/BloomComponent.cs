@@ -288,7 +288,7 @@ namespace _3DSTG
                     GraphicsDevice.RenderState.SourceBlend = Blend.DestinationColor;
                     GraphicsDevice.RenderState.DestinationBlend = Blend.Zero;
 
-                    spriteBatch.Draw(stg.posttex, new Rectangle(0, 0, 1280, 720), new Color(1f, 1f, 1f, 1f));
+                    spriteBatch.Draw(stg.posttex, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), new Color(1f, 1f, 1f, 1f));
 
                     spriteBatch.End();
 
@@ -338,7 +338,7 @@ namespace _3DSTG
 
                 spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.None);
 
-                spriteBatch.Draw(resolveTarget, new Rectangle(0, 0, 1280, 720), Color.White);
+                spriteBatch.Draw(resolveTarget, new Rectangle(0, 0, stg.DISPLAYWIDTH, stg.DISPLAYHEIGHT), Color.White);
 
                 spriteBatch.End();
             }

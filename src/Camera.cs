@@ -48,7 +48,7 @@ namespace _3DSTG
         public Vector3 sideDirection = new Vector3(-1, 0, 0);
         public Vector3 xsiCameraLookAtPositionrot = Vector3.Zero;
 
-        public float aspectRatio = 1280f / 720f;
+        public float aspectRatio = (float)stg.DISPLAYWIDTH / stg.DISPLAYHEIGHT;
 
         // デバッグカメラ (arc and rotation in degrees)
         public float cameraArc = 0;
