@@ -788,7 +788,7 @@ namespace _3DSTG
 
                     // The enemy table is walked as 150 fixed slots, and alive > 0 selects the ones
                     // drawn.
-                    for (int jjj = 0; jjj < 150; jjj++)
+                    for (int jjj = 0; jjj < stg.MAXENEMY; jjj++)
                     {
                         if (stg.enm.enemy[jjj].alive > 0 )
                         {
@@ -988,7 +988,7 @@ namespace _3DSTG
 
 
 
-                    for (int jjj = 0; jjj < 150; jjj++)
+                    for (int jjj = 0; jjj < stg.MAXENEMY; jjj++)
                     {
                         // type selects the enemies belonging to the model of this pass (0 to 7),
                         // and life > 0 decides which are drawn.

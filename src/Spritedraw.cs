@@ -48,7 +48,7 @@ namespace _3DSTG
 
             // The additive halo pass comes before the item icons so the icons draw on top of it.
             spriteBatch.Begin(SpriteBlendMode.Additive);//効果を掛けてアイテムエフェクトを表示
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < stg.MAXITEM; i++)
             {
                 if (stg.itm.item[i].life > 0)
                 {
@@ -59,7 +59,7 @@ namespace _3DSTG
             spriteBatch.End();
             spriteBatch.Begin();
             Rectangle ri = new Rectangle(0,0,128,128);
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < stg.MAXITEM; i++)
             {
                 if (stg.itm.item[i].life > 0)
                 {
@@ -103,7 +103,7 @@ namespace _3DSTG
             {
                 // The loops assume pools of at least 2048 bullets, 15 items, 70 shots, 150 enemies
                 // and 1024 particles.
-                for (int i = 0; i < 2048; i++)
+                for (int i = 0; i < stg.MAXBULLET; i++)
                 {
                     if (stg.ebm.ebullet[i].life > 0 && stg.ebm.ebullet[i].cnt > 0 && stg.ebm.ebullet[i].pic == 1)
                     {
@@ -151,7 +151,7 @@ namespace _3DSTG
                     spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X +30, (int)stg.jiki.spos.Y), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, (float)stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
                 }
             }
-            for (int i = 0; i < 70; i++)
+            for (int i = 0; i < stg.MAXSHOT; i++)
             {
                 if (stg.shm.shot[i].life > 0)
                 {
@@ -182,7 +182,7 @@ namespace _3DSTG
             // Counts the dying enemies drawn so far this frame. Each later glow loses 3 alpha per
             // earlier one. For example, deadcnt 60 on the fifth enemy gives k = 120 - 12 = 108.
             int enemykouka = 0;
-            for (int i = 0; i < 150; i++)
+            for (int i = 0; i < stg.MAXENEMY; i++)
             {
                 if (stg.enm.enemy[i].alive > 0 && stg.enm.enemy[i].deadcnt > 0)
                 {
@@ -476,7 +476,7 @@ namespace _3DSTG
                         spriteBatch.Draw(stg.reflectshieldpic, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 128, 128), new Color((byte)255, (byte)255, (byte)255, (byte)(stg.efm.reflectfinishcnt * 17)), 0, new Vector2(64, 64), 1.7f + (15-stg.efm.reflectfinishcnt) * 0.3f, 0, 1f);
                     }
                 }
-                for (int i = 0; i < 2048; i++)
+                for (int i = 0; i < stg.MAXBULLET; i++)
                 {
                     if (stg.ebm.ebullet[i].life > 0 && stg.ebm.ebullet[i].cnt > 0)
                     {
@@ -535,7 +535,7 @@ namespace _3DSTG
                 }
 
                 //パーティクル
-                for (int i = 0; i < 1024; i++)
+                for (int i = 0; i < stg.MAXPARTICLE2D; i++)
                 {
                     // Particles are drawn only over their last 29 life counts. The alpha is life *
                     // 0.033, or 0.99 at 29.
@@ -558,7 +558,7 @@ namespace _3DSTG
             // Alpha-blended pass for ENDLESS-only bullet sprites, drawn over the additive layer.
             if(stg.gamemode == stg.GAMEMODE.INGAME && stg.gametype == stg.GAMETYPE.ENDLESS)
             {
-                for (int i = 0; i < 2048; i++)
+                for (int i = 0; i < stg.MAXBULLET; i++)
                 {
                     if (stg.ebm.ebullet[i].life > 0 && stg.ebm.ebullet[i].cnt > 0 && stg.ebm.ebullet[i].pic != 1)
                     {
