@@ -52,21 +52,21 @@ public class Sparks {		//spark particle
 /// Owns fixed pools of effects. A slot is free when its life is 0.
 /// </summary>
 public class EffectManager {
-	public Sparks[] sparks = new Sparks[4096];
+	public Sparks[] sparks = new Sparks[stg.MAXSPARKS];
 	public int sparkscnt = 0;
 	public int sparkaddpoint = 0;
 
 	public int reflectfinishcnt = 0;
 
-	public Particle2D[] particle2d = new Particle2D[1024];
+	public Particle2D[] particle2d = new Particle2D[stg.MAXPARTICLE2D];
 	public int particle2daddpoint = 0;
 
 	public Multidraw[] multidraw = new Multidraw[70];
 
-	public Distortion[] distortion = new Distortion[100];
+	public Distortion[] distortion = new Distortion[stg.MAXDISTORTION];
 
 	public EffectManager() {
-		for(int i=0;i<4096;i++) {
+		for(int i=0;i<stg.MAXSPARKS;i++) {
 			sparks[i] = new Sparks();
 		}
 		sparkscnt = 0;
@@ -74,7 +74,7 @@ public class EffectManager {
 
 		reflectfinishcnt = 0;
 
-		for(int i=0;i<1024;i++) {
+		for(int i=0;i<stg.MAXPARTICLE2D;i++) {
 			particle2d[i] = new Particle2D();
 		}
 
@@ -82,7 +82,7 @@ public class EffectManager {
 			multidraw[i] = new Multidraw();
 		}
 
-		for(int i=0;i<100;i++) {	//distortion
+		for(int i=0;i<stg.MAXDISTORTION;i++) {	//distortion
 			distortion[i] = new Distortion();
 		}
 	}
@@ -94,7 +94,7 @@ public class EffectManager {
 	public void initialize() {
 		sparkscnt = 0;
 		sparkaddpoint = 0;
-		for(int i=0;i<4096;i++) {
+		for(int i=0;i<stg.MAXSPARKS;i++) {
 			sparks[i].life = 0;
 			sparks[i].cnt = 0;
 			sparks[i].pos = Vector3.Zero;
@@ -102,7 +102,7 @@ public class EffectManager {
 			sparks[i].expos = Vector3.Zero;
 		}
 
-		for(int i=0;i<1024;i++) {
+		for(int i=0;i<stg.MAXPARTICLE2D;i++) {
 			particle2d[i].life = 0;
 		}
 
@@ -110,19 +110,19 @@ public class EffectManager {
 			multidraw[i].life = 0;
 		}
 
-		for(int i=0;i<100;i++) {	//distortion
+		for(int i=0;i<stg.MAXDISTORTION;i++) {	//distortion
 			distortion[i].life = 0;
 		}
 	}
 
 	public void update() {
-		for(int i=0;i<4096;i++) {
+		for(int i=0;i<stg.MAXSPARKS;i++) {
 			if(sparks[i].life > 0) {	//particle life judge
 				moving(sparks[i]);
 			}
 		}
 
-		for(int i=0;i<1024;i++) {	//2d light particle
+		for(int i=0;i<stg.MAXPARTICLE2D;i++) {	//2d light particle
 			if(particle2d[i].life > 0) {
 				particle2d[i].life--;
 				// Light particles lose 10% of their speed per frame. spos is re-projected to
@@ -136,7 +136,7 @@ public class EffectManager {
 		// Every slot is written each frame, dead ones too, at two vertices per spark: i*2 is the
 		// tail and i*2+1 the head, so sparksvertices needs 8192 entries. Colours are set only for
 		// live sparks.
-		for(int i=0;i<4096;i++) {
+		for(int i=0;i<stg.MAXSPARKS;i++) {
 			stg.sparksvertices[i*2].Position = sparks[i].exexpos;
 			stg.sparksvertices[i*2+1].Position = sparks[i].pos;
 			if(sparks[i].life > 0) {
@@ -238,12 +238,12 @@ public class EffectManager {
 
 	public void create(Vector3 pos, int num) {	//general spark
 		for(int i=0;i < num;i++) {
-			if(sparkscnt < 4096) {
-				// Finds a slot with life 0. This loop ends only because sparkscnt < 4096 means a
+			if(sparkscnt < stg.MAXSPARKS) {
+				// Finds a slot with life 0. This loop ends only because sparkscnt < MAXSPARKS means a
 				// free slot exists, so sparkscnt must always equal the number of live sparks.
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
@@ -269,10 +269,10 @@ public class EffectManager {
 
 	public void createmiss(Vector3 pos, int num) {	//miss effect
 		for(int i=0;i < num;i++) {
-			if(sparkscnt < 4096) {
+			if(sparkscnt < stg.MAXSPARKS) {
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
@@ -296,10 +296,10 @@ public class EffectManager {
 
 	public void createblueexplo(Vector3 pos, int num) {	//player type2 laser exploded spark
 		for(int i=0;i < num;i++) {
-			if(sparkscnt < 4096) {
+			if(sparkscnt < stg.MAXSPARKS) {
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
@@ -325,10 +325,10 @@ public class EffectManager {
 
 	public void createshot(Vector3 pos, int num) {	//player type1 bullet spark
 		for(int i=0;i < num;i++) {
-			if(sparkscnt < 4096) {
+			if(sparkscnt < stg.MAXSPARKS) {
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
@@ -353,10 +353,10 @@ public class EffectManager {
 
 	public void createlaser(Vector3 pos, int num) {	//player type2 exploded spark
 		for(int i=0;i < num;i++) {
-			if(sparkscnt < 4096) {
+			if(sparkscnt < stg.MAXSPARKS) {
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
@@ -380,10 +380,10 @@ public class EffectManager {
 	public void createrain() {	//rain
 		// Each call adds up to 40 raindrops and stops adding once the pool is full.
 		for(int i=0;i < 40;i++) {
-			if(sparkscnt < 4096) {
+			if(sparkscnt < stg.MAXSPARKS) {
 				while(sparks[sparkaddpoint].life != 0) {
 					sparkaddpoint++;
-					if(sparkaddpoint >= 4096) {
+					if(sparkaddpoint >= stg.MAXSPARKS) {
 						sparkaddpoint = 0;
 					}
 				}
