@@ -251,19 +251,18 @@ namespace _3DSTG
 		//====r g b to h s v======//
 		public Vector4 rgb2hsv(Vector4 rgb)
 		{
-			// Returns hue, saturation and value in 0..1, with alpha copied. Here r is the largest
-			// channel and g the smallest. Example (1, 0.9, 0.8): delta 0.2, hue (0.9-0.8)/0.2/6 ≈
-			// 0.083, saturation 0.2, value 1.
+			// Returns hue, saturation and value in 0..1, with alpha copied. Example (1, 0.9, 0.8):
+			// delta 0.2, hue (0.9-0.8)/0.2/6 ≈ 0.083, saturation 0.2, value 1.
 			Vector4 hsv = new Vector4(0f, 0f, 0f, 0f);
-			float r = Math.Max(rgb.X, Math.Max(rgb.Y, rgb.Z));
-			float g = Math.Min(rgb.X, Math.Min(rgb.Y, rgb.Z));
-			float color1 = r - g;
+			float max = Math.Max(rgb.X, Math.Max(rgb.Y, rgb.Z));
+			float min = Math.Min(rgb.X, Math.Min(rgb.Y, rgb.Z));
+			float delta = max - min;
 
-			hsv.Z = r;
+			hsv.Z = max;
 
-			if (r != 0)
+			if (max != 0)
 			{
-				hsv.Y = color1 / r;
+				hsv.Y = delta / max;
 			}
 			else
 			{
@@ -273,18 +272,18 @@ namespace _3DSTG
 
 			// The hue sector is picked by which channel is the maximum. Each sector spans -1..1
 			// around 0, 2 or 4, so dividing by 6 gives -1/6..5/6 before the wrap. For a grey input
-			// color1 is zero, so hue is NaN while saturation is 0.
-			if (rgb.X == r)
+			// delta is zero, so hue is NaN while saturation is 0.
+			if (rgb.X == max)
 			{
-				hsv.X = (rgb.Y - rgb.Z) / color1;
+				hsv.X = (rgb.Y - rgb.Z) / delta;
 			}
-			else if (rgb.Y == r)
+			else if (rgb.Y == max)
 			{
-				hsv.X = 2 + (rgb.Z - rgb.X) / color1;
+				hsv.X = 2 + (rgb.Z - rgb.X) / delta;
 			}
 			else
 			{
-				hsv.X = 4 + (rgb.X - rgb.Y) / color1;
+				hsv.X = 4 + (rgb.X - rgb.Y) / delta;
 			}
 
 			hsv.X = hsv.X / 6f;
