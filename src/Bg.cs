@@ -266,8 +266,8 @@ namespace _3DSTG
                     graphics.RenderState.BlendFactor = new Microsoft.Xna.Framework.Graphics.Color(0.7f, 0.7f, 0.7f, 0.7f);
                     graphics.RenderState.SourceBlend = Blend.SourceAlpha;
                     graphics.RenderState.DestinationBlend = Blend.BlendFactor;
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.79f, 0.79f, 0.79f), stg.view, stg.projectionbg);
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.59f, 0.59f, 0.59f) * Matrix.CreateRotationY(0.35f), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.79f, 0.79f, 0.79f), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.59f, 0.59f, 0.59f) * Matrix.CreateRotationY(0.35f), stg.view, stg.projectionbg);
                     // Puts depth writes back on and sets additive blending, which is the state
                     // that later branches and callers get from here.
                     graphics.RenderState.AlphaTestEnable = false;
@@ -286,7 +286,7 @@ namespace _3DSTG
                 graphics.RenderState.BlendFunction = BlendFunction.Add;
                 graphics.RenderState.SourceBlend = Blend.SourceAlpha;
                 graphics.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage6_sky_alpha.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage6_sky_alpha.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
             }
             // In endless mode stage 1 gets the same cloud shells as story mode, since the branch
             // above only runs in story mode. Stage 7 instead scrolls its own second sky at 10 per
@@ -302,8 +302,8 @@ namespace _3DSTG
                     graphics.RenderState.BlendFactor = new Microsoft.Xna.Framework.Graphics.Color(0.7f, 0.7f, 0.7f, 0.7f);
                     graphics.RenderState.SourceBlend = Blend.SourceAlpha;
                     graphics.RenderState.DestinationBlend = Blend.BlendFactor;
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.79f, 0.79f, 0.79f), stg.view, stg.projectionbg);
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.59f, 0.59f, 0.59f) * Matrix.CreateRotationY(0.35f), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.79f, 0.79f, 0.79f), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage1_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateScale(0.59f, 0.59f, 0.59f) * Matrix.CreateRotationY(0.35f), stg.view, stg.projectionbg);
                     graphics.RenderState.AlphaTestEnable = false;
                     graphics.RenderState.AlphaBlendEnable = true;
                     graphics.RenderState.DepthBufferWriteEnable = true;
@@ -319,7 +319,7 @@ namespace _3DSTG
 					graphics.RenderState.BlendFunction = BlendFunction.Add;
 					graphics.RenderState.SourceBlend = Blend.SourceAlpha;
 					graphics.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-					stg.shadowComponent.DrawModelBGsky((Model)bg_stage7_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -10 + 20000, 0, 0), stg.view, stg.projectionbg);
+					stg.shadowComponent.DrawModelBGsky(bg_stage7_sky2.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -10 + 20000, 0, 0), stg.view, stg.projectionbg);
 				}
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE2 && stg.gametype == stg.GAMETYPE.ARCADE)
@@ -360,7 +360,7 @@ namespace _3DSTG
                     // Streaks are drawn additively with no depth write and no culling. The floor
                     // is then drawn with normal alpha blending and depth writes on, using the same
                     // translation as the stage 9 ground in draw().
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage9_streak.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage9_streak.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
                 }
                 graphics.RenderState.SourceBlend = Blend.SourceAlpha;
                 graphics.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
@@ -368,7 +368,7 @@ namespace _3DSTG
                 graphics.RenderState.DepthBufferWriteEnable = true;
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = -1.5f;
                 {
-                    stg.shadowComponent.DrawModelBGsky((Model)bg_stage9_floor.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
+                    stg.shadowComponent.DrawModelBGsky(bg_stage9_floor.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
                 }
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = 0;
             }
@@ -485,7 +485,7 @@ namespace _3DSTG
                 // Only the stage 9 terrain gets a bias of -2. The bias goes back to 0 so other
                 // samplers are not affected.
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = -2;
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage9.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage9.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -12 + 13000, -600, 0), stg.view, stg.projectionbg);
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = 0;
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE10)
@@ -498,38 +498,38 @@ namespace _3DSTG
         {
             if (stg.currentstagerot == stg.ROTSTAGE.TITLE && !stg.servermode)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage6_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage6_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
                 // The title shows only the stage 6 sky, so it returns early.
                 return;
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE1)
             {
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = -1.5f;
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, 0, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage1_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, 0, 0), stg.view, stg.projectionbg);
                 graphics.SamplerStates[0].MipMapLevelOfDetailBias = 0;
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE2)
             {
                 // stg.debugskyheight sets the stage 2 sky height directly.
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage2_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, stg.debugskyheight, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage2_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, stg.debugskyheight, 0), stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE3)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage3_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, -400, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage3_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, -400, 0), stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE4)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage4_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, +200, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage4_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, +200, 0), stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE5)
             {
                 // The stage 5 sky moves +40 per zone count, smoothly, while the ground moves in
                 // steps of 10000.
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage5_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0000 + stg.zonecnt * 40, 0, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage5_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0000 + stg.zonecnt * 40, 0, 0), stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE6)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage6_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage6_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE7)
             {
@@ -538,21 +538,21 @@ namespace _3DSTG
 					graphics.SamplerStates[0].MipMapLevelOfDetailBias = -1.5f;
 					// Story-mode stage 7 uses the stage 1 sky, the same way draw() uses the stage
 					// 1 ground.
-					stg.shadowComponent.DrawModelBGsky((Model)bg_stage1_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
+					stg.shadowComponent.DrawModelBGsky(bg_stage1_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
 					graphics.SamplerStates[0].MipMapLevelOfDetailBias = 0; 
 				}
 			    if (stg.gametype == stg.GAMETYPE.ENDLESS)
 			    {
-					stg.shadowComponent.DrawModelBGsky((Model)bg_stage7_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -10 + 20000, 0, 0), stg.view, stg.projectionbg);
+					stg.shadowComponent.DrawModelBGsky(bg_stage7_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(stg.zonecnt * -10 + 20000, 0, 0), stg.view, stg.projectionbg);
 			    }
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE8)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage8_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage8_sky.CrosswalkModel, "Render", stg.world, stg.view, stg.projectionbg);
             }
             if (stg.currentstagerot == stg.ROTSTAGE.STAGE10)
             {
-                stg.shadowComponent.DrawModelBGsky((Model)bg_stage10_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, -400, 0), stg.view, stg.projectionbg);
+                stg.shadowComponent.DrawModelBGsky(bg_stage10_sky.CrosswalkModel, "Render", stg.world * Matrix.CreateTranslation(0, -400, 0), stg.view, stg.projectionbg);
             }
         }
 
