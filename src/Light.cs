@@ -26,7 +26,7 @@ namespace _3DSTG
         /// Distance of the shadow light from the origin. Unlike the other lights, it does not
         /// follow the camera distance.
         /// </summary>
-        public float lightDistance = (float)(125);
+        public float lightDistance = 125;
         public Vector4 lightColor = new Vector4(1.0f, 0.8f, 0.5f, 1.0f);
         public Vector4 ambientLightColor = new Vector4(0.2f, 0.2f, 0.2f, 1.0f);
 
@@ -41,20 +41,20 @@ namespace _3DSTG
 		/// </summary>
 		public Matrix LightProjection;
 		public Matrix LightView;
-		public float shadowMaxDepth = (float)(550);
-		public float shadowperspective = (float)(90);
+		public float shadowMaxDepth = 550;
+		public float shadowperspective = 90;
 
 		// others
 		public Matrix lightView, lightProjection;
 		public float lightdist;
-		public float dfog_near = (float)(200.0f);
-		public float dfog_far = (float)(900.0f);
-		public float hfog_near = (float)(10.0f);
-		public float hfog_far = (float)(-30.0f);
-		public Vector4 dfogcolor = new Vector4((float)(0.6f), (float)(0.7f), (float)(0.8f), (float)(1));
-		public Vector4 hfogcolor = new Vector4((float)(0.6f), (float)(0.8f), (float)(1.0f), (float)(1));
-		public Vector4 dfoghsv = new Vector4((float)(0.6f), (float)(0.7f), (float)(0.8f), (float)(1));
-		public Vector4 hfoghsv = new Vector4((float)(0.6f), (float)(0.8f), (float)(1.0f), (float)(1));
+		public float dfog_near = 200.0f;
+		public float dfog_far = 900.0f;
+		public float hfog_near = 10.0f;
+		public float hfog_far = -30.0f;
+		public Vector4 dfogcolor = new Vector4(0.6f, 0.7f, 0.8f, 1);
+		public Vector4 hfogcolor = new Vector4(0.6f, 0.8f, 1.0f, 1);
+		public Vector4 dfoghsv = new Vector4(0.6f, 0.7f, 0.8f, 1);
+		public Vector4 hfoghsv = new Vector4(0.6f, 0.8f, 1.0f, 1);
 		public Vector2 dfog;
 		public Vector2 hfog;
 
@@ -69,15 +69,15 @@ namespace _3DSTG
 			chlight[1].pos = new Vector3(10, -10, 0);
 			chlight[2].pos = new Vector3(-10, -10, 10);
 
-			chlight[0].color = new Vector4((float)(1.0f), (float)(0.9f), (float)(0.8f), (float)(1.0f));
-			chlight[1].color = new Vector4((float)(0.4f), (float)(0.3f), (float)(0.3f), (float)(1.0f));
-			chlight[2].color = new Vector4((float)(0.3f), (float)(0.4f), (float)(0.5f), (float)(1.0f));
+			chlight[0].color = new Vector4(1.0f, 0.9f, 0.8f, 1.0f);
+			chlight[1].color = new Vector4(0.4f, 0.3f, 0.3f, 1.0f);
+			chlight[2].color = new Vector4(0.3f, 0.4f, 0.5f, 1.0f);
 
 			// These HSV values are overwritten below by rgb2hsv of the colours, so the colour
 			// literals decide the starting state.
-			chlight[0].hsv = new Vector4((float)(1.0f), (float)(0.9f), (float)(0.8f), (float)(1.0f));
-			chlight[1].hsv = new Vector4((float)(0.4f), (float)(0.5f), (float)(0.3f), (float)(1.0f));
-			chlight[2].hsv = new Vector4((float)(0.3f), (float)(0.4f), (float)(0.5f), (float)(1.0f));
+			chlight[0].hsv = new Vector4(1.0f, 0.9f, 0.8f, 1.0f);
+			chlight[1].hsv = new Vector4(0.4f, 0.5f, 0.3f, 1.0f);
+			chlight[2].hsv = new Vector4(0.3f, 0.4f, 0.5f, 1.0f);
 
 			// rot is yaw about Y and arc is pitch about X, both in degrees. update turns them into
 			// a position.
@@ -96,13 +96,13 @@ namespace _3DSTG
 			bglight[1].pos = new Vector3(10, -10, 0);
 			bglight[2].pos = new Vector3(-10, -10, 10);
 
-			bglight[0].color = new Vector4((float)(1.0f), (float)(0.9f), (float)(0.8f), (float)(1.0f));
-			bglight[1].color = new Vector4((float)(0.4f), (float)(0.5f), (float)(0.3f), (float)(1.0f));
-			bglight[2].color = new Vector4((float)(0.3f), (float)(0.4f), (float)(0.5f), (float)(1.0f));
+			bglight[0].color = new Vector4(1.0f, 0.9f, 0.8f, 1.0f);
+			bglight[1].color = new Vector4(0.4f, 0.5f, 0.3f, 1.0f);
+			bglight[2].color = new Vector4(0.3f, 0.4f, 0.5f, 1.0f);
 
-			bglight[0].hsv = new Vector4((float)(1.0f), (float)(0.9f), (float)(0.8f), (float)(1.0f));
-			bglight[1].hsv = new Vector4((float)(0.4f), (float)(0.5f), (float)(0.3f), (float)(1.0f));
-			bglight[2].hsv = new Vector4((float)(0.3f), (float)(0.4f), (float)(0.5f), (float)(1.0f));
+			bglight[0].hsv = new Vector4(1.0f, 0.9f, 0.8f, 1.0f);
+			bglight[1].hsv = new Vector4(0.4f, 0.5f, 0.3f, 1.0f);
+			bglight[2].hsv = new Vector4(0.3f, 0.4f, 0.5f, 1.0f);
 
 			bglight[0].rot = 0.0f;
 			bglight[0].arc = -50.0f;
@@ -115,21 +115,21 @@ namespace _3DSTG
 
 
 			shlight.pos = new Vector3(-10, 10, -10);
-			shlight.color = new Vector4((float)(0.0f), (float)(0.0f), (float)(0.0f), (float)(0.0f));
-			shlight.hsv = new Vector4((float)(0.0f), (float)(0.0f), (float)(0.0f), (float)(0.0f));
-			shlight.rot = (float)(-7.5f);
-			shlight.arc = (float)(-15.0f);
+			shlight.color = new Vector4(0.0f, 0.0f, 0.0f, 0.0f);
+			shlight.hsv = new Vector4(0.0f, 0.0f, 0.0f, 0.0f);
+			shlight.rot = -7.5f;
+			shlight.arc = -15.0f;
 
 
-			chhemi_skycolor.color = new Vector4((float)(0), (float)(0), (float)(0), (float)(1));
-			chhemi_skycolor.hsv = new Vector4((float)(0.21f), (float)(0.20f), (float)(0.2f), (float)(1));
-			chhemi_groundcolor.color = new Vector4((float)(0), (float)(0), (float)(0), (float)(1));
-			chhemi_groundcolor.hsv = new Vector4((float)(0.20f), (float)(0.20f), (float)(0.20f), (float)(1));
+			chhemi_skycolor.color = new Vector4(0, 0, 0, 1);
+			chhemi_skycolor.hsv = new Vector4(0.21f, 0.20f, 0.2f, 1);
+			chhemi_groundcolor.color = new Vector4(0, 0, 0, 1);
+			chhemi_groundcolor.hsv = new Vector4(0.20f, 0.20f, 0.20f, 1);
 
-			bghemi_skycolor.color = new Vector4((float)(0.21), (float)(0.20), (float)(0.2), (float)(1));
-			bghemi_skycolor.hsv   = new Vector4((float)(0.21), (float)(0.20), (float)(0.2), (float)(1));
-			bghemi_groundcolor.color = new Vector4((float)(0.21), (float)(0.20), (float)(0.20), (float)(1));
-			bghemi_groundcolor.hsv   = new Vector4((float)(0.21), (float)(0.20), (float)(0.20), (float)(1));
+			bghemi_skycolor.color = new Vector4(0.21f, 0.20f, 0.2f, 1);
+			bghemi_skycolor.hsv   = new Vector4(0.21f, 0.20f, 0.2f, 1);
+			bghemi_groundcolor.color = new Vector4(0.21f, 0.20f, 0.20f, 1);
+			bghemi_groundcolor.hsv   = new Vector4(0.21f, 0.20f, 0.20f, 1);
 
 
 
@@ -157,7 +157,7 @@ namespace _3DSTG
 
 			// An 80 degree square frustum looking at the origin from the shadow light's starting
 			// position.
-			LightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(80),(float) 1, (float)(0.5), (float)(500));
+			LightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(80),1, 0.5f, 500);
 			LightView = Matrix.CreateLookAt(shlight.pos, Vector3.Zero, Vector3.Up);
 		}
 
@@ -240,10 +240,10 @@ namespace _3DSTG
 
 			// Square frustum of shadowperspective degrees, with near plane 1 and far plane 650, so the
 			// scene around the origin, lightDistance away, lies inside it.
-			lightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(shadowperspective), (float)(1), (float)(1.0f), (float)(650));
+			lightProjection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(shadowperspective), 1, 1.0f, 650);
 			// Aims at the world origin with +Y up. A light straight above or below would make this
 			// up vector parallel to the view direction.
-			lightView = Matrix.CreateLookAt(shlight.pos, Vector3.Zero, new Vector3((float)(0f), (float)(1f), (float)(0f)));
+			lightView = Matrix.CreateLookAt(shlight.pos, Vector3.Zero, new Vector3(0f, 1f, 0f));
 		}
 
 
@@ -373,30 +373,30 @@ namespace _3DSTG
 	public class GameData
 	{
 		public int[,] edatarot = new int[,] { 
-			{ (int)(10), (int)(5), (int)(50)}, 
-			{ (int)(10), (int)(5), (int)(50)}, 
-			{ (int)(10), (int)(5), (int)(50)}, 
-			{ (int)(100), (int)(30), (int)(70)},
-			{ (int)(100), (int)(30), (int)(70)},
-			{ (int)(100), (int)(30), (int)(70)},
-			{ (int)(100), (int)(30), (int)(70)},
-			{ (int)(100), (int)(100), (int)(70)},
+			{ 10, 5, 50}, 
+			{ 10, 5, 50}, 
+			{ 10, 5, 50}, 
+			{ 100, 30, 70},
+			{ 100, 30, 70},
+			{ 100, 30, 70},
+			{ 100, 30, 70},
+			{ 100, 100, 70},
             };
 
 		public int[,] bdatarot = new int[,] { 
-			{ (int)(10), (int)(50), (int)(50)}, 
-			{ (int)(4500), (int)(2000), (int)(120)}, 
-			{ (int)(5500), (int)(2000), (int)(140)}, 
-			{ (int)(7000), (int)(2500), (int)(230)}, 
-			{ (int)(7500), (int)(3000), (int)(230)},
-			{ (int)(8000), (int)(3500), (int)(230)},
-			{ (int)(1800), (int)(100000), (int)(120)},
-			{ (int)(2200), (int)(150000), (int)(140)},
-			{ (int)(2800), (int)(200000), (int)(230)},
-			{ (int)(3300), (int)(250000), (int)(230)},
-			{ (int)(3800), (int)(300000), (int)(230)},
-			{ (int)(100), (int)(50), (int)(70)},
-			{ (int)(100), (int)(50), (int)(70)},
+			{ 10, 50, 50}, 
+			{ 4500, 2000, 120}, 
+			{ 5500, 2000, 140}, 
+			{ 7000, 2500, 230}, 
+			{ 7500, 3000, 230},
+			{ 8000, 3500, 230},
+			{ 1800, 100000, 120},
+			{ 2200, 150000, 140},
+			{ 2800, 200000, 230},
+			{ 3300, 250000, 230},
+			{ 3800, 300000, 230},
+			{ 100, 50, 70},
+			{ 100, 50, 70},
             };
 
 		public GameData()
