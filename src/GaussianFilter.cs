@@ -114,9 +114,9 @@ namespace _3DSTG
             {
                 // Samples sit at odd distances 1, 3, 5, 7, and each weight counts twice for both
                 // sides, so the weights sum to 0.5 after normalising.
-                double pos = 1.0 + 2.0 * (double)i;
+                double pos = 1.0 + 2.0 * i;
                 // dispertion must be nonzero; with 0 the exponent divides by zero.
-                weights[i] = (float)System.Math.Exp(-0.5 * (double)(pos * pos) / dispertion);
+                weights[i] = (float)System.Math.Exp(-0.5 * (pos * pos) / dispertion);
                 total += 2.0f * weights[i];
 
             }
