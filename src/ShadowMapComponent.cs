@@ -188,11 +188,9 @@ namespace _3DSTG
             }
 
 
-            int i = 0;
             foreach (ModelMesh mesh in model.Meshes)
             {
                 stg.SASData.Model = transforms[mesh.ParentBone.Index];
-                i++;
                     
                 foreach (Effect effect in mesh.Effects)
                 {
