@@ -350,7 +350,7 @@ namespace _3DSTG
 
 
                                 // && binds tighter than ||, so STAGE1 always qualifies and STAGE7
-                                // only in NORMAL games.
+                                // only in ARCADE games.
                                 if (stg.currentstagerot == stg.ROTSTAGE.STAGE1 ||
                                     stg.currentstagerot == stg.ROTSTAGE.STAGE7 && stg.gametype == stg.GAMETYPE.ARCADE)
                                 {
