@@ -53,7 +53,7 @@ namespace _3DSTG
                 if (stg.itm.item[i].life > 0)
                 {
                     // The halo turns 3° per life count.
-                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.itm.item[i].pos.X,(int)stg.itm.item[i].pos.Y), new Rectangle(0, 0, 128, 128), new Color(90, 90, 180), MathHelper.ToRadians((float)stg.itm.item[i].life * 3), new Vector2(64, 64), 0.8f, 0, 1f);
+                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.itm.item[i].pos.X,(int)stg.itm.item[i].pos.Y), new Rectangle(0, 0, 128, 128), new Color(90, 90, 180), MathHelper.ToRadians(stg.itm.item[i].life * 3), new Vector2(64, 64), 0.8f, 0, 1f);
                 }
             }
             spriteBatch.End();
@@ -139,16 +139,16 @@ namespace _3DSTG
             {
                 if (stg.gsys.doubleshotcnt > 0)
                 {
-                    spriteBatch.Draw(stg.laseroriginpic,new Vector2((int)stg.jiki.spos.X -30, (int)stg.jiki.spos.Y),new Rectangle(0,0,128,128),new Color(1f,1f,1f,(float)stg.gsys.lasercnt/25f),0,new Vector2(64,64),1,0,1);
+                    spriteBatch.Draw(stg.laseroriginpic,new Vector2((int)stg.jiki.spos.X -30, (int)stg.jiki.spos.Y),new Rectangle(0,0,128,128),new Color(1f,1f,1f,stg.gsys.lasercnt/25f),0,new Vector2(64,64),1,0,1);
                 }
                 if (stg.gsys.laserboostcnt > 0)
                 {
-                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X +30, (int)stg.jiki.spos.Y+30), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, (float)stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
-                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X + 30, (int)stg.jiki.spos.Y - 30), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, (float)stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
+                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X +30, (int)stg.jiki.spos.Y+30), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
+                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X + 30, (int)stg.jiki.spos.Y - 30), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
                 }
                 else
                 {
-                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X +30, (int)stg.jiki.spos.Y), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, (float)stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
+                    spriteBatch.Draw(stg.laseroriginpic, new Vector2((int)stg.jiki.spos.X +30, (int)stg.jiki.spos.Y), new Rectangle(0, 0, 128, 128), new Color(1f, 1f, 1f, stg.gsys.lasercnt / 25f), 0, new Vector2(64, 64), 1, 0, 1);
                 }
             }
             for (int i = 0; i < stg.MAXSHOT; i++)
@@ -276,7 +276,7 @@ namespace _3DSTG
                     {
                         // With origin zero, each segment pivots on its top-left corner at the
                         // player's position, so the segments fan out from the player.
-                        spriteBatch.Draw(stg.lasergauge,new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y),new Rectangle(0, 0, 80, 8),new Color((byte)80, (byte)80, (byte)80), MathHelper.ToRadians((float)i * 7.5f), Vector2.Zero, 1f, 0, 1f);
+                        spriteBatch.Draw(stg.lasergauge,new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y),new Rectangle(0, 0, 80, 8),new Color((byte)80, (byte)80, (byte)80), MathHelper.ToRadians(i * 7.5f), Vector2.Zero, 1f, 0, 1f);
                     }
                 }
                 else if (stg.gsys.gauge_laser == 10000)
@@ -284,7 +284,7 @@ namespace _3DSTG
                     co = stg.func.getcolor4(stg.stagecnt * 10);
                     for (int i = 0; i < (stg.gsys.gauge_laser / 208); i++)
                     {
-                        spriteBatch.Draw(stg.lasergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians((float)i * 7.5f), Vector2.Zero, 1f, 0, 1f);
+                        spriteBatch.Draw(stg.lasergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians(i * 7.5f), Vector2.Zero, 1f, 0, 1f);
                     }
                 }
                 else
@@ -299,7 +299,7 @@ namespace _3DSTG
                         {
                             co = new Color((byte)80, (byte)80, (byte)80);
                         }
-                        spriteBatch.Draw(stg.lasergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians((float)i * 7.5f), Vector2.Zero, 1f, 0, 1f);
+                        spriteBatch.Draw(stg.lasergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians(i * 7.5f), Vector2.Zero, 1f, 0, 1f);
                     }
                 }
                 //ハイパー
@@ -320,7 +320,7 @@ namespace _3DSTG
                         //180/60
 
                         spriteBatch.Draw(stg.hypergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, 
-                            MathHelper.ToRadians((float)i * 3), Vector2.Zero, 1f, 0, 1f);
+                            MathHelper.ToRadians(i * 3), Vector2.Zero, 1f, 0, 1f);
                     }
                 }
                 // This branch does not assign co, so the ring takes the colour left by the laser
@@ -351,7 +351,7 @@ namespace _3DSTG
                         // of 1 that is 180, so hypercnt 90 lights 60 of the 120 segments of 3°.
                         if ((float)stg.gsys.hypercnt / (180 + stg.maxhyperuseon1play * 60-60) > i / 120f)
                         {
-                            spriteBatch.Draw(stg.hypergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians((float)i * 3), Vector2.Zero, scalexx, 0, 1f);
+                            spriteBatch.Draw(stg.hypergauge, new Vector2(stg.jiki.spos.X, stg.jiki.spos.Y), new Rectangle(0, 0, 80, 8), co, MathHelper.ToRadians(i * 3), Vector2.Zero, scalexx, 0, 1f);
                             //3*120=360、
                         }
                     }
@@ -371,7 +371,7 @@ namespace _3DSTG
                         // Origin (0, 8) is the middle of the strip's left edge, so it pivots at
                         // the dial centre. -90° points up.
                         spriteBatch.Draw(stg.rankgauge, new Vector2(1100, 600) + stg.userinterface.uiquake, new Rectangle(0, 0, 80, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 12 - 90f), new Vector2(0f, 8), 1f, 0, 1f);
+                            MathHelper.ToRadians(i * 12 - 90f), new Vector2(0f, 8), 1f, 0, 1f);
                     }
                 }
                 if (stg.saveData.showrank && stg.gametype == stg.GAMETYPE.ENDLESS)
@@ -385,21 +385,21 @@ namespace _3DSTG
                     for (int i = 0; i < stg.gsys.infinitemultiplier * 2; i++)
                     {
                         spriteBatch.Draw(stg.rankgauge, new Vector2(1110, 600) + stg.userinterface.uiquake, new Rectangle(0, 0, 80, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 9.6f - 150f), new Vector2(0f, 8), new Vector2(1f,0.7f),0,  1f);
+                            MathHelper.ToRadians(i * 9.6f - 150f), new Vector2(0f, 8), new Vector2(1f,0.7f),0,  1f);
                     }
                     // Hundredths digits, halved. For example, 3.46 gives 46 / 2 = 23 segments of
                     // 6°.
                     for (int i = 0; i < (stg.gsys.infinitemultiplier * 100) % 100 / 2; i++)
                     {
                         spriteBatch.Draw(stg.rankgauge2, new Vector2(1110, 600) + stg.userinterface.uiquake, new Rectangle(0, 0, 64,16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 6 - 150f), new Vector2(0f, 8), new Vector2(1f,0.4f),0,1f);
+                            MathHelper.ToRadians(i * 6 - 150f), new Vector2(0f, 8), new Vector2(1f,0.4f),0,1f);
                     }
                     // The two digits after the tenths are shown on a smaller inner ring. For
                     // example, 3.465 gives 3465 % 100 = 65, and i < 32.5 draws 33 segments.
                     for (int i = 0; i <( stg.gsys.infinitemultiplier * 1000) % 100 / 2; i++)
                     {
                         spriteBatch.Draw(stg.rankgauge2, new Vector2(1110, 600) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 6 - 150f), new Vector2(0f, 8), new Vector2(0.85f,0.3f),0, 1f);
+                            MathHelper.ToRadians(i * 6 - 150f), new Vector2(0f, 8), new Vector2(0.85f,0.3f),0, 1f);
                     }
                 }
                 //スコア
@@ -412,7 +412,7 @@ namespace _3DSTG
                         for (int i = 0; i < stg.gsys.shotboostcnt/8; i++)
                         {
                             spriteBatch.Draw(stg.rankgauge2, new Vector2(130, 620) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f),0, 1f);
+                            MathHelper.ToRadians(i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f),0, 1f);
                         }
                     }
                     if (stg.gsys.laserboostcnt > 0)
@@ -420,7 +420,7 @@ namespace _3DSTG
                         for (int i = 0; i < stg.gsys.laserboostcnt / 8; i++)
                         {
                             spriteBatch.Draw(stg.rankgauge2, new Vector2(240, 620) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
+                            MathHelper.ToRadians(i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
                         }
 
                     }
@@ -429,7 +429,7 @@ namespace _3DSTG
                         for (int i = 0; i < stg.gsys.doubleshotcnt / 8; i++)
                         {
                             spriteBatch.Draw(stg.rankgauge2, new Vector2(350, 620) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
+                            MathHelper.ToRadians(i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
                         }
 
                     }
@@ -438,7 +438,7 @@ namespace _3DSTG
                         for (int i = 0; i < stg.gsys.reflectforcecnt / 8; i++)
                         {
                             spriteBatch.Draw(stg.rankgauge2, new Vector2(460, 620) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
+                            MathHelper.ToRadians(i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
                         }
                     }
                     if (stg.gsys.slowcnt > 0)
@@ -446,12 +446,12 @@ namespace _3DSTG
                         for (int i = 0; i < stg.gsys.slowcnt / 8; i++)
                         {
                             spriteBatch.Draw(stg.rankgauge2, new Vector2(570, 620) + stg.userinterface.uiquake, new Rectangle(0, 0, 64, 16), stg.userinterface.uicolor3,
-                            MathHelper.ToRadians((float)i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
+                            MathHelper.ToRadians(i * 7.2f - 90f), new Vector2(0f, 8), new Vector2(0.9f, 0.5f), 0, 1f);
                         }
                     }
                     if (stg.saveData.showscore && stg.gametype == stg.GAMETYPE.ENDLESS)
                     {
-                        spriteBatch.Draw(stg.lifegauge2, new Vector2(215, 84) + stg.userinterface.uiquake, new Rectangle(0, 0, (int)((float)stg.jiki.life * 1.28f), 16), Color.White, 0, new Vector2(0f, 8), new Vector2(1.2f, 0.2f), 0, 1f);
+                        spriteBatch.Draw(stg.lifegauge2, new Vector2(215, 84) + stg.userinterface.uiquake, new Rectangle(0, 0, (int)(stg.jiki.life * 1.28f), 16), Color.White, 0, new Vector2(0f, 8), new Vector2(1.2f, 0.2f), 0, 1f);
                     }
                 }
             }
@@ -543,11 +543,11 @@ namespace _3DSTG
                     {
                         if (stg.efm.particle2d[i].type == 0)
                         {
-                            spriteBatch.Draw(stg.particle_orange, new Vector2(stg.efm.particle2d[i].spos.X, stg.efm.particle2d[i].spos.Y), new Rectangle(0, 0, 64, 64), new Color(1, 1, 1, stg.efm.particle2d[i].life * 0.033f), 0, new Vector2(32, 32), 1f - (float)stg.func.getcos(stg.efm.particle2d[i].life * 3), 0, 0);
+                            spriteBatch.Draw(stg.particle_orange, new Vector2(stg.efm.particle2d[i].spos.X, stg.efm.particle2d[i].spos.Y), new Rectangle(0, 0, 64, 64), new Color(1, 1, 1, stg.efm.particle2d[i].life * 0.033f), 0, new Vector2(32, 32), 1f - stg.func.getcos(stg.efm.particle2d[i].life * 3), 0, 0);
                         }
                         else
                         {
-                            spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.efm.particle2d[i].spos.X, stg.efm.particle2d[i].spos.Y), new Rectangle(0, 0, 128, 128), new Color(1, 1, 1, stg.efm.particle2d[i].life * 0.033f), 0, new Vector2(64, 64), 1f - (float)stg.func.getcos(stg.efm.particle2d[i].life * 3), 0, 0);
+                            spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.efm.particle2d[i].spos.X, stg.efm.particle2d[i].spos.Y), new Rectangle(0, 0, 128, 128), new Color(1, 1, 1, stg.efm.particle2d[i].life * 0.033f), 0, new Vector2(64, 64), 1f - stg.func.getcos(stg.efm.particle2d[i].life * 3), 0, 0);
                         }
                     }
                 }
