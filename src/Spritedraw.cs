@@ -115,8 +115,8 @@ namespace _3DSTG
                         }
                         else
                         {
-                            float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
-                            spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, color)));
+                            float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
+                            spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, alpha)));
                             // Bullets are retired here in Draw, not in the update. Setting life to
                             // 0 makes every later pass skip this bullet, so bulletindisplay drops
                             // only once per bullet.
@@ -488,8 +488,8 @@ namespace _3DSTG
                             }
                             else
                             {
-                                float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
-                                spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, color)));
+                                float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
+                                spriteBatch.Draw(stg.ebullet2pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, alpha)));
                                 if (stg.ebm.ebullet[i].cnt > stg.ebm.ebullet[i].deadcnt)
                                 {
                                     stg.ebm.ebullet[i].life = 0;
@@ -505,8 +505,8 @@ namespace _3DSTG
                             }
                             else
                             {
-                                float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
-                                spriteBatch.Draw(stg.ebullet3pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, color)));
+                                float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
+                                spriteBatch.Draw(stg.ebullet3pic, new Vector2(stg.ebm.ebullet[i].spos.X - 64f, stg.ebm.ebullet[i].spos.Y - 64f), new Color(new Vector4(1, 1, 1, alpha)));
                                 if (stg.ebm.ebullet[i].cnt > stg.ebm.ebullet[i].deadcnt)
                                 {
                                     stg.ebm.ebullet[i].life = 0;
@@ -522,8 +522,8 @@ namespace _3DSTG
                             }
                             else
                             {
-                                float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt)/20f;
-                                spriteBatch.Draw(stg.ebulletpic, new Vector2(stg.ebm.ebullet[i].spos.X-12f, stg.ebm.ebullet[i].spos.Y-12f), new Color(new Vector4(1,1,1,color)));
+                                float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt)/20f;
+                                spriteBatch.Draw(stg.ebulletpic, new Vector2(stg.ebm.ebullet[i].spos.X-12f, stg.ebm.ebullet[i].spos.Y-12f), new Color(new Vector4(1,1,1,alpha)));
                                 if (stg.ebm.ebullet[i].cnt > stg.ebm.ebullet[i].deadcnt)
                                 {
                                     stg.ebm.ebullet[i].life = 0;
@@ -570,8 +570,8 @@ namespace _3DSTG
                             }
                             else
                             {
-                                float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
-                                spriteBatch.Draw(stg.ebullet_revpic, new Vector2(stg.ebm.ebullet[i].spos.X - 12f, stg.ebm.ebullet[i].spos.Y - 12f), new Color(new Vector4(1, 1, 1, color)));
+                                float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
+                                spriteBatch.Draw(stg.ebullet_revpic, new Vector2(stg.ebm.ebullet[i].spos.X - 12f, stg.ebm.ebullet[i].spos.Y - 12f), new Color(new Vector4(1, 1, 1, alpha)));
                                 if (stg.ebm.ebullet[i].cnt > stg.ebm.ebullet[i].deadcnt)
                                 {
                                     stg.ebm.ebullet[i].life = 0;
@@ -587,8 +587,8 @@ namespace _3DSTG
                             }
                             else
                             {
-                                float color = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
-                                spriteBatch.Draw(stg.ebullet_infpic, new Vector2(stg.ebm.ebullet[i].spos.X - 12f, stg.ebm.ebullet[i].spos.Y - 12f), new Color(new Vector4(1, 1, 1, color)));
+                                float alpha = (stg.ebm.ebullet[i].deadcnt - stg.ebm.ebullet[i].cnt) / 20f;
+                                spriteBatch.Draw(stg.ebullet_infpic, new Vector2(stg.ebm.ebullet[i].spos.X - 12f, stg.ebm.ebullet[i].spos.Y - 12f), new Color(new Vector4(1, 1, 1, alpha)));
                                 if (stg.ebm.ebullet[i].cnt > stg.ebm.ebullet[i].deadcnt)
                                 {
                                     stg.ebm.ebullet[i].life = 0;
