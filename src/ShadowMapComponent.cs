@@ -666,8 +666,8 @@ namespace _3DSTG
                         effect.Parameters["heightScale"].SetValue(0.045f);
                         // offset and bumppower are int here but float in the STAGE10 branch. Each
                         // branch sets the type its own values are written in.
-                        effect.Parameters["offset"].SetValue((int)5);
-                        effect.Parameters["bumppower"].SetValue((int)2);
+                        effect.Parameters["offset"].SetValue(5);
+                        effect.Parameters["bumppower"].SetValue(2);
 
                     }
                     else if (stg.currentstagerot == stg.ROTSTAGE.STAGE10)
