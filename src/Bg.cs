@@ -200,9 +200,9 @@ namespace _3DSTG
                 // the centre. Random.Next leaves out its upper bound, so X runs from 0 to 5999.
                 if (stg.stagecnt % 70 == 0)
                 {
-                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3((float)stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 2000, (float)stg.rnd.Next(-2000, 2000) - 3000), 1, 1));
-                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3((float)stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 2000, (float)stg.rnd.Next(-2000, 2000) + 3000), 1, 1));
-                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3((float)stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 4000, (float)stg.rnd.Next(-2000, 2000)), 1, 1));
+                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3(stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 2000, stg.rnd.Next(-2000, 2000) - 3000), 1, 1));
+                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3(stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 2000, stg.rnd.Next(-2000, 2000) + 3000), 1, 1));
+                    stg.projectiles.Add(new Projectile(stg.explosionParticles, stg.explosionSmokeParticles, stg.meteorTrailParticles, new Vector3(stg.rnd.Next(-3000, 3000) + 3000, stg.getrndf() * 40 + 4000, stg.rnd.Next(-2000, 2000)), 1, 1));
                 }
                 for (int i = 0; i < 3; i++)
                 {
