@@ -727,7 +727,7 @@ namespace _3DSTG
         /// </summary>
         public void revengedanmaq(Enemy enemy)
         {
-            int rank = stg.gsys.wavedicimal;
+            int rank = stg.gsys.wavetens;
 
             if (rank > 10) { rank = 10; }
 
@@ -810,7 +810,7 @@ namespace _3DSTG
             }
             if (stg.gametype == stg.GAMETYPE.ENDLESS)
             {
-                rank = stg.gsys.wavedicimal;
+                rank = stg.gsys.wavetens;
             }
             if (rank > 10) { rank = 10; }
 
@@ -1452,7 +1452,7 @@ namespace _3DSTG
             }
             if (stg.gametype == stg.GAMETYPE.ENDLESS)
             {
-                rank = stg.gsys.wavedicimal;
+                rank = stg.gsys.wavetens;
             }
             if (rank > 10) { rank = 10; }
 

@@ -430,8 +430,8 @@ namespace _3DSTG
                 stg.efm.create(enemy.pos, 110);
             }
 
-            // Counter-fire on death applies in endless mode only, once wavedicimal is above 4.
-            if (stg.gametype == stg.GAMETYPE.ENDLESS && stg.gsys.wavedicimal > 4) stg.ebm.revengedanmaq(enemy);
+            // Counter-fire on death applies in endless mode only, once wavetens is above 4.
+            if (stg.gametype == stg.GAMETYPE.ENDLESS && stg.gsys.wavetens > 4) stg.ebm.revengedanmaq(enemy);
         }
         //*****************************************************************************************
         public void enemycreate(int type,int move,int attack)
@@ -517,7 +517,7 @@ namespace _3DSTG
 
             int level=0;
             if (stg.gametype == stg.GAMETYPE.ARCADE) level = stg.gsys.rank;
-            if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavedicimal;
+            if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavetens;
             // Difficulty is clamped to 1..10. In the line layouts the step is 2 + (5-level)*0.25:
             // level 1 gives 3.0, level 5 gives 2.0, and level 10 gives 0.75, so harder play packs
             // the line tighter.
@@ -577,14 +577,14 @@ namespace _3DSTG
         public void birthcheck()
         {
             int level = stg.gsys.stagerank;
-            int wave = stg.gsys.wavedicimal;
-            // Endless spawn interval in frames. wavedicimal 2 gives 18, clamped to 16; 15 gives 5,
+            int wave = stg.gsys.wavetens;
+            // Endless spawn interval in frames. wavetens 2 gives 18, clamped to 16; 15 gives 5,
             // clamped to 8.
             int spcalc = 20 - wave;
             if (spcalc > 16) spcalc = 16;
             if (spcalc < 8) spcalc = 8;
             // wave is clamped to 3..10 after spcalc is taken, so spcalc still sees the raw
-            // wavedicimal.
+            // wavetens.
             if (wave > 10) wave = 10;
             if (wave <= 3) wave = 3;
 
@@ -1216,7 +1216,7 @@ namespace _3DSTG
         {
             int level = 0;
             if (stg.gametype == stg.GAMETYPE.ARCADE) level = stg.gsys.rank;
-            if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavedicimal;
+            if (stg.gametype == stg.GAMETYPE.ENDLESS) level = stg.gsys.wavetens;
             if (level > 10) level = 10;
 
             switch (enemy.movetype)

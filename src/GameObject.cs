@@ -133,7 +133,7 @@ namespace _3DSTG
             {
                 // Items home on the player at 30 or 40 units depending on this comparison; once
                 // the player's life reaches 0 they keep their last velocity.
-                if (stg.day == stg.vale)
+                if (stg.day == stg.valentineday)
                 {
                     if (stg.jiki.life > 0)
                     {

@@ -19,7 +19,7 @@ namespace _3DSTG
         public int stagerank = 1;
         public int wave = 1;
         public int wavesector;
-        public int wavedicimal;
+        public int wavetens;
         public int gauge_laser = 10000;
         public int gauge_bomb = 10000;
         public int rankaverage;
@@ -71,7 +71,7 @@ namespace _3DSTG
             stagerank = 1;
             wave = 1;
             wavesector = 0;
-            wavedicimal = 0;
+            wavetens = 0;
             hyperbirth = 1;
             hyperspeed = 0f;
             gauge_laser = 0;
@@ -786,7 +786,7 @@ namespace _3DSTG
               
                 wave++;
                 wavesector = (stg.gsys.wave - 1) / 10 % 5;
-                wavedicimal = (stg.gsys.wave - 1) / 10;
+                wavetens = (stg.gsys.wave - 1) / 10;
                 if (wave > 10)
                 {
                     // At the start of each ten-wave block the stage order is reshuffled, so the
@@ -826,8 +826,8 @@ namespace _3DSTG
                 }
             }
             wavesector = (wave - 1) / 10 % 5;
-            wavedicimal = (wave - 1) / 10;
-            if (wavedicimal > 10){wavedicimal = 10;}
+            wavetens = (wave - 1) / 10;
+            if (wavetens > 10){wavetens = 10;}
 
             // Each bonus slows multiplier decay by 0.2%, with a floor of 0.1 reached at 450
             // bonuses.

@@ -102,7 +102,7 @@ namespace _3DSTG
 
 			//効果音
 			stg.snd.se_shot = stg.snd.soundBank.GetCue("se_shot");
-			stg.snd.shotaapply3d();
+			stg.snd.shotapply3d();
 			stg.snd.se_shot.Play();
 		}
 		/// <summary>

@@ -613,7 +613,7 @@ namespace _3DSTG
         /// Draws the water surface. It reads the reflection target and, after the first zones, the
         /// tsunami distortion target, so both must already be rendered this frame.
         /// </summary>
-        public void DrawModel3(Model model, string technique, Matrix worldx, Matrix viewx, Matrix projectionx)
+        public void DrawWater(Model model, string technique, Matrix worldx, Matrix viewx, Matrix projectionx)
         {
 
             // 行列の作成

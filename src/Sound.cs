@@ -180,7 +180,7 @@ namespace _3DSTG
         /// <summary>
         /// Requires se_shot to already hold a cue; nothing here assigns it.
         /// </summary>
-        public void shotaapply3d()
+        public void shotapply3d()
         {
             se_shot.Apply3D(audiolistener, audioemitter);
             engine.Update();

@@ -230,7 +230,7 @@ namespace _3DSTG
             }
             if (stg.gamemode == stg.GAMEMODE.INGAME)
             {
-                if (stg.day == stg.vale)
+                if (stg.day == stg.valentineday)
                 {
                     for (int i = 0; i < stg.gameObjectCount_item; i++)
                     {

@@ -78,7 +78,7 @@ namespace _3DSTG
 
         public static bool japanese = true;
         public static int day = DateTime.Now.DayOfYear;
-        public static int vale = 45;
+        public static int valentineday = 45;
 
         GraphicsDeviceManager graphics;
         public static SpriteBatch spriteBatch;
@@ -1132,12 +1132,12 @@ namespace _3DSTG
                     // turns x from -1..1 into 0..1 and flips y, so the water shader can sample the
                     // reflection target.
                     camera.mvpppt = world * camera.view2 * projectionbg * Matrix.CreateScale(0.5f, -0.5f, 1) * Matrix.CreateTranslation(0.5f, 0.5f, 0);
-                    shadowComponent.DrawModel3(bg.bg_stage3_suimen.CrosswalkModel, "RenderWithShadowMap", Matrix.CreateTranslation(0, -10f, 0), camera.view2, projectionbg);
+                    shadowComponent.DrawWater(bg.bg_stage3_suimen.CrosswalkModel, "RenderWithShadowMap", Matrix.CreateTranslation(0, -10f, 0), camera.view2, projectionbg);
                 }
                 else
                 {
                     camera.mvpppt = world * view * projectionbg * Matrix.CreateScale(0.5f, -0.5f, 1) * Matrix.CreateTranslation(0.5f, 0.5f, 0);
-                    shadowComponent.DrawModel3(bg.bg_stage3_suimen.CrosswalkModel, "RenderWithShadowMap", Matrix.CreateTranslation(0, -10f, 0), view, projectionbg);
+                    shadowComponent.DrawWater(bg.bg_stage3_suimen.CrosswalkModel, "RenderWithShadowMap", Matrix.CreateTranslation(0, -10f, 0), view, projectionbg);
                 }
 
             }
@@ -1661,8 +1661,8 @@ namespace _3DSTG
             #endregion
             #region Instanced Model Initialize_item
 
-            // Loads a different item model when the day of the year equals vale (45).
-            if (stg.day == stg.vale)
+            // Loads a different item model when the day of the year equals valentineday (45).
+            if (stg.day == stg.valentineday)
             {
                 instancedModel_item = Content.Load<InstancedModel>("Models/instance/choco");    
             }
@@ -2624,7 +2624,7 @@ namespace _3DSTG
                     spriteBatch.DrawString(fontArial, "zonecnt: " + zonecnt.ToString(), new Vector2(1020, 200), Color.White);
                     spriteBatch.DrawString(fontArial, "wave: " + gsys.wave.ToString(), new Vector2(1020, 220), Color.White);
                     spriteBatch.DrawString(fontArial, "wavesect: " + gsys.wavesector.ToString(), new Vector2(1020, 240), Color.White);
-                    spriteBatch.DrawString(fontArial, "wavedici: " + gsys.wavedicimal.ToString(), new Vector2(1020, 260), Color.White);
+                    spriteBatch.DrawString(fontArial, "wavedici: " + gsys.wavetens.ToString(), new Vector2(1020, 260), Color.White);
                     spriteBatch.DrawString(fontArial, debugstr1.ToString(), new Vector2(620, 340), Color.White);
                     spriteBatch.DrawString(fontArial, "bullets: " + bulletindisplay.ToString(), new Vector2(20, 100), Color.White);
                     spriteBatch.DrawString(fontArial, "enemy: " + enemyindisplay.ToString(), new Vector2(20, 80), Color.White);
