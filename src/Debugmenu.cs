@@ -230,13 +230,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 2)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].chlight[0].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].chlight[0].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -247,13 +241,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 5)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].chlight[1].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].chlight[1].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -264,13 +252,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 8)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].chlight[2].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].chlight[2].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -296,13 +278,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 2)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].bglight[0].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].bglight[0].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -313,13 +289,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 5)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].bglight[1].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].bglight[1].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -330,13 +300,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
 					if (this.currentitem == 8)
 					{
-						this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-						{
-							"rot  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot,
-							"   arc  ",
-							stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc
-						}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+						this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].bglight[2].rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].bglight[2].arc, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					}
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    color", new Vector2(menux, menuy + lineheight * row), Color.White);
@@ -415,15 +379,7 @@ namespace _3DSTG
 					this.spriteBatch.DrawString(stg.fontArial, "  ShadowLight", new Vector2(menux, menuy + lineheight * row), Color.White);
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "    position", new Vector2(menux, menuy + lineheight * row), Color.White);
-					this.spriteBatch.DrawString(stg.fontArial, string.Concat(new object[]
-					{
-						"rot  ",
-						stg.dbd.dbd[this.cstg][this.csect].shlight.rot,
-						"   arc  ",
-						stg.dbd.dbd[this.cstg][this.csect].shlight.arc,
-						"   dist   ",
-						stg.dbd.dbd[this.cstg][this.csect].lightDistance
-					}), new Vector2(menux + 120, menuy + lineheight * row), Color.White);
+					this.spriteBatch.DrawString(stg.fontArial, "rot  " + stg.dbd.dbd[this.cstg][this.csect].shlight.rot + "   arc  " + stg.dbd.dbd[this.cstg][this.csect].shlight.arc + "   dist   " + stg.dbd.dbd[this.cstg][this.csect].lightDistance, new Vector2(menux + 120, menuy + lineheight * row), Color.White);
 					row++;
 					this.spriteBatch.DrawString(stg.fontArial, "   shadowMaxDepth    " + stg.dbd.dbd[this.cstg][this.csect].shadowMaxDepth.ToString(), new Vector2(menux, menuy + lineheight * row), Color.White);
 					row++;
