@@ -432,22 +432,22 @@ namespace _3DSTG
                         {
                             // Each help row is drawn twice at the same place. With alpha blending,
                             // the second pass strengthens the row's partially transparent pixels.
-                            spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, (int)optioncursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                            spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, (int)optioncursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                            spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, (int)optioncursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                            spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, (int)optioncursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                         }
                         else
                         {
                             if (gamerscore >= exoptioncondition[(int)optioncursor - 6])
                             {
-                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, (int)optioncursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, (int)optioncursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, (int)optioncursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, (int)optioncursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                             }
                             else
                             {
                                 // A locked option shows row 15 of the sheet in place of its own
                                 // help text.
-                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, 15 * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, 15 * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, 15 * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                                spriteBatch.Draw(japanese, new Vector2(128f, 624f), new Rectangle(0, 15 * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                             }
                         }
                     }
@@ -995,8 +995,8 @@ namespace _3DSTG
                 {
                     spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
 
-                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 29*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 29 * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle(0, 29*32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle(0, 29 * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                 }
                 if (playstatus)
                 {
@@ -1165,8 +1165,8 @@ namespace _3DSTG
                     {
                         spriteBatch.Draw(stg.dot, new Rectangle(0, 620, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
 
-                        spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, jissekicursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                        spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle?(new Rectangle(0, jissekicursor * 32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                        spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle(0, jissekicursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                        spriteBatch.Draw(japanese_j, new Vector2(128f, 624f), new Rectangle(0, jissekicursor * 32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                     }
                     // The select frame's position comes from jissekicursorpos, which is relative
                     // to the grid origin (196, 170).
@@ -1236,8 +1236,8 @@ namespace _3DSTG
                 if (trialmodemessagecnt > 0 && stg.japanese)
                 {
                     spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
-                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 31*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
-                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 31*32, 1024, 32)), new Color(1f, 1f, 1f, 1f));
+                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle(0, 31*32, 1024, 32), new Color(1f, 1f, 1f, 1f));
+                    spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle(0, 31*32, 1024, 32), new Color(1f, 1f, 1f, 1f));
                 }
                 // The network notice is drawn only outside trial mode. In English it uses
                 // chr_needgold, drawn twice to strengthen it.
@@ -1246,7 +1246,7 @@ namespace _3DSTG
                     if (stg.japanese)
                     {
                         spriteBatch.Draw(stg.dot, new Rectangle(0, 600, stg.DISPLAYWIDTH, 32), new Color(0f, 0f, 0f, 0.7f));
-                        spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle?(new Rectangle(0, 30*32, 1024, 32)), stg.func.getcolor2(stg.gamecnt * 2));
+                        spriteBatch.Draw(japanese_j, new Vector2(128f, 604f), new Rectangle(0, 30*32, 1024, 32), stg.func.getcolor2(stg.gamecnt * 2));
                     }
                     else
                     {
