@@ -19,11 +19,11 @@ namespace _3DSTG
             {
                 // Both arrows sit on the row of the selected option: y = optionposy + optioncursor
                 // * myspace.
-                this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, ">", new Vector2(this.optionposx + this.optionvaluex + 10, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
             if (x > 0 && stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, "<", new Vector2(this.optionposx + this.optionvaluex - 95, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
         }
         /// <summary>
@@ -33,11 +33,11 @@ namespace _3DSTG
         {
             if (x < 600 && stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, ">", new Vector2(this.optionposx + this.optionvaluex + 10, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
             if (x > 0 && stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, "<", new Vector2(this.optionposx + this.optionvaluex - 95, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
         }
         /// <summary>
@@ -48,11 +48,11 @@ namespace _3DSTG
         {
             if (!x && stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, ">", new Vector2(this.optionposx + this.optionvaluex + 10, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
             if (x && stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 205), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, "<", new Vector2(this.optionposx + this.optionvaluex - 205, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
         }
         public void drawarrow(bool x)
@@ -61,7 +61,7 @@ namespace _3DSTG
             {
                 if (stg.gamemodecnt % 50 > 20)
                 {
-                    this.drawfont(0, ">", new Vector2((float)(this.optionposx + this.optionvaluex + 10), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                    this.drawfont(0, ">", new Vector2(this.optionposx + this.optionvaluex + 10, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
                     // This early return only skips the empty else branch, so the method behaves
                     // the same without it.
                     return;
@@ -69,7 +69,7 @@ namespace _3DSTG
             }
             else if (stg.gamemodecnt % 50 > 20)
             {
-                this.drawfont(0, "<", new Vector2((float)(this.optionposx + this.optionvaluex - 95), (float)(this.optionposy + (int)this.optioncursor * this.myspace)), this.mfontspace, this.mfontsize, Color.White, 1, false);
+                this.drawfont(0, "<", new Vector2(this.optionposx + this.optionvaluex - 95, this.optionposy + (int)this.optioncursor * this.myspace), this.mfontspace, this.mfontsize, Color.White, 1, false);
             }
         }
         /// <summary>

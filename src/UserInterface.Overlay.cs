@@ -41,7 +41,7 @@ namespace _3DSTG
                 // The arrow's y uses the same menuposy + index * myspace formula as the items. So
                 // the cursor enum's integer values must match the order the items are drawn in
                 // below.
-                drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)cursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                drawfont(0, chr_arrow, new Vector2(menuposx - 50, menuposy + (int)cursor * myspace), mfontspace, mfontsize, Color.White, 1, false);
                 drawfont(0, chr_SHORT_RANGE_MODE, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                 row++;
                 drawfont(0, chr_INFINITE_RANGE_MODE, new Vector2(menuposx, menuposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
@@ -86,7 +86,7 @@ namespace _3DSTG
                 // both over each other.
                 if (!gameconfigflag && !keyconfigflag && !screenadjustflag)
                 {
-                    drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(optionmainposy + (int)option2cursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_arrow, new Vector2(menuposx - 50, optionmainposy + (int)option2cursor * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     row = 0;
                     drawfont(0, chr_OPTIONS, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
                     drawfont(0, chr_GAMECONFIG, new Vector2(menuposx, optionmainposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
@@ -102,7 +102,7 @@ namespace _3DSTG
                 {
                     // The arrow is indexed by keyconfigcursor, so that enum's order must follow
                     // the rows below: SHOT, LASER, OVERDRIVE, REVOLVEL, REVOLVER, EXIT.
-                    drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(keyconfposy + (int)keyconfigcursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_arrow, new Vector2(menuposx - 50, keyconfposy + (int)keyconfigcursor * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     row = 0;
                     drawfont(0, chr_KEYCONFIG, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
                     drawfont(0, chr_SHOT, new Vector2(menuposx, keyconfposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
@@ -179,7 +179,7 @@ namespace _3DSTG
                 {
                     row = 0;
                     drawfont(0, chr_GAMECONFIG, new Vector2(500f, 120f), mfontspace + 8, new Vector2(1.5f, 1.8f), Color.White, 1, false);
-                    drawfont(0, chr_arrow, new Vector2((float)(optionposx - 50), (float)(optionposy + (int)optioncursor * myspace)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_arrow, new Vector2(optionposx - 50, optionposy + (int)optioncursor * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     drawfont(0, chr_LANGUAGE, new Vector2(optionposx, optionposy + row * myspace), mfontspace, mfontsize, Color.White, 1, false);
                     // The language row uses drawarrow3 with a bool, unlike the numeric rows, which
                     // use drawarrow with an int.
@@ -512,8 +512,8 @@ namespace _3DSTG
                             }
                             // The popup drifts up and to the right by one pixel on each axis per
                             // frame of age; at life 40 it has moved 20 pixels on each.
-                            stg.efm.multidraw[i].spos.X += 60f - (float)stg.efm.multidraw[i].life;
-                            stg.efm.multidraw[i].spos.Y -= 60f - (float)stg.efm.multidraw[i].life;
+                            stg.efm.multidraw[i].spos.X += 60f - stg.efm.multidraw[i].life;
+                            stg.efm.multidraw[i].spos.Y -= 60f - stg.efm.multidraw[i].life;
                             // During the last 8 frames of life, the vertical scale is multiplied
                             // by life * 0.1, so the text flattens before it disappears. At life 8
                             // the height is 0.8 of normal.
@@ -716,8 +716,8 @@ namespace _3DSTG
                 // which gives about 0.99 at resultcnt 0. It is drawn twice to strengthen it.
                 if (stg.gametype == stg.GAMETYPE.ENDLESS && stg.gsys.resultcnt > 0)
                 {
-                    drawfont(0, chr_GAMEOVER, new Vector2(500f, 360f), 30, new Vector2(1.5f, 1.5f), new Color(1f, 1f, 1f, (float)(180 - stg.gsys.resultcnt) * 0.0055f), 1, false);
-                    drawfont(0, chr_GAMEOVER, new Vector2(500f, 360f), 30, new Vector2(1.5f, 1.5f), new Color(1f, 1f, 1f, (float)(180 - stg.gsys.resultcnt) * 0.0055f), 1, false);
+                    drawfont(0, chr_GAMEOVER, new Vector2(500f, 360f), 30, new Vector2(1.5f, 1.5f), new Color(1f, 1f, 1f, (180 - stg.gsys.resultcnt) * 0.0055f), 1, false);
+                    drawfont(0, chr_GAMEOVER, new Vector2(500f, 360f), 30, new Vector2(1.5f, 1.5f), new Color(1f, 1f, 1f, (180 - stg.gsys.resultcnt) * 0.0055f), 1, false);
                 }
 
                 // messagerow counts only the active bonus messages, so they stack in consecutive
@@ -799,10 +799,10 @@ namespace _3DSTG
                                 case 0:
                                     // Miss penalties fall 4 pixels per frame. The offset assumes
                                     // life starts at 20.
-                                    drawfont(0, chr_MINUS_20, new Vector2(210f, (float)(100 + (20 - stg.itm.missmessage[k].life) * 4)), 20, new Vector2(1f, 1f), new Color(255, 50, 100), 1,false);
+                                    drawfont(0, chr_MINUS_20, new Vector2(210f, 100 + (20 - stg.itm.missmessage[k].life) * 4), 20, new Vector2(1f, 1f), new Color(255, 50, 100), 1,false);
                                     break;
                                 case 1:
-                                    drawfont(0, chr_MINUS_100, new Vector2(190f, (float)(100 + (20 - stg.itm.missmessage[k].life) * 4)), 20, new Vector2(1f, 1f), new Color(255, 50, 100), 1,false);
+                                    drawfont(0, chr_MINUS_100, new Vector2(190f, 100 + (20 - stg.itm.missmessage[k].life) * 4), 20, new Vector2(1f, 1f), new Color(255, 50, 100), 1,false);
                                     break;
                             }
                         }
@@ -934,7 +934,7 @@ namespace _3DSTG
                 if (!playstatus && !jisseki && !soundroom)
                 {
                     drawfont(0, chr_GALLERY, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1,false);
-                    drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)gallerycursor * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_arrow, new Vector2(menuposx - 50, menuposy + (int)gallerycursor * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                     drawfont(0, chr_PLAYRECORD, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                     row++;
                     drawfont(0, chr_TROPHIES, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
@@ -947,7 +947,7 @@ namespace _3DSTG
                 if (soundroom)
                 {
                     drawfont(0, chr_SOUNDROOM, new Vector2(500f, 120f), mfontspace+8, new Vector2(1.5f, 1.8f), Color.White, 1,false);
-                    drawfont(0, chr_arrow, new Vector2((float)(menuposx - 50), (float)(menuposy + (int)soundcursor * myspace - 50)), mfontspace, mfontsize, Color.White, 1, false);
+                    drawfont(0, chr_arrow, new Vector2(menuposx - 50, menuposy + (int)soundcursor * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                     drawfont(0, chr_SOUNDTITLE, new Vector2(menuposx, menuposy + row * myspace - 50), mfontspace, mfontsize, Color.White, 1, false);
                     if (soundcursor == SOUNDMENU.SOUND)
                     {

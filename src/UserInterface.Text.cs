@@ -59,7 +59,7 @@ namespace _3DSTG
                     {
                         // The origin (0, 64) is the glyph's bottom-left, so pos.Y is the text's
                         // baseline rather than its top.
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + (float)(i * space), pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + i * space, pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
                 else if (dir == -1)
@@ -68,7 +68,7 @@ namespace _3DSTG
                     // at pos.X - Length * space, and the last one at pos.X - space.
                     for (int j = chr.Length; j > 0; j--)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(j * space), pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - j * space, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -76,28 +76,28 @@ namespace _3DSTG
             {
                 for (int k = 0; k < chr.Length; k++)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + (float)(k * space)), new Rectangle((int)fontpos[chr[k] - 32].X, (int)fontpos[chr[k] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + k * space), new Rectangle((int)fontpos[chr[k] - 32].X, (int)fontpos[chr[k] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == -1)
             {
                 for (int l = chr.Length; l > 0; l--)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - (float)(l * space)), new Rectangle((int)fontpos[chr[chr.Length - l] - 32].X, (int)fontpos[chr[chr.Length - l] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - l * space), new Rectangle((int)fontpos[chr[chr.Length - l] - 32].X, (int)fontpos[chr[chr.Length - l] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == 2)
             {
                 for (int m = 0; m < chr.Length; m++)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - (float)(m * space)), new Rectangle((int)fontpos[chr[m] - 32].X, (int)fontpos[chr[m] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - m * space), new Rectangle((int)fontpos[chr[m] - 32].X, (int)fontpos[chr[m] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == -2)
             {
                 for (int n = chr.Length; n > 0; n--)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + (float)(n * space)), new Rectangle((int)fontpos[chr[chr.Length - n] - 32].X, (int)fontpos[chr[chr.Length - n] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + n * space), new Rectangle((int)fontpos[chr[chr.Length - n] - 32].X, (int)fontpos[chr[chr.Length - n] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -118,14 +118,14 @@ namespace _3DSTG
                     float indent = (15 - chr.Length) * 8;
                     for (int i = 0; i < chr.Length; i++)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + (float)(i * space) + indent, pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + i * space + indent, pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
                 else if (dir == -1)
                 {
                     for (int j = chr.Length; j > 0; j--)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(j * space), pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - j * space, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -143,14 +143,14 @@ namespace _3DSTG
                 {
                     for (int i = 0; i < chr.Length; i++)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + (float)(i * space), pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + i * space, pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
                 else if (dir == -1)
                 {
                     for (int j = chr.Length; j > 0; j--)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(j * space), pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - j * space, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -158,28 +158,28 @@ namespace _3DSTG
             {
                 for (int k = 0; k < chr.Length; k++)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + (float)(k * space)), new Rectangle((int)fontpos[chr[k] - 32].X, (int)fontpos[chr[k] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + k * space), new Rectangle((int)fontpos[chr[k] - 32].X, (int)fontpos[chr[k] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == -1)
             {
                 for (int l = chr.Length; l > 0; l--)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - (float)(l * space)), new Rectangle((int)fontpos[chr[chr.Length - l] - 32].X, (int)fontpos[chr[chr.Length - l] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - l * space), new Rectangle((int)fontpos[chr[chr.Length - l] - 32].X, (int)fontpos[chr[chr.Length - l] - 32].Y, 32, 32), color, MathHelper.ToRadians(90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == 2)
             {
                 for (int m = 0; m < chr.Length; m++)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - (float)(m * space)), new Rectangle((int)fontpos[chr[m] - 32].X, (int)fontpos[chr[m] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y - m * space), new Rectangle((int)fontpos[chr[m] - 32].X, (int)fontpos[chr[m] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
             else if (dir == -2)
             {
                 for (int n = chr.Length; n > 0; n--)
                 {
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + (float)(n * space)), new Rectangle((int)fontpos[chr[chr.Length - n] - 32].X, (int)fontpos[chr[chr.Length - n] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X, pos.Y + n * space), new Rectangle((int)fontpos[chr[chr.Length - n] - 32].X, (int)fontpos[chr[chr.Length - n] - 32].Y, 32, 32), color, MathHelper.ToRadians(-90f), new Vector2(0f, 32f), size, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -202,7 +202,7 @@ namespace _3DSTG
                     {
                         shift = 8;
                     }
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(i * space) + (float)shift, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - i] - 32].X, (int)fontpos[chr[chr.Length - i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - i * space + shift, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - i] - 32].X, (int)fontpos[chr[chr.Length - i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace _3DSTG
                     {
                         shift = 8;
                     }
-                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(i * space) + (float)shift, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - i] - 32].X, (int)fontpos[chr[chr.Length - i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - i * space + shift, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - i] - 32].X, (int)fontpos[chr[chr.Length - i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -243,14 +243,14 @@ namespace _3DSTG
                 {
                     for (int i = 0; i < chr.Length; i++)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + (float)(i * space), pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X + i * space, pos.Y), new Rectangle((int)fontpos[chr[i] - 32].X, (int)fontpos[chr[i] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
                 else if (dir == -1)
                 {
                     for (int j = chr.Length; j > 0; j--)
                     {
-                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - (float)(j * space), pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(fontpic[pic], new Vector2(pos.X - j * space, pos.Y), new Rectangle((int)fontpos[chr[chr.Length - j] - 32].X, (int)fontpos[chr[chr.Length - j] - 32].Y, 64, 64), color, 0f, new Vector2(0f, 64f), size, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -352,7 +352,7 @@ namespace _3DSTG
                         // This clamps scrolling so the last friend row cannot scroll above the
                         // visible area. The limit is 910 pixels, 13 rows of 70. It uses the count
                         // from the previous search, so it lags one frame behind a fresh search.
-                        if (rankpos < (float)(-numberoffriendrankin * 70 + 910))
+                        if (rankpos < -numberoffriendrankin * 70 + 910)
                         {
                             rankpos = -numberoffriendrankin * 70 + 910;
                         }
@@ -453,7 +453,7 @@ namespace _3DSTG
                     else
                     {
                         int count = 0;
-                        if (rankpos < (float)(-numberoffriendrankin * 70 + 910))
+                        if (rankpos < -numberoffriendrankin * 70 + 910)
                         {
                             rankpos = -numberoffriendrankin * 70 + 910;
                         }
