@@ -14,7 +14,7 @@ namespace Microsoft.Xna.Framework.Audio
 
         public AudioCategory GetCategory(string name)
         {
-            return new AudioCategory(name);
+            return new AudioCategory();
         }
 
         public void Update()
@@ -58,13 +58,6 @@ namespace Microsoft.Xna.Framework.Audio
 
     public struct AudioCategory
     {
-        internal AudioCategory(string name)
-        {
-            Name = name;
-        }
-
-        internal string Name { get; }
-
         public void SetVolume(float volume)
         {
         }

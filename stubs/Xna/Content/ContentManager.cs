@@ -68,7 +68,7 @@ namespace Microsoft.Xna.Framework.Content
             {
                 if (readerType.IsAbstract || !typeof(ContentTypeReader<T>).IsAssignableFrom(readerType)) continue;
                 ContentTypeReader<T> reader = (ContentTypeReader<T>)Activator.CreateInstance(readerType, true);
-                using (ContentReader input = new ContentReader(this, File.OpenRead(path), name))
+                using (ContentReader input = new ContentReader(this, File.OpenRead(path)))
                     return reader.Read(input, default(T));
             }
             throw new ContentLoadException("Error loading \"" + name + "\". Cannot find ContentTypeReader for " + type.FullName + ".");

@@ -5,14 +5,12 @@ namespace Microsoft.Xna.Framework.Content
 {
     public sealed class ContentReader : BinaryReader
     {
-        internal ContentReader(ContentManager contentManager, Stream input, string assetName)
+        internal ContentReader(ContentManager contentManager, Stream input)
             : base(input)
         {
             ContentManager = contentManager;
-            AssetName = assetName;
         }
 
         public ContentManager ContentManager { get; private set; }
-        internal string AssetName { get; private set; }
     }
 }

@@ -18,7 +18,6 @@ namespace Microsoft.Xna.Framework
         bool initialized;
         bool exiting;
         bool disposed;
-        TimeSpan totalGameTime;
 
         public Game()
         {
@@ -52,8 +51,7 @@ namespace Microsoft.Xna.Framework
             }
             while (!exiting && StandIn.NextFrame())
             {
-                totalGameTime += TargetElapsedTime;
-                GameTime gameTime = new GameTime(totalGameTime, TargetElapsedTime);
+                GameTime gameTime = new GameTime(TargetElapsedTime);
                 Update(gameTime);
                 if (BeginDraw())
                 {
@@ -91,10 +89,10 @@ namespace Microsoft.Xna.Framework
         {
         }
 
-        /// <summary>Updates the enabled components in UpdateOrder (stable for equal values).</summary>
+        /// <summary>Updates the enabled components in the order they were added.</summary>
         protected virtual void Update(GameTime gameTime)
         {
-            List<GameComponent> list = Components.OfType<GameComponent>().OrderBy(c => c.UpdateOrder).ToList();
+            List<GameComponent> list = Components.OfType<GameComponent>().ToList();
             foreach (GameComponent component in list)
             {
                 if (component.Enabled) component.Update(gameTime);

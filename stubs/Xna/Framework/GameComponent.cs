@@ -18,7 +18,6 @@ namespace Microsoft.Xna.Framework
 
         public Game Game { get; private set; }
         public bool Enabled { get; set; }
-        internal int UpdateOrder { get; set; }
 
         public virtual void Initialize()
         {

@@ -5,13 +5,11 @@ namespace Microsoft.Xna.Framework
 {
     public class GameTime
     {
-        internal GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
+        internal GameTime(TimeSpan elapsedGameTime)
         {
-            TotalGameTime = totalGameTime;
             ElapsedGameTime = elapsedGameTime;
         }
 
         public TimeSpan ElapsedGameTime { get; private set; }
-        internal TimeSpan TotalGameTime { get; private set; }
     }
 }

@@ -1,23 +1,11 @@
 // Stand-in for XNA 3.1: vertex layout elements and the two built-in vertex types the game uses.
 namespace Microsoft.Xna.Framework.Graphics
 {
+    /// <summary>One element of a vertex layout (not kept: nothing is drawn).</summary>
     public struct VertexElement
     {
-        readonly short stream;
-        readonly short offset;
-        readonly VertexElementFormat elementFormat;
-        readonly VertexElementMethod elementMethod;
-        readonly VertexElementUsage elementUsage;
-        readonly byte usageIndex;
-
         public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
         {
-            this.stream = stream;
-            this.offset = offset;
-            this.elementFormat = elementFormat;
-            this.elementMethod = elementMethod;
-            this.elementUsage = elementUsage;
-            this.usageIndex = usageIndex;
         }
     }
 
@@ -42,12 +30,9 @@ namespace Microsoft.Xna.Framework.Graphics
         public static int SizeInBytes { get { return 16; } }
     }
 
-    /// <summary>A position and a texture coordinate (12 + 8 bytes).</summary>
+    /// <summary>A position and a texture coordinate (12 + 8 bytes); nothing reads them, so they are not kept.</summary>
     public struct VertexPositionTexture
     {
-        readonly Vector3 position;
-        readonly Vector2 textureCoordinate;
-
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
             new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
@@ -56,8 +41,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public VertexPositionTexture(Vector3 position, Vector2 textureCoordinate)
         {
-            this.position = position;
-            this.textureCoordinate = textureCoordinate;
         }
 
         public static int SizeInBytes { get { return 20; } }
