@@ -14,14 +14,9 @@ namespace Microsoft.Xna.Framework.Content
         readonly Dictionary<string, object> loaded = new Dictionary<string, object>();
 
         public ContentManager(IServiceProvider serviceProvider)
-            : this(serviceProvider, "")
-        {
-        }
-
-        internal ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
             ServiceProvider = serviceProvider;
-            RootDirectory = rootDirectory;
+            RootDirectory = "";
         }
 
         internal IServiceProvider ServiceProvider { get; private set; }
@@ -61,7 +56,7 @@ namespace Microsoft.Xna.Framework.Content
                 return texture;
             }
             if (type == typeof(SpriteFont)) return new SpriteFont();
-            if (type == typeof(Effect)) return new Effect(device);
+            if (type == typeof(Effect)) return new Effect();
             if (type == typeof(Model)) return ModelLoader.Read(path, device);
 
             foreach (Type readerType in type.Assembly.GetTypes())

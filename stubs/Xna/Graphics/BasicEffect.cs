@@ -4,7 +4,6 @@ namespace Microsoft.Xna.Framework.Graphics
     public class BasicEffect : Effect
     {
         public BasicEffect(GraphicsDevice device, EffectPool effectPool)
-            : base(device)
         {
         }
 

@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework.Graphics
         readonly EffectParameterCollection parameters = new EffectParameterCollection();
         readonly EffectTechniqueCollection techniques = new EffectTechniqueCollection();
 
-        internal Effect(GraphicsDevice device)
+        internal Effect()
         {
             CurrentTechnique = techniques[""];
         }

@@ -13,7 +13,7 @@ namespace Microsoft.Xna.Framework.Graphics
             ParentBone = parentBone;
             BoundingSphere = boundingSphere;
             VertexBuffer = new VertexBuffer(device, 0, BufferUsage.None);
-            IndexBuffer = new IndexBuffer(device);
+            IndexBuffer = new IndexBuffer();
             List<Effect> effects = new List<Effect>();
             effects.Add(new BasicEffect(device, null));
             Effects = new ModelEffectCollection(effects);

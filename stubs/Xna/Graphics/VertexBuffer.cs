@@ -14,7 +14,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class IndexBuffer
     {
-        internal IndexBuffer(GraphicsDevice device)
+        internal IndexBuffer()
         {
         }
     }
