@@ -18,8 +18,8 @@ namespace Microsoft.Xna.Framework
         public static int Frame;
 
         /// <summary>Pad input names and keys held in the current frame.</summary>
-        public static readonly HashSet<string> PadHeld = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        public static readonly HashSet<string> KeysHeld = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly HashSet<string> PadHeld = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly HashSet<string> KeysHeld = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         static readonly Queue<KeyValuePair<string[], string[]>> frames = new Queue<KeyValuePair<string[], string[]>>();
         static readonly SortedSet<string> textures = new SortedSet<string>(StringComparer.Ordinal);
@@ -28,7 +28,7 @@ namespace Microsoft.Xna.Framework
         static readonly object gate = new object();
 
         /// <summary>Moves to the next frame's input; false when the input has ended.</summary>
-        public static bool NextFrame()
+        internal static bool NextFrame()
         {
             while (frames.Count == 0)
             {
@@ -86,26 +86,26 @@ namespace Microsoft.Xna.Framework
         }
 
         /// <summary>A texture with a content name was drawn with SpriteBatch.</summary>
-        public static void DrawnTexture(string name)
+        internal static void DrawnTexture(string name)
         {
             if (name == null) return;
             lock (gate) textures.Add(name);
         }
 
         /// <summary>A string was drawn with SpriteBatch.DrawString.</summary>
-        public static void DrawnString(string text)
+        internal static void DrawnString(string text)
         {
             lock (gate) strings.Add("\"" + text + "\"");
         }
 
         /// <summary>A cue started playing.</summary>
-        public static void CuePlayed(string name)
+        internal static void CuePlayed(string name)
         {
             lock (gate) Output.WriteLine("cue " + name);
         }
 
         /// <summary>Ends the frame: prints what it drew when that differs from the last line printed.</summary>
-        public static void EndFrame()
+        internal static void EndFrame()
         {
             lock (gate)
             {
