@@ -50,12 +50,11 @@ namespace Microsoft.Xna.Framework.Net
                 pending.Enqueue(() => Raise(GamerJoined, new GamerJoinedEventArgs(theirs)));
 
                 NetworkGamer mine = new NetworkGamer(tag, isHost, false);
-                NetworkSession view = other;
-                view.seen[this] = mine;
-                view.pending.Enqueue(() =>
+                other.seen[this] = mine;
+                other.pending.Enqueue(() =>
                 {
-                    view.all.Add(mine);
-                    view.Raise(view.GamerJoined, new GamerJoinedEventArgs(mine));
+                    other.all.Add(mine);
+                    other.Raise(other.GamerJoined, new GamerJoinedEventArgs(mine));
                 });
             }
             local = new LocalNetworkGamer(this, tag, isHost);
@@ -135,16 +134,15 @@ namespace Microsoft.Xna.Framework.Net
                 local.Inbox.Clear();
                 foreach (NetworkSession other in hub.Members)
                 {
-                    NetworkSession view = other;
-                    NetworkGamer gone = view.seen[this];
-                    view.seen.Remove(this);
-                    view.pending.Enqueue(() =>
+                    NetworkGamer gone = other.seen[this];
+                    other.seen.Remove(this);
+                    other.pending.Enqueue(() =>
                     {
-                        view.all.Remove(gone);
-                        view.Raise(view.GamerLeft, new GamerLeftEventArgs(gone));
+                        other.all.Remove(gone);
+                        other.Raise(other.GamerLeft, new GamerLeftEventArgs(gone));
                     });
                     if (local.IsHost)
-                        view.pending.Enqueue(() => view.Raise(view.SessionEnded, new NetworkSessionEndedEventArgs()));
+                        other.pending.Enqueue(() => other.Raise(other.SessionEnded, new NetworkSessionEndedEventArgs()));
                 }
                 if (local.IsHost || hub.Members.Count == 0) open.Remove(hub);
             }
