@@ -62,8 +62,8 @@ namespace _3DSTG.Tests
             Play.Run(game, "pad LeftStickUp 120\npad LeftStickLeft 200");
             Assert.True(stg.jiki.pos.Y > start.Y + 5);
             // (A kill's screen shake may move the view by a few dozen pixels.)
-            Assert.InRange(stg.jiki.spos.X, 0f, 1280f);
-            Assert.InRange(stg.jiki.spos.Y, 0f, 720f);
+            Assert.InRange(stg.jiki.spos.X, 0f, stg.DISPLAYWIDTH);
+            Assert.InRange(stg.jiki.spos.Y, 0f, stg.DISPLAYHEIGHT);
         }
 
         [Fact]

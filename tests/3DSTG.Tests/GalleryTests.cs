@@ -14,13 +14,13 @@ namespace _3DSTG.Tests
             Play.Run(game, "pad DPadDown 1\nwait 2\npad DPadDown 1\nwait 2\npad DPadDown 1\nwait 2\npad A 1\nwait 12");
             Assert.Equal(stg.GAMEMODE.GALLERY, stg.gamemode);
 
-            string trace = Play.Run(game, "pad A 1\nwait 2");
+            Play.Run(game, "pad A 1\nwait 2");
             Assert.True(ui.playstatus);
             Play.Run(game, "pad B 1\nwait 12");
             Assert.False(ui.playstatus);
 
             // Trophies: the 3 x 7 grid, moved over with the D-pad.
-            trace = Play.Run(game, "pad DPadDown 1\nwait 2\npad A 1\nwait 2\npad DPadRight 1\nwait 2\npad DPadUp 1\nwait 2");
+            string trace = Play.Run(game, "pad DPadDown 1\nwait 2\npad A 1\nwait 2\npad DPadRight 1\nwait 2\npad DPadUp 1\nwait 2");
             Assert.True(ui.jisseki);
             Assert.Contains("Textures/UI/jisseki_locked", trace);
             Assert.Contains("Textures/UI/jisseki_select", trace);

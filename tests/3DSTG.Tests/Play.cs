@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
-using _3DSTG;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
